@@ -1,0 +1,59 @@
+using SolroRel.Combat;
+using SolroRel.Units;
+using UnityEngine;
+
+namespace SolroRel.Abilities.StatusEffects {
+	/// <summary>
+	/// Heal is a one-shot buff: it queues its healing as a single direct action on apply and then
+	/// takes itself off the target, so the duration only affects the description text.
+	/// </summary>
+	public class Heal : StatusEffect {
+		protected int healing = 1;
+
+		public Heal(ICombatObject source, int damage, int duration, Sprite sprite) : base(source) {
+			healing = damage;
+			life = duration;
+			hasTickEffect = true;
+			this.sprite = sprite;
+		}
+
+		public override StatusEffectID ID {
+			get {
+				return StatusEffectID.Heal;
+			}
+		}
+
+		public override StatusEffectType Type {
+			get {
+				return StatusEffectType.Buff;
+			}
+		}
+
+		public override int Power {
+			get {
+				return healing;
+			}
+		}
+
+		public override string Name {
+			get {
+				return string.Format("{0}{1}", ID, healing);
+			}
+		}
+
+		public override string Description {
+			get {
+				return string.Format("Restore <color=#004d00>{0}</color> health on target every round. Lasts {1}.", healing, durationText);
+			}
+		}
+
+		protected override void OnApply() {
+			// Positive health in the direct action restores health; damage effects pass a negative
+			// value instead.
+			CombatController.AddDirectAction(source, target, new DirectActionData(Name, healing, 0, 0));
+			// Removing right after applying keeps the effect from staying in the target's status
+			// list.
+			target.Status.RemoveStatusEffect(this);
+		}
+	}
+}

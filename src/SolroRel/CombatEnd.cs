@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised when combat ends, with no payload.
+	/// </summary>
+	public delegate void CombatEnd();
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// playerIndex tells which player cycled forward.
+	/// </summary>
+	public delegate void GamepadCycleNext(int playerIndex);
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// playerIndex tells which player cycled back.
+	/// </summary>
+	public delegate void GamepadCyclePrev(int playerIndex);
+}

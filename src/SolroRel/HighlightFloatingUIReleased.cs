@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Pairs with HighlightFloatingUIPressed.
+	/// </summary>
+	public delegate void HighlightFloatingUIReleased();
+}

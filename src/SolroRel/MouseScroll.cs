@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised with the scroll amount.
+	/// </summary>
+	public delegate void MouseScroll(float scrollAmount);
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Secondary button press, with no payload.
+	/// </summary>
+	public delegate void MouseSecondaryPressed();
+}

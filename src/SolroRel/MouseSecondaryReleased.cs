@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Secondary button release, with no payload.
+	/// </summary>
+	public delegate void MouseSecondaryReleased();
+}

@@ -1,0 +1,6 @@
+namespace SolroRel {
+	/// <summary>
+	/// playerIndex tells which player opened the menu.
+	/// </summary>
+	public delegate void PrimaryContextMenuPressed(int playerIndex);
+}

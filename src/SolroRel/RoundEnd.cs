@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised when a round ends, with no payload.
+	/// </summary>
+	public delegate void RoundEnd();
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Pairs with the pressed event for the same player.
+	/// </summary>
+	public delegate void SecondaryContextMenuReleased(int playerIndex);
+}

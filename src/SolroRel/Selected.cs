@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised with the new selection state.
+	/// </summary>
+	public delegate void Selected(bool selected);
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised when the dice phase is skipped, with no payload.
+	/// </summary>
+	public delegate void SkippedDicePhase();
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised when a spawner takes damage, with no payload.
+	/// </summary>
+	public delegate void SpawnerReceivedDamage();
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised when a story module completes, with no payload.
+	/// </summary>
+	public delegate void StoryModuleCompleted();
+}

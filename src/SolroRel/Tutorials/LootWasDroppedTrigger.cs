@@ -1,0 +1,26 @@
+using UnityEngine;
+using Loot;
+
+namespace SolroRel.Tutorials
+{
+    /// <summary>
+    /// Fires on every loot drop; the event carries no data to filter by.
+    /// </summary>
+    public class LootWasDroppedTrigger : GenericTrigger
+    {
+        public override void Activate()
+        {
+            LootDropController.OnLootWasDropped += OnLootWasDropped;
+        }
+
+        public override void Deactivate()
+        {
+            LootDropController.OnLootWasDropped -= OnLootWasDropped;
+        }
+
+        void OnLootWasDropped()
+        {
+            Trigger();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace SolroRel.Tutorials
+{
+    /// <summary>
+    /// Fires whenever the game reports that the dice phase was skipped.
+    /// </summary>
+    public class SkippedDicePhaseTrigger : GenericTrigger
+    {
+        public override void Activate()
+        {
+            GameController.OnSkippedDicePhase += OnSkippedDicePhase;
+        }
+
+        public override void Deactivate()
+        {
+            GameController.OnSkippedDicePhase -= OnSkippedDicePhase;
+        }
+
+        void OnSkippedDicePhase()
+        {
+            Trigger();
+        }
+    }
+}

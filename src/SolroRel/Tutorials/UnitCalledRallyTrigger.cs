@@ -1,0 +1,29 @@
+using UnityEngine;
+using SolroRel.Units;
+using SolroRel.CombatEvent;
+
+namespace SolroRel.Tutorials
+{
+    /// <summary>
+    /// Fires when any non-null unit, of either allegiance, calls a rally.
+    /// </summary>
+    public class UnitCalledRallyTrigger : GenericTrigger
+    {
+        public override void Activate()
+        {
+            CombatEvents.OnUnitCalledRally += OnUnitCalledRally;
+        }
+
+        public override void Deactivate()
+        {
+            CombatEvents.OnUnitCalledRally -= OnUnitCalledRally;
+        }
+
+        void OnUnitCalledRally(ICombatObject combatObject)
+        {
+            if (combatObject == null) return;
+
+            Trigger();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised when a unit is scattered, with no payload.
+	/// </summary>
+	public delegate void UnitWasScattered ();
+}

@@ -1,0 +1,7 @@
+namespace SolroRel
+{
+	/// <summary>
+	/// Raised when a unit spawns, with no payload.
+	/// </summary>
+	public delegate void UnitWasSpawned ();
+}

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine.Events;
+
+namespace UnityEvent
+{
+	/// <summary>
+	///   Event class that contains an items type
+	/// </summary>
+	[Serializable]
+	public class ItemTypeEvent : UnityEvent<Loot.ItemType>
+	{
+	}
+}
