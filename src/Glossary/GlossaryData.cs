@@ -20,7 +20,7 @@ namespace Glossary
 		private Sprite _bottomImage = null;
 
 		[SerializeField]
-		private GlossaryCategory _category = null;
+		private GlossaryCategory _category = GlossaryCategory.Glossary;
 
 		[SerializeField]
 		private Sprite _topImage = null;

@@ -1,8 +1,8 @@
 using System.Linq;
 using UnityEngine;
 using SolroRel.Combat;
-using SolroRel.CharacterData;
-using SolroRel.CharacterData.Ability;
+using CharacterData;
+using CharacterData.Ability;
 using SolroRel.Abilities;
 
 namespace SolroRel.Abilities
@@ -98,7 +98,7 @@ namespace SolroRel.Abilities
 			// first component's attack type picks the icon.
 			if (abilityIcon == null)
 			{
-				if (castingRequirement != ActionDiceFace.EmptySpot)
+				if (castingRequirement != ActionDiceFace.None)
 					abilityIcon = SolroRel.UI.IconManager.GetSprite(castingRequirement);
 				else
 					abilityIcon = SolroRel.UI.IconManager.GetIconForAttackType(GetFirst().AttackType);
@@ -144,7 +144,7 @@ namespace SolroRel.Abilities
 		/// </summary>
 		public bool IsCastable(ActionDiceFace diceFace)
 		{
-			return (CastingRequirement == ActionDiceFace.EmptySpot
+			return (CastingRequirement == ActionDiceFace.None
 				|| CastingRequirement == diceFace);
 		}
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SolroRel.CharacterData.AreaEffect;
+using CharacterData.AreaEffect;
 
 namespace SolroRel.Abilities
 {

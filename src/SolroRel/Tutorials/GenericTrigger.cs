@@ -15,7 +15,7 @@ namespace SolroRel.Tutorials
         public bool Active { get { return _active; } }
 
         [SerializeField]
-        protected UnityEvent OnTrigger;
+        protected UnityEngine.Events.UnityEvent OnTrigger;
 
         [SerializeField]
         protected bool deactivateWhenTriggered = true;

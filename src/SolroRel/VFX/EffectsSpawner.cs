@@ -33,7 +33,7 @@ namespace SolroRel.VFX
 
         [Header("On Complete")]
         [SerializeField]
-        private UnityEvent _onComplete;
+        private UnityEngine.Events.UnityEvent _onComplete;
 
 
 		void Awake()

@@ -24,7 +24,7 @@ namespace SolroRel.VFX
         private float _delayUntilCleanUp = 3f;
 
         // On Complete
-        private UnityEvent _onComplete;
+        private UnityEngine.Events.UnityEvent _onComplete;
 
 
         // Effects instances
@@ -38,7 +38,7 @@ namespace SolroRel.VFX
         /// <summary>
         /// Stores the spawn settings and starts the spawn sequence.
         /// </summary>
-        public void Setup(float delayBeforeSpawn, float delayAfterSpawn, List<GameObject> visualEffectsPrefabs, List<Vector3> spawnLocations, bool staggerEffects, float delayBetweenSpawns, AudioEvent spawnAudioEvent, bool cleanUpEffects, float delayUntilCleanUp, UnityEvent onComplete)
+        public void Setup(float delayBeforeSpawn, float delayAfterSpawn, List<GameObject> visualEffectsPrefabs, List<Vector3> spawnLocations, bool staggerEffects, float delayBetweenSpawns, AudioEvent spawnAudioEvent, bool cleanUpEffects, float delayUntilCleanUp, UnityEngine.Events.UnityEvent onComplete)
         {
             _delayBeforeSpawn = delayBeforeSpawn;
             _delayAfterSpawn = delayAfterSpawn;

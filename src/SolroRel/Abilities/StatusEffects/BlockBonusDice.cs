@@ -33,7 +33,7 @@ namespace SolroRel.Abilities.StatusEffects {
 
 		public override ActionDiceFace DiceFace {
 			get {
-				return blockMod <= 1 ? ActionDiceFace.BLOCK_BONUS_1 : ActionDiceFace.BLOCK_BONUS_2;
+				return blockMod <= 1 ? ActionDiceFace.BlockBonus : ActionDiceFace.BlockBonusX2;
 			}
 		}
 	}

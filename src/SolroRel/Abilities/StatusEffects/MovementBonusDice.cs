@@ -33,7 +33,7 @@ namespace SolroRel.Abilities.StatusEffects {
 
 		public override ActionDiceFace DiceFace {
 			get {
-				return moveMod <= 1 ? ActionDiceFace.MOVEMENT_BONUS_1 : ActionDiceFace.MOVEMENT_BONUS_2;
+				return moveMod <= 1 ? ActionDiceFace.MovementBonus : ActionDiceFace.MovementBonusX2;
 			}
 		}
 	}

@@ -33,7 +33,7 @@ namespace SolroRel.Abilities.StatusEffects {
 
 		public override ActionDiceFace DiceFace {
 			get {
-				return powerMod <= 1 ? ActionDiceFace.POWER_BONUS_1 : ActionDiceFace.POWER_BONUS_2;
+				return powerMod <= 1 ? ActionDiceFace.PowerBonus : ActionDiceFace.PowerBonusX2;
 			}
 		}
 	}

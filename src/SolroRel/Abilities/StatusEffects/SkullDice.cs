@@ -36,7 +36,7 @@ namespace SolroRel.Abilities.StatusEffects {
 
 		public override ActionDiceFace DiceFace {
 			get {
-				return skullAmount <= 1 ? ActionDiceFace.SkullOne : ActionDiceFace.SkullTwo;
+				return skullAmount <= 1 ? ActionDiceFace.Skull : ActionDiceFace.SkullX2;
 			}
 		}
 	}

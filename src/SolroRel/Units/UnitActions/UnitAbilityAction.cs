@@ -27,7 +27,7 @@ namespace SolroRel.Units.UnitActions {
 
 			// DiceRoll.None means the ability may be cast with any assigned dice; otherwise the
 			// unit's assigned dice must match exactly.
-			if (ability.CastingRequirement != DiceRoll.None && ability.CastingRequirement != unit.AssignedDice) {
+			if (ability.CastingRequirement != ActionDiceFace.None && ability.CastingRequirement != unit.AssignedDice) {
 				return false;
 			}
 

@@ -1,0 +1,4 @@
+namespace CharacterData.Enemy {
+	public enum Faction {
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace CharacterData.Spawner
+{
+	[Serializable]
+	public class DarknessMeterAction
+	{
+	}
+}

@@ -1,0 +1,4 @@
+namespace CharacterData.Spawner {
+	public interface ISpawnerSummaryData : Unit.ISummaryData {
+	}
+}

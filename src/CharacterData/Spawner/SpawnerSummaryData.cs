@@ -1,0 +1,6 @@
+namespace CharacterData.Spawner
+{
+	public class SpawnerSummaryData : Unit.SummaryData, ISpawnerSummaryData
+	{
+	}
+}

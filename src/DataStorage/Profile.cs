@@ -1,0 +1,6 @@
+namespace DataStorage
+{
+	public class Profile
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace ElteTor
+{
+	public class MetaStateData
+	{
+		public class HeroBuild
+		{
+		}
+	}
+}

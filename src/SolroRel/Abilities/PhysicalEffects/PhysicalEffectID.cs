@@ -1,0 +1,9 @@
+namespace SolroRel.Abilities.PhysicalEffects {
+	public enum PhysicalEffectID {
+		Push,
+		Pull,
+		Swap,
+		Leap,
+		Teleport
+	}
+}

@@ -1,0 +1,7 @@
+namespace SolroRel.Abilities.StatusEffects {
+	public enum StatusEffectType {
+		Buff,
+		Debuff,
+		State
+	}
+}

@@ -1,0 +1,5 @@
+namespace SolroRel.Abilities.TileEffects {
+	public enum TileEffectID {
+		Fire
+	}
+}

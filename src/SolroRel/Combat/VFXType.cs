@@ -1,0 +1,6 @@
+namespace SolroRel.Combat {
+	public enum VFXType {
+		SmokePuffGround,
+		Soul
+	}
+}

@@ -1,0 +1,6 @@
+namespace SolroRel.GridSystem {
+	public interface ISquare {
+		GridPoint GridPoint { get; }
+		SquareType Type { get; }
+	}
+}

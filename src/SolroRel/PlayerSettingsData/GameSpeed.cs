@@ -1,0 +1,6 @@
+namespace SolroRel.PlayerSettingsData {
+    public enum GameSpeed {
+        Normal,
+        Slow
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace SolroRel.Story
+{
+	public class ActorData : ScriptableObject
+	{
+	}
+}

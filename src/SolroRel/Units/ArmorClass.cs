@@ -1,0 +1,4 @@
+namespace SolroRel.Units {
+	public enum ArmorClass {
+	}
+}

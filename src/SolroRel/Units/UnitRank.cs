@@ -1,0 +1,10 @@
+namespace SolroRel.Units {
+	public enum UnitRank {
+		Hero,
+		Insignificant,
+		Minion,
+		Elite,
+		Miniboss,
+		Boss
+	}
+}

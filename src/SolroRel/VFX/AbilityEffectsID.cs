@@ -1,0 +1,4 @@
+namespace SolroRel.VFX {
+	public enum AbilityEffectsID {
+	}
+}

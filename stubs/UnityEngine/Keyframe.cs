@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine (engine host): one key of an AnimationCurve.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
+
+		public Keyframe(float time, float value)
+		{
+			this.time = time;
+			this.value = value;
+		}
+	}
+}
