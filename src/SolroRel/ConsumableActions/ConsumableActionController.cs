@@ -2,7 +2,6 @@ using SolroRel.Abilities;
 using SolroRel.Combat;
 using SolroRel.GameStates;
 using SolroRel.SFX;
-using SolroRel.Tilemaps;
 using SolroRel.UI;
 using SolroRel.UI.UnitUI;
 using SolroRel.Units;

@@ -12,7 +12,6 @@ using SolroRel.TurnOrderSystem;
 using SolroRel.HeroFormation;
 using SolroRel.Abilities;
 using SolroRel.Abilities.TileEffects;
-using SolroRel.Settings;
 using SolroRel.UI;
 using SolroRel.Tutorials;
 using SolroRel.SFX;

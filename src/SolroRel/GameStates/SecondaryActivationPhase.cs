@@ -1,5 +1,6 @@
 using UnityEngine;
 using SolroRel.TurnOrderSystem;
+using SolroRel.Units;
 using SolroRel.Abilities.TileEffects;
 
 namespace SolroRel.GameStates

@@ -1,7 +1,6 @@
 namespace SolroRel.InputLayer
 {
 	using SolroRel.InputLayer.RawInput;
-	using SolroRel.TacticsGame;
 	using SolroRel.UI;
 	using Rewired;
 	using UnityEngine;

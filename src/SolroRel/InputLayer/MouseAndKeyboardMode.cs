@@ -2,7 +2,6 @@ namespace SolroRel.InputLayer
 {
     using SolroRel.GridSystem;
     using SolroRel.InputLayer.RawInput;
-    using SolroRel.TacticsGame;
     using SolroRel.UI;
     using UnityEngine;
     using UnityEngine.EventSystems;

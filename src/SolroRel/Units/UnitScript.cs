@@ -11,8 +11,6 @@ using SolroRel.AI;
 using SolroRel.Combat;
 using SolroRel.CombatEvent;
 using SolroRel.DiceSystem;
-using SolroRel.Equip;
-using SolroRel.Exploration;
 using SolroRel.FloatingTextSystem;
 using SolroRel.GameStates;
 using SolroRel.ItemSystems.Equipment;
@@ -1358,7 +1356,7 @@ namespace SolroRel.Units
             combatActionData.Source = this;
 
             // Attack Bonus only takes effect on actively cast abilities
-            combatActionData.Power = abilityComponent.ParentAbility != null && abilityComponent.ParentAbility.TriggerType == AbilityTriggerType.Active
+            combatActionData.Power = abilityComponent.ParentAbility != null && abilityComponent.ParentAbility.TriggerType == AbilityTriggerType.OnCast
                 ? abilityComponent.Power + Status.PowerModification
                 : abilityComponent.Power;
             combatActionData.AbilityType = abilityComponent.Type;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using SolroRel.Combat;
-using SolroRel.Utility;
 using SolroRel.Units;
 using UnityEngine;
 

@@ -5,6 +5,27 @@ namespace UnityEngine.EventSystems
 	{
 	}
 
+	public class EventSystem : UIBehaviour
+	{
+		public static EventSystem current { get; private set; }
+
+		private void OnEnable()
+		{
+			current = this;
+		}
+
+		private void OnDisable()
+		{
+			if (current == this)
+				current = null;
+		}
+
+		public bool IsPointerOverGameObject()
+		{
+			return Host.Device.PointerOverObject != null;
+		}
+	}
+
 	public interface IEventSystemHandler
 	{
 	}

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using TMPro;
 using Underbite.Animation;
-using SolroRel.Rituals;
 using Loot;
 using SolroRel.ConsumableActions;
 using Loot.Consumables;

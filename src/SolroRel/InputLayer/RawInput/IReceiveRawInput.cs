@@ -1,0 +1,6 @@
+namespace SolroRel.InputLayer.RawInput
+{
+	public interface IReceiveRawInput
+	{
+	}
+}

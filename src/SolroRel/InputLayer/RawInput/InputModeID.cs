@@ -1,0 +1,8 @@
+namespace SolroRel.InputLayer.RawInput
+{
+	public enum InputModeID
+	{
+		MouseAndKeyboard,
+		Gamepad
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolroRel.InteractableObjects {
+	/// <summary>
+	/// An object on the board that a unit can interact with.
+	/// </summary>
+	public class InteractableObjectScript : MonoBehaviour {
+	}
+}

@@ -1,0 +1,12 @@
+namespace SolroRel.SFX
+{
+	public enum SoundEffectID
+	{
+		HeroUnitSelected,
+		ConsulUnitSelected,
+		UnitDropped,
+		ConfirmAction,
+		CancelAction,
+		DrinkPotion
+	}
+}

@@ -1,0 +1,49 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace SolroRel.SceneTransitions
+{
+	/// <summary>
+	/// Loads scenes at the end of the current frame, as Unity does, so the code that asked for
+	/// the load still runs to its end in the old scene.
+	/// </summary>
+	public static class SceneTransition
+	{
+		public const string MainMenuSceneName = "Main Menu";
+		public const string EltetorSceneName = "Elte Tor";
+
+		private class Loader : MonoBehaviour
+		{
+			public IEnumerator Load(string sceneName)
+			{
+				yield return new WaitForEndOfFrame();
+
+				SceneManager.LoadScene(sceneName);
+				Destroy(gameObject);
+			}
+		}
+
+		public static void LoadGameScene(string sceneName)
+		{
+			Load(sceneName);
+		}
+
+		public static void LoadEltetor()
+		{
+			Load(EltetorSceneName);
+		}
+
+		public static void LoadMainMenu()
+		{
+			Load(MainMenuSceneName);
+		}
+
+		private static void Load(string sceneName)
+		{
+			Loader loader = new GameObject("Scene Transition").AddComponent<Loader>();
+			Object.DontDestroyOnLoad(loader.gameObject);
+			loader.StartCoroutine(loader.Load(sceneName));
+		}
+	}
+}

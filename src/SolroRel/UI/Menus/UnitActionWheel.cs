@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+using UnityEngine.UI;
+
+using TMPro;
+
+using Underbite.Animation;
+
+using SolroRel.Units;
+using SolroRel.Units.UnitActions;
+
+namespace SolroRel.UI.Menus
+{
+	/// <summary>
+	/// One button per unit action, usable only when the unit meets the action's requirements.
+	/// Choosing an action or releasing the secondary button closes the wheel.
+	/// </summary>
+	public class UnitActionWheel : MenuScript
+	{
+		[SerializeField, Header("Action Buttons")]
+		private Button _actionButtonPrefab;
+		[SerializeField]
+		private RectTransform _buttonContainer;
+
+		[SerializeField, Header("Animate Curve")]
+		private AnimationCurve _curve;
+
+		private UnitActionSelected _unitActionSelected;
+
+		public override GameSceneMenuID MenuID { get { return GameSceneMenuID.UnitActionWheel; } }
+
+		public void Setup(IUnitScript unit, List<UnitAction> unitActions, UnitActionSelected unitActionSelected)
+		{
+			_unitActionSelected = unitActionSelected;
+
+			foreach (UnitAction unitAction in unitActions)
+			{
+				Button button = Instantiate(_actionButtonPrefab);
+				button.transform.SetParent(_buttonContainer, false);
+				button.name = unitAction.Name;
+				button.GetComponentInChildren<TextMeshProUGUI>().text = unitAction.Name;
+				button.interactable = unitAction.UnitMeetsAllRequirements(unit);
+				button.onClick.AddListener(() => ActionSelected(unitAction));
+			}
+		}
+
+		private void ActionSelected(UnitAction unitAction)
+		{
+			_unitActionSelected(unitAction);
+
+			GameSceneMenuController.CloseMenu(this);
+		}
+
+		public override void MouseSecondaryReleased(float holdTime)
+		{
+			GameSceneMenuController.CloseMenu(this);
+		}
+
+		public override void GamepadCancel()
+		{
+			GameSceneMenuController.CloseMenu(this);
+		}
+
+		public override void Show()
+		{
+			active = true;
+			rectTransform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			Animate.Scale(rectTransform, Vector3.one, 0.18f, 0f, _curve);
+		}
+
+		public override void Hide()
+		{
+			active = false;
+		}
+
+		public override void SetToNonInteractable()
+		{
+		}
+
+		public override void CloseAndDestroy()
+		{
+			Hide();
+			Destroy(gameObject);
+		}
+	}
+}

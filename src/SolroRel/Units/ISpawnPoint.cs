@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolroRel.Units
+{
+    public interface ISpawnPoint : ICombatObject
+    {
+        Sprite SpawnerPortrait { get; }
+    }
+}
