@@ -21,12 +21,7 @@ namespace Encounter
 		public static int Main(string[] args)
 		{
 			int input = Array.IndexOf(args, "--input");
-			GameScene.HumanFirstPlayer = input >= 0;
-			Scenes.Register(GameScene.Name, GameScene.Build);
-
-			new GameObject("Adventure Manager").AddComponent<AdventureManager>();
-			SceneTransition.LoadGameScene(AdventureManager.Instance.CurrentTileData.SceneName);
-			Engine.Step();
+			Start(input >= 0);
 			if (input >= 0)
 				Device.PlayScript(args[input + 1]);
 
@@ -34,6 +29,19 @@ namespace Encounter
 				return 0;
 			Debug.LogError(string.Format("The encounter did not end within {0} seconds of game time.", TimeLimit));
 			return 1;
+		}
+
+		/// <summary>
+		/// Registers the game scene, creates the adventure and loads the first tile's scene.
+		/// </summary>
+		public static void Start(bool humanFirstPlayer)
+		{
+			GameScene.HumanFirstPlayer = humanFirstPlayer;
+			Scenes.Register(GameScene.Name, GameScene.Build);
+
+			new GameObject("Adventure Manager").AddComponent<AdventureManager>();
+			SceneTransition.LoadGameScene(AdventureManager.Instance.CurrentTileData.SceneName);
+			Engine.Step();
 		}
 	}
 }
