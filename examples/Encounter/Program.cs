@@ -1,17 +1,22 @@
 using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using Host;
 using SolroRel;
 using SolroRel.Adventures;
 using SolroRel.GameStates;
 using SolroRel.SceneTransitions;
+using SolroRel.TurnOrderSystem;
+using SolroRel.Units;
 using UnityEngine;
 
 namespace Encounter
 {
 	/// <summary>
 	/// The engine's part: registers the game scene, creates the adventure, loads the first tile's
-	/// scene and steps frames until the encounter ends. With --input FILE player 0 is human and the
-	/// device plays FILE.
+	/// scene and steps frames until the level is complete or the party is defeated. With --input
+	/// FILE player 0 is human and the device plays FILE.
 	/// </summary>
 	public static class Program
 	{
@@ -22,13 +27,48 @@ namespace Encounter
 		{
 			int input = Array.IndexOf(args, "--input");
 			Start(input >= 0);
+			float scriptEnd = float.PositiveInfinity;
 			if (input >= 0)
+			{
+				Device.Commands["square"] = a => Device.MousePosition = Camera.main.WorldToScreenPoint(DungeonController.GetSquareScript(int.Parse(a[0]), int.Parse(a[1])).WorldPos);
 				Device.PlayScript(args[input + 1]);
+				scriptEnd = Time.time + ScriptLength(args[input + 1]);
+			}
 
-			if (Engine.RunUntil(() => GameController.CurrentGameStateID == GameStateID.EncounterEnd, TimeLimit))
+			bool defeated = false, inputDone = false;
+			if (Engine.RunUntil(() => AdventureManager.Instance.CurrentTileData == null || (defeated = PartyDefeated()) || (inputDone = InputDone(scriptEnd)), TimeLimit))
+			{
+				Debug.Log(defeated ? "The party has been defeated." : inputDone ? "The input has run out and the Consul has the turn." : "The level is complete.");
 				return 0;
-			Debug.LogError(string.Format("The encounter did not end within {0} seconds of game time.", TimeLimit));
+			}
+			Debug.LogError(string.Format("The level was not complete within {0} seconds of game time.", TimeLimit));
 			return 1;
+		}
+
+		/// <summary>
+		/// The encounter has ended with no hero standing: the party stays on the tile.
+		/// </summary>
+		public static bool PartyDefeated()
+		{
+			return GameController.CurrentGameStateID == GameStateID.EncounterEnd
+				&& !UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).Exists(unit => unit.IsValidTarget);
+		}
+
+		/// <summary>
+		/// The person's input file has been played to its last line and the turn has passed to the AI.
+		/// </summary>
+		private static bool InputDone(float scriptEnd)
+		{
+			return Time.time >= scriptEnd && TurnOrder.Instance != null && TurnOrder.IsAITurn;
+		}
+
+		/// <summary>
+		/// The time of an input file's last line.
+		/// </summary>
+		private static float ScriptLength(string path)
+		{
+			return File.ReadLines(path).Select(line => line.Trim()).Where(line => line.Length > 0 && !line.StartsWith("#"))
+				.Max(line => float.Parse(line.Split((char[])null, 2)[0], CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>

@@ -114,10 +114,18 @@ namespace SolroRel
 				TransitionToNewGameState(new EncounterEnd(this, _dungeonController, _unitController));
 		}
 
+		/// <summary>
+		/// Drops the state and selection listeners of the scene's objects, so one that never unsubscribed
+		/// (a state that was running when the scene went) is not called from the next scene's encounter.
+		/// </summary>
 		private void OnDestroy()
 		{
 			if (_instance == this)
+			{
 				_instance = null;
+				OnGameStateChanged = null;
+				SelectionController.ClearListeners();
+			}
 		}
 
 		/// <summary>

@@ -80,7 +80,11 @@ namespace SolroRel.Adventures
 
 			SaveEncounterStart();
 
-			SDTAnalytics.LevelStartAnalyticEvent(LevelName, DifficultyName);
+			// A start without a level leaves the adventure waiting for one (see TempGoToGameScene).
+			if (_currentLevelData != null)
+			{
+				SDTAnalytics.LevelStartAnalyticEvent(LevelName, DifficultyName);
+			}
 		}
 
 
@@ -116,9 +120,11 @@ namespace SolroRel.Adventures
 				}
 			}
 
-			foreach (GameHeroData hero in _heroes.Where(hero => hero.SpawnHealth <= 0))
+			foreach (GameHeroData hero in _heroes)
 			{
-				hero.SetSpawnHealthAmount(Mathf.Max(Mathf.RoundToInt(GetMaxHealth(hero)*_difficultySetting.DeathRecoveryAmount), 1));
+				int health = hero.SpawnHealth;
+				_difficultySetting.GetRecoveryHealth(ref health, GetMaxHealth(hero));
+				hero.SetSpawnHealthAmount(health);
 			}
 
 			_tileIndex++;

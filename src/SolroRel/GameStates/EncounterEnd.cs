@@ -1,12 +1,15 @@
 using System.Linq;
 using UnityEngine;
+using SolroRel.Adventures;
+using SolroRel.Tutorials;
 using SolroRel.Units;
 
 namespace SolroRel.GameStates
 {
 	/// <summary>
 	/// Final state of an encounter: one side is defeated. The heroes have won if any of them is still
-	/// standing.
+	/// standing, and the adventure continues to the next tile, unless a tutorial skips this phase to
+	/// move on itself; a defeated party stays on the tile.
 	/// </summary>
 	public class EncounterEnd : GameState
 	{
@@ -24,7 +27,10 @@ namespace SolroRel.GameStates
 		{
 			bool heroesWon = unitController.GetAllegianceUnits (Allegiance.Heroes).Any (unit => unit.IsValidTarget);
 
-			Debug.Log (string.Format ("<color=yellow>The encounter has ended: the {0} won!</color>", heroesWon ? "Heroes" : "Consul"));
+			Debug.Log (heroesWon ? "<color=yellow>The encounter has ended: the Heroes won!</color>" : "<color=yellow>The encounter has ended: the party has been defeated!</color>");
+
+			if (heroesWon && !(TutorialController.Instance && TutorialController.Instance.SkipEncounterEndPhase))
+				AdventureManager.Instance.ContinueToNextEncounter ();
 		}
 
 		public override void End ()

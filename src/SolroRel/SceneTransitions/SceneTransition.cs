@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 namespace SolroRel.SceneTransitions
 {
 	/// <summary>
-	/// Loads scenes at the end of the current frame, as Unity does, so the code that asked for
-	/// the load still runs to its end in the old scene.
+	/// Loads scenes in the next frame, as Unity does, so the frame that asked for the load still
+	/// runs to its end in the old scene.
 	/// </summary>
 	public static class SceneTransition
 	{
@@ -17,7 +17,7 @@ namespace SolroRel.SceneTransitions
 		{
 			public IEnumerator Load(string sceneName)
 			{
-				yield return new WaitForEndOfFrame();
+				yield return null;
 
 				SceneManager.LoadScene(sceneName);
 				Destroy(gameObject);

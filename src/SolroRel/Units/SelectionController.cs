@@ -55,6 +55,11 @@ namespace SolroRel.Units
             _selectedObject = null;
         }
 
+        public static void ClearListeners()
+        {
+            OnUnitSelected = null;
+        }
+
         public static void CycleNextCanReceiveDice(int playerIndex)
         {
             CycleCanReceiveDice(playerIndex, 1);

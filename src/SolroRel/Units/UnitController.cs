@@ -5,6 +5,7 @@ using CharacterData.Hero;
 using SolroRel.Abilities;
 using SolroRel.Adventures;
 using SolroRel.DungeonSystem.TileSetup;
+using SolroRel.Tutorials;
 using Unit.Registry;
 using UnityEngine;
 
@@ -40,12 +41,14 @@ namespace SolroRel.Units
         #region Spawning
 
         /// <summary>
-        /// The party's heroes take the tile's hero tokens in order; the tile's enemies take their squares.
+        /// The party's heroes, or a tutorial's own heroes, take the tile's hero tokens in order; the tile's
+        /// enemies take their squares.
         /// </summary>
         public void SpawnUnitsForEncounter()
         {
             EncounterData encounterData = GameController.Instance.LoadedTileData.EncounterData;
-            List<GameHeroData> heroes = AdventureManager.Instance.AllHeroes.ToList();
+            bool tutorialHeroes = TutorialController.Instance && TutorialController.Instance.TutorialHeroes.Count > 0;
+            List<GameHeroData> heroes = (tutorialHeroes ? TutorialController.Instance.TutorialHeroes : AdventureManager.Instance.AllHeroes).ToList();
             IPlayer heroPlayer = GetPlayer(Allegiance.Heroes);
 
             for (int i = 0; i < heroes.Count && i < encounterData.HeroTokens.Length; i++)
