@@ -14,9 +14,10 @@ using UnityEngine;
 namespace Encounter
 {
 	/// <summary>
-	/// The engine's part: registers the game scene, creates the adventure, loads the first tile's
-	/// scene and steps frames until the level is complete or the party is defeated. With --input
-	/// FILE player 0 is human and the device plays FILE.
+	/// The engine's part: registers the scenes, creates the adventure, loads the first tile's scene
+	/// and steps frames until the level is complete or the party is defeated. With --input FILE
+	/// player 0 is human and the device plays FILE, through whatever scenes it leads to, until it has
+	/// run out.
 	/// </summary>
 	public static class Program
 	{
@@ -36,9 +37,9 @@ namespace Encounter
 			}
 
 			bool defeated = false, inputDone = false;
-			if (Engine.RunUntil(() => AdventureManager.Instance.CurrentTileData == null || (defeated = PartyDefeated()) || (inputDone = InputDone(scriptEnd)), TimeLimit))
+			if (Engine.RunUntil(() => input >= 0 ? (inputDone = InputDone(scriptEnd)) : AdventureManager.Instance.CurrentTileData == null || (defeated = PartyDefeated()), TimeLimit))
 			{
-				Debug.Log(defeated ? "The party has been defeated." : inputDone ? "The input has run out and the Consul has the turn." : "The level is complete.");
+				Debug.Log(defeated ? "The party has been defeated." : inputDone ? "The input has run out." : "The level is complete.");
 				return 0;
 			}
 			Debug.LogError(string.Format("The level was not complete within {0} seconds of game time.", TimeLimit));
@@ -55,11 +56,12 @@ namespace Encounter
 		}
 
 		/// <summary>
-		/// The person's input file has been played to its last line and the turn has passed to the AI.
+		/// The person's input file has been played to its last line and, in an activation phase, the turn
+		/// has passed to the AI.
 		/// </summary>
 		private static bool InputDone(float scriptEnd)
 		{
-			return Time.time >= scriptEnd && TurnOrder.Instance != null && TurnOrder.IsAITurn;
+			return Time.time >= scriptEnd && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || TurnOrder.IsAITurn);
 		}
 
 		/// <summary>
@@ -72,12 +74,14 @@ namespace Encounter
 		}
 
 		/// <summary>
-		/// Registers the game scene, creates the adventure and loads the first tile's scene.
+		/// Registers the scenes, creates the adventure and loads the first tile's scene.
 		/// </summary>
 		public static void Start(bool humanFirstPlayer)
 		{
 			GameScene.HumanFirstPlayer = humanFirstPlayer;
 			Scenes.Register(GameScene.Name, GameScene.Build);
+			Scenes.Register(EltetorScene.Name, EltetorScene.Build);
+			Scenes.Register(MainMenuScene.Name, MainMenuScene.Build);
 
 			new GameObject("Adventure Manager").AddComponent<AdventureManager>();
 			SceneTransition.LoadGameScene(AdventureManager.Instance.CurrentTileData.SceneName);

@@ -196,6 +196,8 @@ namespace UnityEngine
 				return null;
 			if (value is Object o)
 				return map.TryGetValue(o, out Object mapped) ? mapped : o;
+			if (value is Events.UnityEventBase unityEvent)
+				return unityEvent.CopyKept(target => CopyValue(target, map, depth));
 			Type type = value.GetType();
 			if (type.IsPrimitive || type.IsEnum || value is string)
 				return value;

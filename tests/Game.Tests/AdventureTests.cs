@@ -124,9 +124,8 @@ namespace Game.Tests
 				Assert.Equal(1, log.Count("Analytics TileComplete: " + Level + ", TileIndex=1"));
 				Assert.Equal(1, log.Count("Analytics LevelCompleted: " + Level));
 				Engine.Step();
-				Assert.Equal(1, log.Count("Scene 'Elte Tor' has no builder"));
+				Assert.NotNull(UnityEngine.Object.FindObjectOfType<TempGoToGameScene>());
 				Assert.Null(GameController.Instance);
-				Assert.Same(adventure, AdventureManager.Instance);
 			}
 		}
 
@@ -161,14 +160,14 @@ namespace Game.Tests
 				Choose("Retreat Button");
 				Engine.Step();
 				Assert.Equal(1, log.Count("Analytics LevelQuit: " + Level + ", TileIndex=0"));
-				Assert.Equal(1, log.Count("Scene 'Elte Tor' has no builder"));
-				Assert.True(AdventureManager.InstanceIsNull);
+				Assert.NotNull(UnityEngine.Object.FindObjectOfType<TempGoToGameScene>());
+				Assert.True(adventure == null);
 
 				Scene.Load();
 				Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.SetupPhase));
 				Choose("Main Menu Button");
 				Engine.Step();
-				Assert.Equal(1, log.Count("Scene 'Main Menu' has no builder"));
+				Assert.NotNull(UnityEngine.Object.FindObjectOfType<TempGoToScene>());
 				Assert.True(AdventureManager.InstanceIsNull);
 				Assert.Equal(1, log.Count("Analytics LevelQuit"));
 			}
@@ -244,9 +243,9 @@ namespace Game.Tests
 				Assert.NotNull(GameController.Instance);
 				Assert.Equal(0, log.Count("[Error]"));
 
-				new GameObject("Go To Scene").AddComponent<TempGoToScene>().GoToScene("Main Menu");
-				Assert.Null(GameController.Instance);
-				Assert.Equal(1, log.Count("Scene 'Main Menu' has no builder"));
+				new GameObject("Go To Scene").AddComponent<TempGoToScene>().GoToScene("Credits");
+				Assert.NotNull(GameController.Instance);
+				Assert.Equal(1, log.Count("[Error] Scene 'Credits' has no builder"));
 			}
 		}
 	}

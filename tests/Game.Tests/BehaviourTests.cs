@@ -27,7 +27,6 @@ namespace Game.Tests
 		public void FPSCounterDrawsTheAverageOfUpToTenQuarterSecondWindows()
 		{
 			Scene.Load();
-			new GameObject("FPS Counter").AddComponent<FPSCounter>();
 
 			Engine.RunFor(0.25f, 0.0625f);
 			Assert.Equal("FPS: 16.0", FPSLabel().Text);
@@ -72,6 +71,7 @@ namespace Game.Tests
 			onCall.SetCameraValues();
 			Engine.Step();
 			Assert.Equal(200f, pivot.eulerAngles.y, 3);
+			Assert.InRange(Child(UnitController.GetUnits()[0].gameObject, "Selection Circle").eulerAngles.y, 199f, 201f);
 			Near(camera.transform.rotation * Vector3.forward, billboard.rotation * Vector3.forward);
 			Assert.Equal(200f, lockedObject.transform.localEulerAngles.y, 3);
 			Assert.InRange(pivot.position.x, 2.01f, 4.99f);
@@ -155,7 +155,7 @@ namespace Game.Tests
 				Assert.True(Scene.RunUntil(() => pause > 0f));
 				Assert.InRange(pause, 0.24f, 0.27f);
 
-				Add<SetGameSpeedScript>(Vector3.zero, ("GameSpeed", GameSpeed.Slow));
+				Object.FindObjectOfType<SetGameSpeedScript>().GameSpeed = GameSpeed.Slow;
 				Engine.Step();
 				Assert.Equal(GameSpeed.Slow, PlayerSettings.GameSpeed);
 				PlayerSettings.GameSpeed = GameSpeed.Normal;
@@ -183,7 +183,12 @@ namespace Game.Tests
 		[Fact]
 		public void VertexPainterCleanerRemovesTheStreamsBelowItAndThenItself()
 		{
-			Scene.Load();
+			using (var log = new Log())
+			{
+				Scene.Load();
+				Engine.Step();
+				Assert.Equal(1, log.Count("Found 1 VertexInstanceStream to destroy..."));
+			}
 			GameObject level = new GameObject("Level Art");
 			GameObject rock = new GameObject("Rock");
 			rock.transform.SetParent(level.transform, false);

@@ -145,6 +145,7 @@ namespace Game.Tests
 		{
 			LoadToFormation();
 			GameController game = GameController.Instance;
+			AdventureManager adventure = AdventureManager.Instance;
 			float fieldOfView = Camera.main.fieldOfView;
 			Scroll();
 			Assert.NotEqual(fieldOfView, Camera.main.fieldOfView);
@@ -178,7 +179,7 @@ namespace Game.Tests
 			Device.Click(Find("Retreat Button"));
 			Device.Click(Find("Confirm Button"));
 			Engine.RunFor(0.5f);
-			Assert.True(AdventureManager.InstanceIsNull);
+			Assert.True(adventure == null);
 			Assert.False(GameController.Instance);
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Events (UnityEvent, UnityAction).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -26,6 +27,18 @@ namespace UnityEngine.Events
 		protected void RemoveCall(Delegate call)
 		{
 			_calls.RemoveAll(c => c.Equals(call));
+		}
+
+		/// <summary>
+		/// A copy with the listeners the editor keeps: methods of engine objects, each called on the object
+		/// that retarget gives.
+		/// </summary>
+		internal UnityEventBase CopyKept(Func<Object, object> retarget)
+		{
+			UnityEventBase copy = (UnityEventBase)MemberwiseClone();
+			copy._calls = _calls.Where(c => c.Target is Object)
+				.Select(c => Delegate.CreateDelegate(c.GetType(), retarget((Object)c.Target), c.Method)).ToList();
+			return copy;
 		}
 
 		/// <summary>A copy, so listeners may add or remove listeners while the event runs.</summary>

@@ -7,12 +7,14 @@ namespace UnityEngine.SceneManagement
 	{
 		public static void LoadScene(string sceneName)
 		{
-			Host.Engine.DestroySceneObjects();
 			Action build;
-			if (Host.Scenes.TryGetBuilder(sceneName, out build))
-				build();
-			else
-				Debug.Log("Scene '" + sceneName + "' has no builder; loaded an empty scene.");
+			if (!Host.Scenes.TryGetBuilder(sceneName, out build))
+			{
+				Debug.LogError("Scene '" + sceneName + "' has no builder; the current scene stays.");
+				return;
+			}
+			Host.Engine.DestroySceneObjects();
+			build();
 		}
 	}
 }
