@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using CharacterData.Hero;
 using Loot.Consumables;
 using SolroRel.GameStates;
 using SolroRel.Tutorials;
+using SolroRel.VFX;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -14,8 +16,10 @@ namespace Encounter
 		/// <summary>
 		/// When set, the scene also holds a tutorial: its controller with a tutorial tile's settings, the panel
 		/// its slides show on, and a chain wired by their events: when the activation phase starts, select the
-		/// Knight, then use a Healing Potion on him, then end an activation, then close the popup. The
-		/// controller is handed to this before the scene wakes, to change its settings.
+		/// Knight, then use a Healing Potion on him, then end an activation (or confirm the slide), then close
+		/// the popup. Each event the game raises in play spawns its effect, and a won encounter spawns its
+		/// own and then moves on to the next tile. The controller is handed to this before the scene wakes,
+		/// to change its settings.
 		/// </summary>
 		public static Action<TutorialController> Tutorial { get; set; }
 
@@ -44,6 +48,7 @@ namespace Encounter
 
 			WaitForActivationEnd wait = Slide<WaitForActivationEnd>("End The Activation", root);
 			Set(wait, "allowsMouseIndicatorUpdate", true);
+			Set(wait, "_showConfirmButton", true);
 
 			GameObject popup = Prefab("Tutorial Popup", typeof(RectTransform), typeof(CanvasGroup), typeof(TutorialPopup));
 			Set(popup.GetComponent<TutorialPopup>(), "_canvasGroup", popup.GetComponent<CanvasGroup>());
@@ -58,6 +63,19 @@ namespace Encounter
 			Set(potion, "OnCompleted", Calls(wait.Activate));
 			Set(wait, "OnCompleted", Calls(() => controller.CreateTutorialPopup(popup)));
 
+			Cue<HeroTookDamageTrigger>("Hero Took Damage", root);
+			Cue<HeroWasAssignedDiceTrigger>("Hero Was Assigned Dice", root);
+			Cue<HeroDeathTrigger>("Hero Death", root);
+			Set(Cue<UnitSelectedTrigger>("Knight Selected", root), "_heroSummaryData", knight);
+			Cue<SkippedDicePhaseTrigger>("Skipped Dice Phase", root);
+			Cue<HeroReachedMaxAggro>("Hero Reached Max Aggro", root);
+			Cue<UnitCalledRallyTrigger>("Unit Called Rally", root);
+			GameStateChangedTrigger end = Cue<GameStateChangedTrigger>("Encounter End", root);
+			Set(end, "_targetGameState", GameStateID.EncounterEnd);
+			EffectsSpawner won = end.GetComponent<EffectsSpawner>();
+			Set(end, "OnTrigger", Calls(() => { if (!Program.PartyDefeated()) won.SpawnEffects(); }));
+			Set(won, "_onComplete", Calls(controller.ContinueToNextTile));
+
 			Tutorial(controller);
 		}
 
@@ -66,6 +84,17 @@ namespace Encounter
 			T slide = Child(name, parent, typeof(T)).GetComponent<T>();
 			Set(slide, "_tutorialSlideSprite", Art<Sprite>(name));
 			return slide;
+		}
+
+		/// <summary>A trigger, active from the start, that spawns an effect named after it when it fires.</summary>
+		private static T Cue<T>(string name, GameObject parent) where T : GenericTrigger
+		{
+			T trigger = Child(name + " Trigger", parent, typeof(T), typeof(EffectsSpawner)).GetComponent<T>();
+			EffectsSpawner effects = trigger.GetComponent<EffectsSpawner>();
+			Set(effects, "_visualEffectsPrefabs", new List<GameObject> { Prefab(name + " Effect", typeof(ParticleSystem)) });
+			Set(trigger, "activeAtStart", true);
+			Set(trigger, "OnTrigger", Calls(effects.SpawnEffects));
+			return trigger;
 		}
 
 		/// <summary>The listeners the editor keeps on a UnityEvent.</summary>

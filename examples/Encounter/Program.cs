@@ -17,7 +17,7 @@ namespace Encounter
 	/// The engine's part: registers the scenes, creates the adventure, loads the first tile's scene
 	/// and steps frames until the level is complete or the party is defeated. With --input FILE
 	/// player 0 is human and the device plays FILE, through whatever scenes it leads to, until it has
-	/// run out.
+	/// run out. With --tutorial the game scene holds the tutorial.
 	/// </summary>
 	public static class Program
 	{
@@ -27,6 +27,8 @@ namespace Encounter
 		public static int Main(string[] args)
 		{
 			int input = Array.IndexOf(args, "--input");
+			if (args.Contains("--tutorial"))
+				GameScene.Tutorial = controller => { };
 			Start(input >= 0);
 			float scriptEnd = float.PositiveInfinity;
 			if (input >= 0)

@@ -152,24 +152,70 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ATutorialThatSkipsTheEncounterEndStaysOnItsWonTile()
+		public void AWonTutorialTileMovesOnAfterItsEffectAndALostOneStays()
 		{
-			foreach (bool skip in new[] { true, false })
+			foreach (Allegiance loser in new[] { Allegiance.Consul, Allegiance.Heroes })
 			{
-				GameScene.Tutorial = controller => GameScene.Set(controller, "_skipEncounterEndPhase", skip);
+				GameScene.Tutorial = controller => { };
 				Scene.Load();
 				Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.RoundStart, 5f));
 				var firstTile = AdventureManager.Instance.CurrentTileData;
 				GameController game = GameController.Instance;
-				foreach (ICombatObject enemy in UnitController.Instance.GetAllegianceUnits(Allegiance.Consul).Cast<ICombatObject>().Concat(SpawnPointController.Instance.GetAllSpawnPoints()))
-					enemy.ResolveDirectCombatAction(null, new DirectActionData("Cave-in", -99, 0, 0));
+				AdventureTests.Defeat(loser);
 
-				Assert.True(Scene.RunUntil(() => game == null || GameController.CurrentGameStateID == GameStateID.EncounterEnd, 10f));
+				Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.EncounterEnd, 10f));
+				Engine.RunFor(0.5f);
+				bool won = loser == Allegiance.Consul;
+				Assert.Equal(won, Engine.SceneObjects().Any(go => go.name == "Encounter End Effect(Clone)"));
+				Assert.Same(game, GameController.Instance);
 				Engine.RunFor(1f);
-
-				Assert.Equal(skip, game != null);
-				Assert.Equal(skip, firstTile == AdventureManager.Instance.CurrentTileData);
+				Assert.Equal(won, game == null);
+				Assert.Equal(won, firstTile != AdventureManager.Instance.CurrentTileData);
 			}
+		}
+
+		[Fact]
+		public void EachEventOfPlayInTheTutorialSceneSpawnsItsEffectOnce()
+		{
+			GameScene.Tutorial = controller => { };
+			Scene.Load(true);
+			Engine.Step();
+			using (var log = new Log())
+			{
+				// The first scene's triggers are gone with it.
+				Scene.Load(true);
+				Engine.Step();
+				UnitScript knight = Unit("hero-knight");
+
+				knight.ResolveDirectCombatAction(null, new DirectActionData("Spikes", -1, 0, 0));
+				knight.AssignActionDice(ActionDiceFace.PowerBonus);
+				SelectionController.SelectUnit(knight, false);
+				knight.AdjustAggro(9);
+				knight.CallRally();
+				GameController.Instance.SkippedDicePhase();
+				knight.ResolveDirectCombatAction(null, new DirectActionData("Spikes", -99, 0, 0));
+				Engine.RunFor(0.1f);
+
+				foreach (string cue in new[] { "Hero Took Damage", "Hero Was Assigned Dice", "Knight Selected", "Hero Reached Max Aggro", "Unit Called Rally", "Skipped Dice Phase", "Hero Death" })
+				{
+					Assert.Equal(1, log.Count("Tutorial Trigger! " + cue + " Trigger"));
+					Assert.Single(Engine.SceneObjects(), go => go.name == cue + " Effect(Clone)");
+				}
+			}
+		}
+
+		[Fact]
+		public void TheTutorialSampleFilePlaysTheChainThroughTheStart()
+		{
+			string file = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../examples/Encounter/tutorial-input.txt");
+			using (var log = new Log())
+			{
+				Engine.Reset();
+				Assert.Equal(0, Program.Main(new[] { "--tutorial", "--input", file }));
+				Assert.Equal(1, log.Count("Tutorial Trigger! Activation Phase Trigger"));
+			}
+			Assert.Null(TutorialController.Instance.ActiveTutorial);
+			Assert.DoesNotContain(AdventureManager.Instance.GetAvailableConsumables(), item => item.name == "Healing Potion");
 		}
 
 		[Fact]
@@ -266,7 +312,6 @@ namespace Game.Tests
 			TutorialController tutorial = TutorialController.Instance;
 			TutorialScript select = Object("Select The Knight").GetComponent<TutorialScript>();
 			TutorialScript wait = Object("End The Activation").GetComponent<TutorialScript>();
-			GameScene.Set(wait, "_showConfirmButton", true);
 			Assert.True(Scene.RunUntil(() => tutorial.ActiveTutorial == select, 30f));
 
 			// The slide shows the panel's confirm button, which completes it; it hands on to the popup.

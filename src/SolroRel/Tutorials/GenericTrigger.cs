@@ -36,6 +36,11 @@ namespace SolroRel.Tutorials
             }
         }
 
+        protected virtual void OnDestroy()
+        {
+            Deactivate();
+        }
+
         protected void Trigger()
         {
             Debug.Log($"<color=magenta>Tutorial Trigger! {name}</color>");
