@@ -326,5 +326,28 @@ namespace Game.Tests
 			Device.Release("MousePrimary");
 			Engine.Step();
 		}
+
+		[Fact]
+		public void APersonConfirmsTheFormationWithTheScenesButton()
+		{
+			Scene.Load(true);
+			Engine.RunFor(1f);
+			GameObject confirm = Find("Confirm Formation Button");
+
+			Device.Click(confirm);
+			Device.PointAt(null);
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.SetupPhase, 30f));
+			Assert.False(confirm.activeSelf);
+		}
+
+		[Fact]
+		public void TheCameraStartsWithinItsZoomRange()
+		{
+			Scene.Load(true);
+			Engine.RunFor(1f);
+			Assert.Equal(25f, Camera.main.fieldOfView, 3);
+			Scroll(-1f);
+			Assert.Equal(27.5f, Camera.main.fieldOfView, 3);
+		}
 	}
 }

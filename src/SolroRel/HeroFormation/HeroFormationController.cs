@@ -13,6 +13,10 @@ namespace SolroRel.HeroFormation
 	/// </summary>
 	public class HeroFormationController : MonoBehaviour
 	{
+		[SerializeField]
+		private GameObject _confirmButton;
+
+		private HeroFormationSetup _heroFormationSetup;
 		private readonly List<GridPoint> _tokenPositions = new List<GridPoint>();
 		private ISquareScript _mouseOverSquare;
 		private UnitScript _draggedUnit;
@@ -24,8 +28,10 @@ namespace SolroRel.HeroFormation
 
 		public void Setup(HeroFormationSetup heroFormationSetup, GridPoint[] tokenPositions)
 		{
+			_heroFormationSetup = heroFormationSetup;
 			_tokenPositions.Clear();
 			_tokenPositions.AddRange(tokenPositions);
+			_confirmButton.SetActive(true);
 		}
 
 		public void End()
@@ -35,6 +41,15 @@ namespace SolroRel.HeroFormation
 
 			_tokenPositions.Clear();
 			_mouseOverSquare = null;
+			_confirmButton.SetActive(false);
+		}
+
+		/// <summary>
+		/// The scene's confirm button, shown while the formation is set up.
+		/// </summary>
+		public void ConfirmFormation()
+		{
+			_heroFormationSetup.ConfirmHeroFormation();
 		}
 
 		/// <summary>
