@@ -381,6 +381,14 @@ namespace SolroRel
 		}
 
 		/// <summary>
+		/// The action wheel that holding the context button opens keeps all other input, not the button's release.
+		/// </summary>
+		public void GamepadPrimaryContextMenuReleased()
+		{
+			ToGameState(state => state.GamepadPrimaryContextMenuReleased());
+		}
+
+		/// <summary>
 		/// 0 degrees is North, turning clockwise in 45 degree steps.
 		/// </summary>
 		static NavDir GetNavDir(Vector2 axisInput)

@@ -341,6 +341,49 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ByGamepadTheHeldContextButtonShowsTheWheelWhoseActionTheStickPointsAtAndConfirmChooses()
+		{
+			StartActivationPhase();
+			Tap("CycleNext");
+			Tap("OpenUnitActionWheel");
+			Tap("Escape");
+			Assert.Equal(InputCategory.Battle, InputController.CurrentInputCategory);
+
+			// Move at the top, the abilities clockwise, End Turn on the left.
+			Tap("GamepadCycleNext");
+			Tap("GamepadCycleNext");
+			UnitScript hero = ActivationController.Instance.ActiveUnit;
+			Device.Press("PrimaryContextMenu");
+			Engine.Step();
+			Assert.Equal(InputCategory.Menu, InputController.CurrentInputCategory);
+			Device.Release("PrimaryContextMenu");
+			Engine.Step();
+			Assert.Equal(InputCategory.Battle, InputController.CurrentInputCategory);
+			Assert.Same(hero, ActivationController.Instance.ActiveUnit);
+
+			WheelAction("PrimaryNavX", 1f);
+			Assert.True(ActionController.ActiveUnitIsAiming);
+			WheelAction("PrimaryNavY", 1f);
+			Assert.False(ActionController.ActiveUnitIsAiming);
+
+			GridPoint start = hero.GridPoint;
+			Device.SetAxis("PrimaryNavY", 1f);
+			Engine.RunFor(0.33f);
+			Device.SetAxis("PrimaryNavY", 0f);
+			Tap("GamepadConfirm");
+			Engine.RunFor(1f);
+			Assert.Equal(new GridPoint(start.x, start.y + 2), hero.GridPoint);
+
+			Device.Press("PrimaryContextMenu");
+			Engine.Step();
+			Assert.False(Find("Move").GetComponent<UnityEngine.UI.Button>().interactable);
+			Device.Release("PrimaryContextMenu");
+			Engine.Step();
+			WheelAction("PrimaryNavX", -1f);
+			Assert.False(hero.HasActionsLeft);
+		}
+
+		[Fact]
 		public void TheCameraStartsWithinItsZoomRange()
 		{
 			Scene.Load(true);
@@ -348,6 +391,18 @@ namespace Game.Tests
 			Assert.Equal(25f, Camera.main.fieldOfView, 3);
 			Scroll(-1f);
 			Assert.Equal(27.5f, Camera.main.fieldOfView, 3);
+		}
+
+		/// <summary>Holds the context button, points the stick and confirms the wheel's action.</summary>
+		private static void WheelAction(string axis, float value)
+		{
+			Device.Press("PrimaryContextMenu");
+			Device.SetAxis(axis, value);
+			Engine.Step();
+			Device.SetAxis(axis, 0f);
+			Tap("GamepadConfirm");
+			Device.Release("PrimaryContextMenu");
+			Engine.Step();
 		}
 	}
 }

@@ -8,6 +8,7 @@ using SolroRel.LineOfSightSystem;
 using SolroRel.Pathfinding;
 using SolroRel.TurnOrderSystem;
 using SolroRel.Units;
+using SolroRel.Units.UnitActions;
 using SolroRel.Zones;
 
 namespace SolroRel.GameStates
@@ -603,6 +604,30 @@ namespace SolroRel.GameStates
 		public void GamepadCancelButtonPressed()
 		{
 			Cancel();
+		}
+
+		/// <summary>
+		/// The action wheel's choice: aim an ability from the unit's square, go back from aiming to moving,
+		/// or end the activation by skipping the steps left.
+		/// </summary>
+		public void UnitActionSelected(UnitAction unitAction)
+		{
+			UnitScript unit = _activeUnit;
+			switch (unitAction.ActionType) {
+			case UnitActionType.AbilityAction:
+				AimActionCommand(((UnitAbilityAction)unitAction).Ability.GetFirst(), unit ? unit.CurrentSquare : null);
+				break;
+			case UnitActionType.Move:
+				if (Aiming && _sequenceComponent == null) {
+					ClearAim();
+					MoveToSquareCommand(_mouseOverSquare, null);
+				}
+				break;
+			case UnitActionType.EndTurn:
+				SkipMoveCommand(unit);
+				SkipActionCommand(unit);
+				break;
+			}
 		}
 
 		private void ConfirmHoveredSquare()

@@ -34,7 +34,7 @@ namespace SolroRel.InputLayer
 		public override void GamepadSecondaryNav(int playerIndex, Vector2 axisInput) { inputController.SendToCamera(camera => camera.GamepadCameraMove(axisInput)); }
 		public override void GamepadTertiaryNav(int playerIndex, Vector2 axisInput) { inputController.SendToCamera(camera => camera.GamepadCameraRotate(axisInput)); }
 		public override void GamepadPrimaryContextMenuPressed(int playerIndex) { inputController.SendToGameState(state => state.GamepadPrimaryContextMenuPressed()); }
-		public override void GamepadPrimaryContextMenuReleased(int playerIndex) { inputController.SendToGameState(state => state.GamepadPrimaryContextMenuReleased()); }
+		public override void GamepadPrimaryContextMenuReleased(int playerIndex) { inputController.GamepadPrimaryContextMenuReleased(); }
 		public override void GamepadSecondaryContextMenuPressed(int playerIndex) { inputController.SendToGameState(state => state.GamepadSecondaryContextMenuPressed()); }
 		public override void GamepadSecondaryContextMenuReleased(int playerIndex) { inputController.SendToGameState(state => state.GamepadSecondaryContextMenuReleased()); }
 		public override void GamepadZoomToggle(int playerIndex) { inputController.SendToCamera(camera => camera.GamepadZoomToggle()); }

@@ -117,7 +117,7 @@ namespace SolroRel.UI
 		}
 
 		/// <summary>
-		/// Lists the active unit's cast abilities; choosing one aims it from the unit's square.
+		/// Lists moving, the active unit's cast abilities and ending its activation.
 		/// </summary>
 		public void ShowActionWheelForUnit(ActivationController activationController)
 		{
@@ -129,13 +129,13 @@ namespace SolroRel.UI
 
 			CloseMenu(GameSceneMenuID.UnitActionWheel);
 
-			List<UnitAction> unitActions = unit.GetAbilities(AbilityTriggerType.OnCast)
-				.Select(ability => (UnitAction)new UnitAbilityAction(new ActionCost(false, true), ability))
-				.ToList();
+			List<UnitAction> unitActions = new List<UnitAction> { new UnitStepAction(UnitActionType.Move, "Move", new ActionCost(true, false)) };
+			unitActions.AddRange(unit.GetAbilities(AbilityTriggerType.OnCast)
+				.Select(ability => (UnitAction)new UnitAbilityAction(new ActionCost(false, true), ability)));
+			unitActions.Add(new UnitStepAction(UnitActionType.EndTurn, "End Turn", new ActionCost(false, false)));
 
 			UnitActionWheel actionWheel = (UnitActionWheel)CreateMenu(GameSceneMenuID.UnitActionWheel);
-			actionWheel.Setup(unit, unitActions, unitAction =>
-				activationController.AimActionCommand(((UnitAbilityAction)unitAction).Ability.GetFirst(), unit.CurrentSquare));
+			actionWheel.Setup(unit, unitActions, activationController.UnitActionSelected);
 			actionWheel.Show();
 		}
 

@@ -13,11 +13,15 @@ using SolroRel.Units.UnitActions;
 namespace SolroRel.UI.Menus
 {
 	/// <summary>
-	/// One button per unit action, usable only when the unit meets the action's requirements.
+	/// One button per unit action, usable only when the unit meets the action's requirements, set
+	/// around a circle from the top, clockwise; the gamepad stick points at one and confirm chooses it.
 	/// Choosing an action or releasing the secondary button closes the wheel.
 	/// </summary>
 	public class UnitActionWheel : MenuScript
 	{
+		private const float ButtonRadius = 120f;
+		private const float SelectedScale = 1.2f;
+
 		[SerializeField, Header("Action Buttons")]
 		private Button _actionButtonPrefab;
 		[SerializeField]
@@ -27,6 +31,8 @@ namespace SolroRel.UI.Menus
 		private AnimationCurve _curve;
 
 		private UnitActionSelected _unitActionSelected;
+		private readonly List<Button> _buttons = new List<Button>();
+		private Button _selectedButton;
 
 		public override GameSceneMenuID MenuID { get { return GameSceneMenuID.UnitActionWheel; } }
 
@@ -38,6 +44,9 @@ namespace SolroRel.UI.Menus
 			{
 				Button button = Instantiate(_actionButtonPrefab);
 				button.transform.SetParent(_buttonContainer, false);
+				float angle = _buttons.Count * 2f * Mathf.PI / unitActions.Count;
+				((RectTransform)button.transform).anchoredPosition = new Vector2(Mathf.Sin(angle), Mathf.Cos(angle)) * ButtonRadius;
+				_buttons.Add(button);
 				button.name = unitAction.Name;
 				button.GetComponentInChildren<TextMeshProUGUI>().text = unitAction.Name;
 				button.interactable = unitAction.UnitMeetsAllRequirements(unit);
@@ -49,6 +58,34 @@ namespace SolroRel.UI.Menus
 		{
 			_unitActionSelected(unitAction);
 
+			GameSceneMenuController.CloseMenu(this);
+		}
+
+		public override void Navigation(NavDir navDir, Vector2 axisInput)
+		{
+			if (navDir >= NavDir.Center || _buttons.Count == 0)
+			{
+				return;
+			}
+
+			if (_selectedButton)
+			{
+				_selectedButton.transform.localScale = Vector3.one;
+			}
+			_selectedButton = _buttons[Mathf.RoundToInt((int)navDir * _buttons.Count / 8f) % _buttons.Count];
+			_selectedButton.transform.localScale = Vector3.one * SelectedScale;
+		}
+
+		public override void GamepadConfirm()
+		{
+			if (_selectedButton && _selectedButton.interactable)
+			{
+				_selectedButton.onClick.Invoke();
+			}
+		}
+
+		public override void KeyboardEscape()
+		{
 			GameSceneMenuController.CloseMenu(this);
 		}
 

@@ -20,6 +20,12 @@ namespace SolroRel.Units.UnitActions {
 			}
 		}
 
+		public UnitActionType ActionType {
+			get {
+				return actionType;
+			}
+		}
+
 		/// <summary>
 		/// Only unit scripts keep track of their move and action, so any other unit fails.
 		/// </summary>
