@@ -174,6 +174,9 @@ namespace SolroRel
 			UpdateMouseOverSquare(squareScript, point);
 		}
 
+		/// <summary>
+		/// A cursor already on the point hands its square on again, to whoever has just taken the input.
+		/// </summary>
 		public static void MoveCursorToPoint(GridPoint point)
 		{
 			if (_instance == null)
@@ -181,7 +184,15 @@ namespace SolroRel
 				return;
 			}
 			_instance._cursorPosition = new Vector3(point.x, 0f, point.y);
-			_instance.UpdateMouseOverSquare(DungeonController.GetSquareScript(point), point);
+			ISquareScript squareScript = DungeonController.GetSquareScript(point);
+			if (squareScript == _instance._mouseOverSquare)
+			{
+				_instance.SendMouseOverSquare();
+			}
+			else
+			{
+				_instance.UpdateMouseOverSquare(squareScript, point);
+			}
 		}
 
 		public static void ShowMouseIndicator()
@@ -351,9 +362,13 @@ namespace SolroRel
 
 		#region Gamepad
 
+		/// <summary>
+		/// The press that takes an item from the backpack is not also the item's first confirm.
+		/// </summary>
 		public void GamepadConfirm()
 		{
-			if (PassMenuAndTutorial(menu => menu.GamepadConfirm(), null))
+			bool usingConsumable = ConsumableActionController.Active;
+			if (PassMenuAndTutorial(menu => menu.GamepadConfirm(), null) && usingConsumable == ConsumableActionController.Active)
 			{
 				Send(consumable => consumable.GamepadConfirm(), state => state.GamepadConfirmButtonPressed());
 			}

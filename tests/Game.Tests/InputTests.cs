@@ -2,9 +2,11 @@ using System.Linq;
 using Host;
 using SolroRel;
 using SolroRel.CameraSystem;
+using SolroRel.ConsumableActions;
 using SolroRel.GameStates;
 using SolroRel.InputLayer.RawInput;
 using SolroRel.TurnOrderSystem;
+using SolroRel.UI.Menus;
 using SolroRel.Units;
 using UnityEngine;
 using Xunit;
@@ -381,6 +383,29 @@ namespace Game.Tests
 			Engine.Step();
 			WheelAction("PrimaryNavX", -1f);
 			Assert.False(hero.HasActionsLeft);
+		}
+
+		[Fact]
+		public void ByGamepadTheStickStepsAlongTheBackpackAndConfirmTakesAnItemThenGivesIt()
+		{
+			StartActivationPhase();
+			Tap("GamepadCycleNext");
+			Tap("GamepadCycleNext");
+			RuntimeConsumableData item = BackpackMenu.Consumables[1];
+
+			Device.Press("SecondaryContextMenu");
+			Device.SetAxis("PrimaryNavX", 1f);
+			Engine.Step();
+			Device.SetAxis("PrimaryNavX", 0f);
+			Tap("GamepadConfirm");
+			Assert.True(ConsumableActionController.Active);
+			Assert.Equal(1, item.Quantity);
+			Tap("GamepadConfirm");
+			Device.Release("SecondaryContextMenu");
+			Engine.RunFor(1f);
+			Assert.Equal(0, item.Quantity);
+			Assert.False(ConsumableActionController.Active);
+			Assert.False(BackpackMenu.IsOpen);
 		}
 
 		[Fact]

@@ -10,11 +10,16 @@ namespace Underbite.Animation
 {
 	/// <summary>
 	/// The backpack's item menu: one item per consumable stack. Pressing an item locks it and
-	/// starts a ConsumableActionController, which the input layer hands the input to.
+	/// starts a ConsumableActionController, which the input layer hands the input to. By gamepad
+	/// the stick steps along the items and confirm presses the highlighted one.
 	/// </summary>
 	public class ConsumablesMenu : MenuScript
 	{
 		private const float ItemSpacing = 90f;
+		/// <summary>
+		/// Seconds between steps while the stick is held.
+		/// </summary>
+		private const float NavigationRepeatDelay = 0.3f;
 
 		[SerializeField, Header("Consumables Menu")]
 		private ConsumableMenuItem _menuItemPrefab;
@@ -28,6 +33,8 @@ namespace Underbite.Animation
 		private readonly List<ConsumableMenuItem> _menuItems = new List<ConsumableMenuItem>();
 		private ConsumableMenuItem _lockedItem;
 		private bool _itemsInteractable;
+		private int _highlightedIndex;
+		private float _nextNavigationTime;
 
 		public override GameSceneMenuID MenuID { get { return GameSceneMenuID.ConsumableItems; } }
 
@@ -70,6 +77,13 @@ namespace Underbite.Animation
 			SetItemsInteractable(BackpackMenu.Instance.CanUseConsumableItem);
 		}
 
+		private void HighlightItem(int index)
+		{
+			_menuItems[_highlightedIndex].SetMouseOver(false);
+			_highlightedIndex = index;
+			_menuItems[_highlightedIndex].SetMouseOver(true);
+		}
+
 		private void SetItemsInteractable(bool interactable)
 		{
 			_itemsInteractable = interactable;
@@ -97,6 +111,10 @@ namespace Underbite.Animation
 			}
 
 			SetItemsInteractable(BackpackMenu.Instance.CanUseConsumableItem);
+			if (InputController.GamepadCursorMode && _menuItems.Count > 0)
+			{
+				HighlightItem(0);
+			}
 
 			_canvasGroup.alpha = 0f;
 			Animate.Alpha(_canvasGroup, 1f, 0.2f);
@@ -106,6 +124,26 @@ namespace Underbite.Animation
 		{
 			active = false;
 			Animate.Alpha(_canvasGroup, 0f, 0.2f);
+		}
+
+		public override void Navigation(NavDir navDir, Vector2 axisInput)
+		{
+			int step = navDir > NavDir.North && navDir < NavDir.South ? 1 : navDir > NavDir.South && navDir < NavDir.Center ? -1 : 0;
+			if (step == 0 || ItemIsLocked || _menuItems.Count == 0 || Time.time < _nextNavigationTime)
+			{
+				return;
+			}
+
+			_nextNavigationTime = Time.time + NavigationRepeatDelay;
+			HighlightItem(Mathf.Clamp(_highlightedIndex + step, 0, _menuItems.Count - 1));
+		}
+
+		public override void GamepadConfirm()
+		{
+			if (!ItemIsLocked && _menuItems.Count > 0 && BackpackMenu.Instance.CanUseConsumableItem && _menuItems[_highlightedIndex].ConsumableData.Quantity > 0)
+			{
+				LockItem(_menuItems[_highlightedIndex]);
+			}
 		}
 
 		public override void SetToNonInteractable()
