@@ -8,6 +8,7 @@ namespace SolroRel
 	using SolroRel.InputLayer.RawInput;
 	using SolroRel.Tutorials;
 	using SolroRel.UI;
+	using SolroRel.Units;
 	using Underbite.Animation;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
@@ -37,6 +38,12 @@ namespace SolroRel
 		InputMode _currentMode;
 		ISquareScript _mouseOverSquare;
 		GridPoint _mouseOverPoint;
+		CombatObject _mouseOverUnit;
+		/// <summary>
+		/// The square the mouse was on when the gamepad took over, where it is again when it comes back.
+		/// </summary>
+		ISquareScript _mouseSquare;
+		GridPoint _mousePoint;
 		bool _showMouseIndicator = true;
 		Vector3 _cursorPosition;
 
@@ -108,6 +115,8 @@ namespace SolroRel
 			{
 				return;
 			}
+			_mouseSquare = _mouseOverSquare;
+			_mousePoint = _mouseOverPoint;
 			SwitchMode(_gamepadMode);
 			if (_mouseOverSquare != null)
 			{
@@ -120,6 +129,8 @@ namespace SolroRel
 			if (_currentMode != _mouseAndKeyboardMode)
 			{
 				SwitchMode(_mouseAndKeyboardMode);
+				UpdateMouseOverSquare(_mouseSquare, _mousePoint);
+				_currentMode.MouseMoved(Input.mousePosition);
 			}
 		}
 
@@ -142,8 +153,26 @@ namespace SolroRel
 			}
 			_mouseOverSquare = squareScript;
 			_mouseOverPoint = mousePoint;
+			UpdateMouseOverUnit(squareScript != null ? squareScript.OccupyingObject as CombatObject : null);
 			UpdateMouseIndicator();
 			SendMouseOverSquare();
+		}
+
+		void UpdateMouseOverUnit(CombatObject unit)
+		{
+			if (unit == _mouseOverUnit)
+			{
+				return;
+			}
+			if (_mouseOverUnit)
+			{
+				_mouseOverUnit.SetMouseOver(false);
+			}
+			_mouseOverUnit = unit;
+			if (unit)
+			{
+				unit.SetMouseOver(true);
+			}
 		}
 
 		void SendMouseOverSquare()

@@ -409,6 +409,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AClickAfterGamepadPlayActsWhereTheMouseIsAndThePointerHoversTheUnitUnderIt()
+		{
+			StartActivationPhase();
+			UnitScript mage = Hero("Mage");
+			PointAt(4, 1);
+			Assert.True(mage.MouseOver);
+			Tap("MousePrimary");
+			PointAt(3, 2);
+			Assert.False(mage.MouseOver);
+
+			Tap("GamepadCancel");
+			Device.SetAxis("PrimaryNavX", 1f);
+			Engine.RunFor(0.33f);
+			Device.SetAxis("PrimaryNavX", 0f);
+			Tap("MousePrimary");
+			Engine.RunFor(1f);
+			Assert.Equal(new GridPoint(3, 2), mage.GridPoint);
+		}
+
+		[Fact]
 		public void TheCameraStartsWithinItsZoomRange()
 		{
 			Scene.Load(true);
