@@ -8,6 +8,7 @@ namespace SolroRel
 	using SolroRel.InputLayer.RawInput;
 	using SolroRel.Tutorials;
 	using SolroRel.UI;
+	using SolroRel.Units;
 	using Underbite.Animation;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
@@ -37,6 +38,12 @@ namespace SolroRel
 		InputMode _currentMode;
 		ISquareScript _mouseOverSquare;
 		GridPoint _mouseOverPoint;
+		CombatObject _mouseOverUnit;
+		/// <summary>
+		/// The square the mouse was on when the gamepad took over, where it is again when it comes back.
+		/// </summary>
+		ISquareScript _mouseSquare;
+		GridPoint _mousePoint;
 		bool _showMouseIndicator = true;
 		Vector3 _cursorPosition;
 
@@ -108,6 +115,8 @@ namespace SolroRel
 			{
 				return;
 			}
+			_mouseSquare = _mouseOverSquare;
+			_mousePoint = _mouseOverPoint;
 			SwitchMode(_gamepadMode);
 			if (_mouseOverSquare != null)
 			{
@@ -120,6 +129,8 @@ namespace SolroRel
 			if (_currentMode != _mouseAndKeyboardMode)
 			{
 				SwitchMode(_mouseAndKeyboardMode);
+				UpdateMouseOverSquare(_mouseSquare, _mousePoint);
+				_currentMode.MouseMoved(Input.mousePosition);
 			}
 		}
 
@@ -142,8 +153,26 @@ namespace SolroRel
 			}
 			_mouseOverSquare = squareScript;
 			_mouseOverPoint = mousePoint;
+			UpdateMouseOverUnit(squareScript != null ? squareScript.OccupyingObject as CombatObject : null);
 			UpdateMouseIndicator();
 			SendMouseOverSquare();
+		}
+
+		void UpdateMouseOverUnit(CombatObject unit)
+		{
+			if (unit == _mouseOverUnit)
+			{
+				return;
+			}
+			if (_mouseOverUnit)
+			{
+				_mouseOverUnit.SetMouseOver(false);
+			}
+			_mouseOverUnit = unit;
+			if (unit)
+			{
+				unit.SetMouseOver(true);
+			}
 		}
 
 		void SendMouseOverSquare()
@@ -174,6 +203,9 @@ namespace SolroRel
 			UpdateMouseOverSquare(squareScript, point);
 		}
 
+		/// <summary>
+		/// A cursor already on the point hands its square on again, to whoever has just taken the input.
+		/// </summary>
 		public static void MoveCursorToPoint(GridPoint point)
 		{
 			if (_instance == null)
@@ -181,7 +213,15 @@ namespace SolroRel
 				return;
 			}
 			_instance._cursorPosition = new Vector3(point.x, 0f, point.y);
-			_instance.UpdateMouseOverSquare(DungeonController.GetSquareScript(point), point);
+			ISquareScript squareScript = DungeonController.GetSquareScript(point);
+			if (squareScript == _instance._mouseOverSquare)
+			{
+				_instance.SendMouseOverSquare();
+			}
+			else
+			{
+				_instance.UpdateMouseOverSquare(squareScript, point);
+			}
 		}
 
 		public static void ShowMouseIndicator()
@@ -351,9 +391,13 @@ namespace SolroRel
 
 		#region Gamepad
 
+		/// <summary>
+		/// The press that takes an item from the backpack is not also the item's first confirm.
+		/// </summary>
 		public void GamepadConfirm()
 		{
-			if (PassMenuAndTutorial(menu => menu.GamepadConfirm(), null))
+			bool usingConsumable = ConsumableActionController.Active;
+			if (PassMenuAndTutorial(menu => menu.GamepadConfirm(), null) && usingConsumable == ConsumableActionController.Active)
 			{
 				Send(consumable => consumable.GamepadConfirm(), state => state.GamepadConfirmButtonPressed());
 			}
@@ -378,6 +422,14 @@ namespace SolroRel
 			{
 				ToGameState(state => state.GamepadPrimaryNav(axisInput, navDir));
 			}
+		}
+
+		/// <summary>
+		/// The action wheel that holding the context button opens keeps all other input, not the button's release.
+		/// </summary>
+		public void GamepadPrimaryContextMenuReleased()
+		{
+			ToGameState(state => state.GamepadPrimaryContextMenuReleased());
 		}
 
 		/// <summary>

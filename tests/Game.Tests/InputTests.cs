@@ -2,9 +2,11 @@ using System.Linq;
 using Host;
 using SolroRel;
 using SolroRel.CameraSystem;
+using SolroRel.ConsumableActions;
 using SolroRel.GameStates;
 using SolroRel.InputLayer.RawInput;
 using SolroRel.TurnOrderSystem;
+using SolroRel.UI.Menus;
 using SolroRel.Units;
 using UnityEngine;
 using Xunit;
@@ -324,6 +326,127 @@ namespace Game.Tests
 			Engine.Step();
 			PointAt(toX, toY);
 			Device.Release("MousePrimary");
+			Engine.Step();
+		}
+
+		[Fact]
+		public void APersonConfirmsTheFormationWithTheScenesButton()
+		{
+			Scene.Load(true);
+			Engine.RunFor(1f);
+			GameObject confirm = Find("Confirm Formation Button");
+
+			Device.Click(confirm);
+			Device.PointAt(null);
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.SetupPhase, 30f));
+			Assert.False(confirm.activeSelf);
+		}
+
+		[Fact]
+		public void ByGamepadTheHeldContextButtonShowsTheWheelWhoseActionTheStickPointsAtAndConfirmChooses()
+		{
+			StartActivationPhase();
+			Tap("CycleNext");
+			Tap("OpenUnitActionWheel");
+			Tap("Escape");
+			Assert.Equal(InputCategory.Battle, InputController.CurrentInputCategory);
+
+			// Move at the top, the abilities clockwise, End Turn on the left.
+			Tap("GamepadCycleNext");
+			Tap("GamepadCycleNext");
+			UnitScript hero = ActivationController.Instance.ActiveUnit;
+			Device.Press("PrimaryContextMenu");
+			Engine.Step();
+			Assert.Equal(InputCategory.Menu, InputController.CurrentInputCategory);
+			Device.Release("PrimaryContextMenu");
+			Engine.Step();
+			Assert.Equal(InputCategory.Battle, InputController.CurrentInputCategory);
+			Assert.Same(hero, ActivationController.Instance.ActiveUnit);
+
+			WheelAction("PrimaryNavX", 1f);
+			Assert.True(ActionController.ActiveUnitIsAiming);
+			WheelAction("PrimaryNavY", 1f);
+			Assert.False(ActionController.ActiveUnitIsAiming);
+
+			GridPoint start = hero.GridPoint;
+			Device.SetAxis("PrimaryNavY", 1f);
+			Engine.RunFor(0.33f);
+			Device.SetAxis("PrimaryNavY", 0f);
+			Tap("GamepadConfirm");
+			Engine.RunFor(1f);
+			Assert.Equal(new GridPoint(start.x, start.y + 2), hero.GridPoint);
+
+			Device.Press("PrimaryContextMenu");
+			Engine.Step();
+			Assert.False(Find("Move").GetComponent<UnityEngine.UI.Button>().interactable);
+			Device.Release("PrimaryContextMenu");
+			Engine.Step();
+			WheelAction("PrimaryNavX", -1f);
+			Assert.False(hero.HasActionsLeft);
+		}
+
+		[Fact]
+		public void ByGamepadTheStickStepsAlongTheBackpackAndConfirmTakesAnItemThenGivesIt()
+		{
+			StartActivationPhase();
+			Tap("GamepadCycleNext");
+			Tap("GamepadCycleNext");
+			RuntimeConsumableData item = BackpackMenu.Consumables[1];
+
+			Device.Press("SecondaryContextMenu");
+			Device.SetAxis("PrimaryNavX", 1f);
+			Engine.Step();
+			Device.SetAxis("PrimaryNavX", 0f);
+			Tap("GamepadConfirm");
+			Assert.True(ConsumableActionController.Active);
+			Assert.Equal(1, item.Quantity);
+			Tap("GamepadConfirm");
+			Device.Release("SecondaryContextMenu");
+			Engine.RunFor(1f);
+			Assert.Equal(0, item.Quantity);
+			Assert.False(ConsumableActionController.Active);
+			Assert.False(BackpackMenu.IsOpen);
+		}
+
+		[Fact]
+		public void AClickAfterGamepadPlayActsWhereTheMouseIsAndThePointerHoversTheUnitUnderIt()
+		{
+			StartActivationPhase();
+			UnitScript mage = Hero("Mage");
+			PointAt(4, 1);
+			Assert.True(mage.MouseOver);
+			Tap("MousePrimary");
+			PointAt(3, 2);
+			Assert.False(mage.MouseOver);
+
+			Tap("GamepadCancel");
+			Device.SetAxis("PrimaryNavX", 1f);
+			Engine.RunFor(0.33f);
+			Device.SetAxis("PrimaryNavX", 0f);
+			Tap("MousePrimary");
+			Engine.RunFor(1f);
+			Assert.Equal(new GridPoint(3, 2), mage.GridPoint);
+		}
+
+		[Fact]
+		public void TheCameraStartsWithinItsZoomRange()
+		{
+			Scene.Load(true);
+			Engine.RunFor(1f);
+			Assert.Equal(25f, Camera.main.fieldOfView, 3);
+			Scroll(-1f);
+			Assert.Equal(27.5f, Camera.main.fieldOfView, 3);
+		}
+
+		/// <summary>Holds the context button, points the stick and confirms the wheel's action.</summary>
+		private static void WheelAction(string axis, float value)
+		{
+			Device.Press("PrimaryContextMenu");
+			Device.SetAxis(axis, value);
+			Engine.Step();
+			Device.SetAxis(axis, 0f);
+			Tap("GamepadConfirm");
+			Device.Release("PrimaryContextMenu");
 			Engine.Step();
 		}
 	}
