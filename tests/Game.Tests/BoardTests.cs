@@ -101,6 +101,8 @@ namespace Game.Tests
 			Assert.Equal(P(3, 2), consulPath.Last());
 			Assert.DoesNotContain(consulPath, point => point.y == 1 && point.x >= 2 && point.x <= 4);
 			Assert.Equal(new[] { P(3, 0), P(3, 1) }, Path(3, 0, 3, 1, Allegiance.Consul));
+			// Past the goblin on (2,6), by a cheaper way to a square already reached.
+			Assert.Equal(new[] { P(5, 1), P(5, 2), P(5, 3), P(4, 4), P(3, 5), P(3, 6), P(2, 7) }, Path(5, 1, 2, 7, Allegiance.Heroes));
 
 			PathNode from = PathNode.GetPathNode(3, 0);
 			Assert.True(GridZoneController.WalkableForAllegiance(from, PathNode.GetPathNode(3, 1), Allegiance.Heroes));

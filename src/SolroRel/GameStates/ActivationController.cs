@@ -267,24 +267,24 @@ namespace SolroRel.GameStates
 		}
 
 		/// <summary>
-		/// The A* path from the active unit's square towards the target, cut at the first missing link, where
-		/// it would cost more than the unit's movement range (a diagonal step costs 2, as A* weighs it), and
-		/// back to the last square it may stand on. Starts with the unit's own square.
+		/// The A* path from the active unit's square towards the target, none when A* finds no way there (the
+		/// end keeps no parent), cut where it would cost more than the unit's movement range (a diagonal step
+		/// costs 2, as A* weighs it), and back to the last square it may stand on. Starts with the unit's own
+		/// square.
 		/// </summary>
 		private List<ISquareScript> GetPath(ISquareScript target)
 		{
 			List<ISquareScript> path = new List<ISquareScript> { _activeUnit.CurrentSquare };
-			if (!PathNode.GetPathNode(target.X, target.Y)) {
+			PathNode end = PathNode.GetPathNode(target.X, target.Y);
+			if (!end) {
 				return path;
 			}
 
 			List<GridPoint> points = AStar.astar.FindPath(_activeUnit.GridPoint, target.GridPoint, _activeUnit.Allegiance);
 			int cost = 0;
 			for (int i = 1; i < points.Count; i++) {
-				PathNode from = PathNode.GetPathNode(points[i - 1].x, points[i - 1].y);
-				PathNode to = PathNode.GetPathNode(points[i].x, points[i].y);
 				cost += Distance(points[i - 1], points[i]);
-				if (!from || !to || !from.NodeInNeighbors(to) || cost > _activeUnit.MovementRange) {
+				if (end.parent == null || cost > _activeUnit.MovementRange) {
 					break;
 				}
 				path.Add(DungeonController.GetSquareScript(points[i]));

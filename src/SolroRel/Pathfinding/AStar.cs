@@ -161,9 +161,9 @@ namespace SolroRel.Pathfinding {
                     bool isClosed = NodeInList(closed, n);
 
                     if (isOpen && tempG < n.G) {
-                        open.Remove(n);
-                        closed.Add(n);
-                        continue;
+                        n.G = tempG;
+                        n.SetParent(current, i);
+                        n.DoHeuristic(end);
                     }
                     else if (isClosed && tempG < n.G) {
                         continue;

@@ -322,8 +322,8 @@ namespace SolroRel.UnitGroups
         }
 
         /// <summary>
-        /// The AStar path from the unit to the square, or null when the square cannot be reached; AStar hands
-        /// back just the two ends when it finds no way, so every step must be a linked neighbour.
+        /// The AStar path from the unit to the square, or null when AStar finds no way there: it then hands back
+        /// just the two ends and leaves the end without a parent.
         /// </summary>
         private static List<GridPoint> FindPath(UnitScript unit, GridPoint to)
         {
@@ -331,14 +331,7 @@ namespace SolroRel.UnitGroups
                 return new List<GridPoint> {to};
 
             List<GridPoint> path = AStar.astar.FindPath(unit.GridPoint, to, unit.Allegiance);
-            for (int i = 1; i < path.Count; i++)
-            {
-                PathNode node = PathNode.GetPathNode(path[i - 1].x, path[i - 1].y);
-                if (!node.NodeInNeighbors(PathNode.GetPathNode(path[i].x, path[i].y)))
-                    return null;
-            }
-
-            return path;
+            return PathNode.GetPathNode(to.x, to.y).parent != null ? path : null;
         }
 
         /// <summary>
