@@ -37,8 +37,10 @@ namespace SolroRel.InputLayer
             rawInput.OnMousePrimaryReleased += this.MousePrimaryReleased;
             rawInput.OnMouseSecondaryPressed += this.MouseSecondaryPressed;
             rawInput.OnMouseSecondaryReleased += this.MouseSecondaryReleased;
+            rawInput.OnMouseSecondaryDouble += this.MouseSecondaryDouble;
 			rawInput.OnMouseTertiaryPressed += this.MouseTertiaryPressed;
 			rawInput.OnMouseTertiaryReleased += this.MouseTertiaryReleased;
+			rawInput.OnMouseTertiaryDouble += this.MouseTertiaryDouble;
             rawInput.OnKeyboardCycleNext += this.KeyboardPrimaryCycleNext;
             rawInput.OnKeyboardCyclePrev += this.KeyboardPrimaryCyclePrev;
             rawInput.OnKeyboardEscape += this.KeyboardEscape;
@@ -77,8 +79,10 @@ namespace SolroRel.InputLayer
             rawInput.OnMousePrimaryReleased -= this.MousePrimaryReleased;
             rawInput.OnMouseSecondaryPressed -= this.MouseSecondaryPressed;
             rawInput.OnMouseSecondaryReleased -= this.MouseSecondaryReleased;
+            rawInput.OnMouseSecondaryDouble -= this.MouseSecondaryDouble;
             rawInput.OnMouseTertiaryPressed -= this.MouseTertiaryPressed;
             rawInput.OnMouseTertiaryReleased -= this.MouseTertiaryReleased;
+            rawInput.OnMouseTertiaryDouble -= this.MouseTertiaryDouble;
             rawInput.OnKeyboardCycleNext -= this.KeyboardPrimaryCycleNext;
             rawInput.OnKeyboardCyclePrev -= this.KeyboardPrimaryCyclePrev;
             rawInput.OnKeyboardEscape -= this.KeyboardEscape;

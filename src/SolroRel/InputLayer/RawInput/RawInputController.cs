@@ -25,8 +25,10 @@ namespace SolroRel.InputLayer.RawInput
 		public event MousePrimaryReleased OnMousePrimaryReleased;
 		public event MouseSecondaryPressed OnMouseSecondaryPressed;
 		public event MouseSecondaryReleased OnMouseSecondaryReleased;
+		public event MouseSecondaryDouble OnMouseSecondaryDouble;
 		public event MouseTertiaryPressed OnMouseTertiaryPressed;
 		public event MouseTertiaryReleased OnMouseTertiaryReleased;
+		public event MouseTertiaryDouble OnMouseTertiaryDouble;
 		public event KeyboardCycleNext OnKeyboardCycleNext;
 		public event KeyboardCyclePrev OnKeyboardCyclePrev;
 		public event KeyboardEscape OnKeyboardEscape;
@@ -74,8 +76,10 @@ namespace SolroRel.InputLayer.RawInput
 			if (_player.GetButtonDoubleClickDown("MousePrimary") && OnMousePrimaryDouble != null) OnMousePrimaryDouble();
 			if (_player.GetButtonUp("MousePrimary") && OnMousePrimaryReleased != null) OnMousePrimaryReleased();
 			if (_player.GetButtonDown("MouseSecondary") && OnMouseSecondaryPressed != null) OnMouseSecondaryPressed();
+			if (_player.GetButtonDoubleClickDown("MouseSecondary") && OnMouseSecondaryDouble != null) OnMouseSecondaryDouble();
 			if (_player.GetButtonUp("MouseSecondary") && OnMouseSecondaryReleased != null) OnMouseSecondaryReleased();
 			if (_player.GetButtonDown("MouseTertiary") && OnMouseTertiaryPressed != null) OnMouseTertiaryPressed();
+			if (_player.GetButtonDoubleClickDown("MouseTertiary") && OnMouseTertiaryDouble != null) OnMouseTertiaryDouble();
 			if (_player.GetButtonUp("MouseTertiary") && OnMouseTertiaryReleased != null) OnMouseTertiaryReleased();
 
 			if (_player.GetButtonDown("CycleNext") && OnKeyboardCycleNext != null) OnKeyboardCycleNext();
