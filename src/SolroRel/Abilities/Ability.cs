@@ -139,7 +139,7 @@ namespace SolroRel.Abilities
 		}
 
 		/// <summary>
-		/// EmptySpot means no requirement, so the ability can be cast on any face. Any other
+		/// None means no requirement, so the ability can be cast on any face. Any other
 		/// requirement must match the face exactly.
 		/// </summary>
 		public bool IsCastable(ActionDiceFace diceFace)

@@ -25,7 +25,7 @@ namespace SolroRel.Units.UnitActions {
 				return false;
 			}
 
-			// DiceRoll.None means the ability may be cast with any assigned dice; otherwise the
+			// ActionDiceFace.None means the ability may be cast with any assigned dice; otherwise the
 			// unit's assigned dice must match exactly.
 			if (ability.CastingRequirement != ActionDiceFace.None && ability.CastingRequirement != unit.AssignedDice) {
 				return false;
