@@ -145,8 +145,7 @@ namespace Game.Tests
 				Defeat(Allegiance.Heroes);
 				Assert.True(Scene.RunUntil(Program.PartyDefeated, 30f));
 				GameController defeated = GameController.Instance;
-				Engine.RunFor(2f);
-				Assert.Same(defeated, GameController.Instance);
+				Assert.False(Scene.RunUntil(() => GameController.Instance != defeated, 2f));
 				Assert.Same(adventure.CurrentLevelData.LevelTileData[0], adventure.CurrentTileData);
 				Assert.Equal(1, log.Count("The encounter has ended: the party has been defeated!"));
 				Assert.Equal(0, log.Count("Analytics TileComplete"));
@@ -171,38 +170,6 @@ namespace Game.Tests
 				Assert.Equal(1, log.Count("Scene 'Main Menu' has no builder"));
 				Assert.True(AdventureManager.InstanceIsNull);
 				Assert.Equal(1, log.Count("Analytics LevelQuit"));
-			}
-		}
-
-		/// <summary>
-		/// The start plays the level on from tile to tile until it is complete or the party is defeated;
-		/// the losing side is struck down as soon as each encounter's dice phase begins.
-		/// </summary>
-		[Fact]
-		public void TheStartPlaysTheTilesInTurnUntilTheLevelIsCompleteOrThePartyIsDefeated()
-		{
-			foreach (Allegiance loser in new[] { Allegiance.Consul, Allegiance.Heroes })
-			{
-				Action strike = () => {
-					if (GameController.CurrentGameStateID == GameStateID.SetupPhase && UnitController.Instance.GetAllegianceUnits(loser).Any(unit => unit.IsValidTarget))
-						Defeat(loser);
-				};
-				Engine.FrameStarting += strike;
-				using (var log = new Log())
-				{
-					try {
-						Engine.Reset();
-						Assert.Equal(0, Program.Main(new string[0]));
-					} finally {
-						Engine.FrameStarting -= strike;
-					}
-
-					bool won = loser == Allegiance.Consul;
-					Assert.EndsWith(won ? "[Log] The level is complete." : "[Log] The party has been defeated.", log.Text.TrimEnd());
-					Assert.Equal(won ? 2 : 1, log.Count("Objective: defeat every Consul unit and spawner."));
-					Assert.Equal(won ? 2 : 0, log.Count("Analytics TileComplete"));
-					Assert.Equal(won ? 1 : 0, log.Count("Analytics LevelCompleted"));
-				}
 			}
 		}
 

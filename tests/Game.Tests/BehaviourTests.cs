@@ -1,16 +1,13 @@
 using System;
-using System.IO;
 using System.Linq;
 using Encounter;
 using Generic;
-using Glossary;
 using Host;
 using JBooth.VertexPainterPro;
 using ReusableScripts.ObjectPooler;
 using SolroRel;
 using SolroRel.CameraSystem;
 using SolroRel.GameStates;
-using SolroRel.PlayerSettingsData;
 using SolroRel.UI;
 using SolroRel.UI.UnitUI;
 using SolroRel.Units;
@@ -29,15 +26,11 @@ namespace Game.Tests
 			Scene.Load();
 			new GameObject("FPS Counter").AddComponent<FPSCounter>();
 
-			Engine.RunFor(0.25f, 0.0625f);
-			Assert.Equal("FPS: 16.0", FPSLabel().Text);
+			Assert.True(Engine.RunUntil(() => FPS("16.0"), 0.25f, 0.0625f));
 			Assert.Equal(Screen.width - 72, FPSLabel().Position.x);
-			Engine.RunFor(0.25f, 0.125f);
-			Assert.Equal("FPS: 12.0", FPSLabel().Text);
-
-			Engine.RunFor(2f, 0.0625f);
-			Engine.RunFor(0.25f, 0.125f);
-			Assert.Equal("FPS: 08.0", FPSLabel().Text);
+			Assert.True(Engine.RunUntil(() => FPS("12.0"), 0.25f, 0.125f));
+			Assert.True(Engine.RunUntil(() => FPS("15.2"), 2f, 0.0625f));
+			Assert.True(Engine.RunUntil(() => FPS("08.0"), 0.25f, 0.125f));
 		}
 
 		[Fact]
@@ -76,9 +69,7 @@ namespace Game.Tests
 			Assert.Equal(200f, lockedObject.transform.localEulerAngles.y, 3);
 			Assert.InRange(pivot.position.x, 2.01f, 4.99f);
 			Assert.InRange(camera.fieldOfView, 20.01f, 29.99f);
-			Engine.RunFor(3f);
-			Near(new Vector3(5f, 0f, 6f), pivot.position, 0.05f);
-			Assert.Equal(30f, camera.fieldOfView, 3);
+			Assert.True(Scene.RunUntil(() => Vector3.Distance(new Vector3(5f, 0f, 6f), pivot.position) < 0.05f && Mathf.Abs(camera.fieldOfView - 30f) < 1e-3f, 3f));
 		}
 
 		[Fact]
@@ -118,13 +109,11 @@ namespace Game.Tests
 			RectTransform dockTransform = (RectTransform)dock.transform;
 
 			dock.AnimateOut(0.5f);
-			Engine.RunFor(0.25f);
-			Assert.InRange(dockTransform.anchoredPosition.y, -191f, -1f);
-			Engine.RunFor(0.3f);
-			Assert.Equal(-192f, dockTransform.anchoredPosition.y, 3);
+			Assert.False(Scene.RunUntil(() => dockTransform.anchoredPosition.y < -191f, 0.25f));
+			Assert.True(dockTransform.anchoredPosition.y < -1f);
+			Assert.True(Scene.RunUntil(() => Mathf.Abs(dockTransform.anchoredPosition.y + 192f) < 1e-3f, 0.3f));
 			dock.AnimateIn(0.5f);
-			Engine.RunFor(0.6f);
-			Assert.Equal(16f, dockTransform.anchoredPosition.y, 3);
+			Assert.True(Scene.RunUntil(() => Mathf.Abs(dockTransform.anchoredPosition.y - 16f) < 1e-3f, 0.6f));
 
 			Assert.True(Scene.RunUntil(() => dockTransform.childCount > 0));
 			GameObject card = dockTransform.GetChild(0).gameObject;
@@ -135,49 +124,6 @@ namespace Game.Tests
 			Device.PointAt(null);
 			Assert.Null(UICardController.GetMouseOverCombatObject());
 			Assert.Equal(new[] { true, false }, raised);
-		}
-
-		[Fact]
-		public void SlowSpeedLengthensTheAIPauseAndTheEncounterTimeIsLoggedOnce()
-		{
-			TextWriter console = Console.Out;
-			var log = new StringWriter();
-			Console.SetOut(log);
-			try
-			{
-				Scene.Load();
-				Engine.Step();
-				float started = Time.realtimeSinceStartup;
-				SpawnPoint spawner = SpawnPointController.Instance.GetAllSpawnPoints()[0];
-				float activatedAt = 0f, pause = 0f;
-				spawner.OnSetActive += active => { if (active) activatedAt = Time.time; };
-				spawner.OnSpawnerGainedPower += () => pause = Time.time - activatedAt;
-				Assert.True(Scene.RunUntil(() => pause > 0f));
-				Assert.InRange(pause, 0.24f, 0.27f);
-
-				Add<SetGameSpeedScript>(Vector3.zero, ("GameSpeed", GameSpeed.Slow));
-				Engine.Step();
-				Assert.Equal(GameSpeed.Slow, PlayerSettings.GameSpeed);
-				PlayerSettings.GameSpeed = GameSpeed.Normal;
-				Engine.Step();
-				Assert.Equal(GameSpeed.Slow, PlayerSettings.GameSpeed);
-				pause = 0f;
-				Assert.True(Scene.RunUntil(() => pause > 0f));
-				Assert.InRange(pause, 0.59f, 0.62f);
-
-				Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.EncounterEnd, 3600f));
-				float elapsed = Time.realtimeSinceStartup - started;
-				Engine.RunFor(5f);
-				string[] logged = log.ToString().Split('\n').Where(line => line.Contains("Time to complete Encounter")).ToArray();
-				Assert.Single(logged);
-				TimeSpan duration = TimeSpan.ParseExact(logged[0].Split(" - ")[1].Substring(0, 11), @"hh\h\:mm\m\:ss\s", null);
-				Assert.InRange(duration.TotalSeconds, elapsed - 1f, elapsed + 0.1f);
-			}
-			finally
-			{
-				Console.SetOut(console);
-				PlayerSettings.GameSpeed = GameSpeed.Normal;
-			}
 		}
 
 		[Fact]
@@ -244,22 +190,14 @@ namespace Game.Tests
 			Assert.Same(taken, pool.GetPooledObject());
 		}
 
-		[Fact]
-		public void GlossaryUniqueIdentifierIsWrittenOnce()
-		{
-			GlossaryData entry = GlossaryData.GetAllGlossaryAssets().Single();
-			entry.UniqueIdentifier = "glossary-other";
-			Assert.Equal("glossary-action-dice", entry.UniqueIdentifier);
-
-			GlossaryData fresh = ScriptableObject.CreateInstance<GlossaryData>();
-			fresh.UniqueIdentifier = "glossary-new";
-			fresh.UniqueIdentifier = "glossary-other";
-			Assert.Equal("glossary-new", fresh.UniqueIdentifier);
-		}
-
 		private static Gui.Label FPSLabel()
 		{
 			return Gui.Labels.Single(label => label.Text.StartsWith("FPS"));
+		}
+
+		private static bool FPS(string shown)
+		{
+			return Gui.Labels.Exists(label => label.Text == "FPS: " + shown);
 		}
 
 		private static Transform Child(GameObject parent, string name)

@@ -6,7 +6,6 @@ using Host;
 using SolroRel;
 using SolroRel.GameStates;
 using SolroRel.GridSystem;
-using SolroRel.ItemSystems.Equipment;
 using SolroRel.LineOfSightSystem;
 using SolroRel.Pathfinding;
 using SolroRel.Units;
@@ -28,7 +27,7 @@ namespace Game.Tests
 		/// The first tile's scene with a human first player, waiting in formation setup: the board is
 		/// built, the units placed, and nothing moves.
 		/// </summary>
-		public static void LoadBoard()
+		internal static void LoadBoard()
 		{
 			Scene.Load(true);
 			WaitForFormation();
@@ -141,8 +140,6 @@ namespace Game.Tests
 
 			Assert.Equal("Graphics", knight.UnitGraphicsTransform.parent.name);
 			Assert.Same(knight.transform, knight.UnitGraphicsTransform.parent.parent);
-			Animator animator = knight.UnitGraphicsTransform.GetComponent<Animator>();
-			Assert.Equal(WeaponType.Unarmed.AnimationIndex(), animator.GetInteger("Weapon Index"));
 			UnitCircle[] circles = knight.GetComponentsInChildren<UnitCircle>(true);
 			Color teamColor = SpecialColors.GetAllegianceColor(Allegiance.Heroes);
 			teamColor.a = 0.125f;

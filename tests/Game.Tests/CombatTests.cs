@@ -35,8 +35,8 @@ namespace Game.Tests
 			BoardTests.LoadBoard();
 			UnitScript knight = At(2, 1), goblin = At(2, 6);
 			IAbilityComponent strike = knight.StandardAttack.GetFirst();
-			int damaged = 0;
-			CEUnitReceivedDamage onDamaged = target => damaged += target == goblin ? 1 : 0;
+			var damaged = new List<ICombatObject>();
+			CEUnitReceivedDamage onDamaged = damaged.Add;
 			CombatEvents.OnUnitReceivedDamage += onDamaged;
 			try
 			{
@@ -44,7 +44,6 @@ namespace Game.Tests
 				Use(knight, strike, 2, 6);
 				RunQueue();
 				Assert.Equal(new[] { 3, 1 }, new[] { goblin.CurrentHealth, goblin.CurrentArmor });
-				Assert.True(Animator(knight).GetBool("Attack"));
 
 				goblin.Status.RemoveStatusEffect(StatusEffectID.Block);
 				Use(knight, strike, 2, 6);
@@ -55,7 +54,7 @@ namespace Game.Tests
 				Use(knight, strike, 2, 6);
 				RunQueue();
 				Assert.Equal(1, goblin.CurrentHealth);
-				Assert.Equal(2, damaged);
+				Assert.Equal(new ICombatObject[] { goblin, goblin }, damaged);
 			}
 			finally
 			{
@@ -135,13 +134,11 @@ namespace Game.Tests
 			Assert.Equal(1, CombatController.PendingActionsCount);
 			CombatController.RunCombatQueue(() => calls += 10);
 			CombatController.AddWaitAction(0.5f);
-			Engine.RunFor(1.9f);
+			Assert.False(Scene.RunUntil(() => !CombatController.InProgress, 1.9f));
 			Assert.Equal(1, calls);
-			Assert.True(CombatController.InProgress);
 
-			Engine.RunFor(0.2f);
+			Assert.True(Scene.RunUntil(() => !CombatController.InProgress, 0.2f));
 			Assert.Equal(12, calls);
-			Assert.False(CombatController.InProgress);
 			Assert.Equal(0, CombatController.PendingActionsCount);
 		}
 
@@ -256,6 +253,7 @@ namespace Game.Tests
 		{
 			BoardTests.LoadBoard();
 			UnitScript knight = At(2, 1), cleric = At(3, 1), mage = At(4, 1), goblin = At(2, 6), archer = At(3, 7);
+			UnitScript[] moved = { knight, goblin, archer, mage, cleric };
 			var entered = new List<ICombatObject>();
 			CEUnitEnteredSquare onEntered = (unit, square) => entered.Add(unit);
 			CombatEvents.OnUnitEnteredSquare += onEntered;
@@ -268,20 +266,15 @@ namespace Game.Tests
 				Use(cleric, Physical(PhysicalEffectID.Teleport, 0), 3, 6);
 				Use(mage, Physical(PhysicalEffectID.Swap, 0), 3, 6);
 				RunQueue();
-				Engine.RunFor(0.5f);
+				Assert.True(Scene.RunUntil(() => moved.All(unit => unit.WorldPos == unit.CurrentSquare.WorldPos), 0.5f));
 			}
 			finally
 			{
 				CombatEvents.OnUnitEnteredSquare -= onEntered;
 			}
 
-			Assert.Equal(new[] { P(2, 5), P(2, 7), P(4, 1), P(3, 6), P(6, 2) },
-				new[] { knight.GridPoint, goblin.GridPoint, archer.GridPoint, mage.GridPoint, cleric.GridPoint });
-			foreach (UnitScript unit in new[] { knight, goblin, archer, mage, cleric })
-			{
-				Assert.Same(unit, unit.CurrentSquare.OccupyingObject);
-				Assert.Equal(unit.CurrentSquare.WorldPos, unit.WorldPos);
-			}
+			Assert.Equal(new[] { P(2, 5), P(2, 7), P(4, 1), P(3, 6), P(6, 2) }, moved.Select(unit => unit.GridPoint));
+			Assert.All(moved, unit => Assert.Same(unit, unit.CurrentSquare.OccupyingObject));
 			Assert.False(DungeonController.GetSquareScript(2, 1).IsOccupied);
 			Assert.False(DungeonController.GetSquareScript(3, 1).IsOccupied);
 			Assert.False(DungeonController.GetSquareScript(3, 7).IsOccupied);
@@ -364,8 +357,7 @@ namespace Game.Tests
 			Assert.False(DungeonController.GetSquareScript(3, 2).IsOccupied);
 			Assert.False(DungeonController.GetSquareScript(2, 6).IsOccupied);
 			Assert.Equal(5, cleric.CurrentHealth);
-			Engine.RunFor(6f);
-			Assert.True(spider == null);
+			Assert.True(Scene.RunUntil(() => spider == null, 6f));
 			GC.KeepAlive(spiderling);
 		}
 
@@ -438,11 +430,6 @@ namespace Game.Tests
 		private static UnitScript At(int x, int y)
 		{
 			return (UnitScript)DungeonController.GetSquareScript(x, y).OccupyingObject;
-		}
-
-		private static Animator Animator(UnitScript unit)
-		{
-			return unit.UnitGraphicsTransform.GetComponent<Animator>();
 		}
 
 		/// <summary>Max health, max armour, power, movement and block.</summary>

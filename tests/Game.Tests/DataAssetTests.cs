@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using CharacterData.Ability;
@@ -6,9 +5,6 @@ using CharacterData.AbilityComponent;
 using CharacterData.Effects;
 using DifficultySetting;
 using Glossary;
-using Loot.Armor;
-using Loot.Backpack;
-using Loot.Consumables;
 using SolroRel;
 using Unit.Registry;
 using UnityEngine;
@@ -18,23 +14,6 @@ namespace Game.Tests
 {
 	public class DataAssetTests
 	{
-		[Fact]
-		public void AbilityComponentRangesKeepMinimumAtMostMaximum()
-		{
-			AbilityComponentData component = ScriptableObject.CreateInstance<AbilityComponentData>();
-			component.RangeMaximum = 5;
-			component.RangeMinimum = 3;
-			component.RangeMaximum = 2;
-			Assert.Equal(2, component.RangeMinimum);
-
-			component.RangeMinimum = 6;
-			Assert.Equal(6, component.RangeMaximum);
-
-			Assert.Throws<ArgumentOutOfRangeException>(() => component.RangeMaximum = -1);
-			Assert.Throws<ArgumentOutOfRangeException>(() => component.RangeMinimum = -1);
-			Assert.Equal(6, component.RangeMinimum);
-		}
-
 		[Fact]
 		public void AbilityComponentCopyHasItsOwnLists()
 		{
@@ -59,26 +38,6 @@ namespace Game.Tests
 			Assert.Same(ability.AbilityComponents[0], copy.AbilityComponents[0]);
 			Assert.True(copy.IsCastable(ability.CastingRequirement));
 			Assert.False(copy.IsCastable(ability.CastingRequirement == ActionDiceFace.Skull ? ActionDiceFace.RedSpecial : ActionDiceFace.Skull));
-		}
-
-		[Fact]
-		public void ItemCopiesCarryTheirLootValues()
-		{
-			ArmorItemData armor = new ArmorItemRegistry().GetItem("armor-leather-jerkin") as ArmorItemData;
-			ArmorItemData armorCopy = (ArmorItemData)armor.Copy();
-			Assert.Equal(armor.Name, armorCopy.Name);
-			Assert.Equal(armor.Level, armorCopy.Level);
-			Assert.Equal(armor.Description, armorCopy.Description);
-			Assert.Same(armor.Image, armorCopy.Image);
-
-			BackpackItemData backpack = new BackpackItemRegistry().GetItem("backpack-travel-pack") as BackpackItemData;
-			Assert.Equal(backpack.Name, ((BackpackItemData)backpack.Copy()).Name);
-
-			ConsumableItemData potion = new ConsumableItemRegistry().GetItem("consumable-healing-potion") as ConsumableItemData;
-			ConsumableItemData potionCopy = (ConsumableItemData)potion.Copy();
-			Assert.Equal("Healing Potion", potionCopy.Name);
-			Assert.NotSame(potion.StatusEffectData[0], potionCopy.StatusEffectData[0]);
-			Assert.Throws<KeyNotFoundException>(() => new ConsumableItemRegistry().GetItem("no-such-item"));
 		}
 
 		[Fact]

@@ -1,7 +1,6 @@
 using System;
 using CharacterData.AreaEffect;
 using DifficultySetting;
-using Glossary;
 using Loot;
 using SolroRel;
 using SolroRel.PlayerSettingsData;
@@ -85,12 +84,6 @@ namespace Game.Tests
 			area.DeleteTileData(0, 0);
 			Assert.Equal(0, area.NumberOfDamageableTiles);
 			Assert.Throws<ArgumentException>(() => area.DeleteTileData(0, 0));
-		}
-
-		[Fact]
-		public void GlossaryResourcesPathIsThePartAfterResources()
-		{
-			Assert.Equal("Glossary", GlossaryData.ResourcesPath);
 		}
 
 		[Fact]

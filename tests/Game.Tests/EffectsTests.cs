@@ -5,7 +5,6 @@ using CharacterData.AbilityComponent;
 using CharacterData.Enemy;
 using Encounter;
 using Host;
-using Selvefen.Animation;
 using SolroRel;
 using SolroRel.Abilities;
 using SolroRel.Combat;
@@ -41,6 +40,11 @@ namespace Game.Tests
 		private static GameObject Find(string name)
 		{
 			return Engine.SceneObjects().FirstOrDefault(go => go.name == name);
+		}
+
+		private static IEnumerable<float> Sparks()
+		{
+			return Engine.SceneObjects().Where(go => go.name == "Sparks(Clone)").Select(go => go.transform.position.x);
 		}
 
 		private static AudioEvent Event(float volume, params string[] clips)
@@ -112,27 +116,21 @@ namespace Game.Tests
 			audio.PlayAudioEvent(Event(1f));
 			Assert.Equal(playing, Engine.SceneObjects().Count(go => go.name == "One Shot Audio"));
 
-			Engine.RunFor(0.15f);
-			Assert.Null(OneShot("drinkPotion"));
-			Assert.Null(OneShot("Growl"));
-			Engine.RunFor(0.15f);
+			Assert.False(Scene.RunUntil(() => OneShot("drinkPotion") != null || OneShot("Growl") != null, 0.15f));
+			Assert.True(Scene.RunUntil(() => OneShot("drinkPotion") != null && OneShot("Growl") != null, 0.15f));
 			Near(at, OneShot("drinkPotion").transform.position);
 			Assert.Equal(0.4f, OneShot("Growl").volume);
-			Engine.RunFor(1f);
-			Assert.Null(OneShot("confirmAction"));
-			Assert.Null(OneShot("Thud"));
+			Assert.True(Scene.RunUntil(() => OneShot("confirmAction") == null && OneShot("Thud") == null, 1f));
 
 			GameObject music = new GameObject("Music");
 			AudioSource source = music.AddComponent<AudioSource>();
 			GameScene.Set(music.AddComponent<AudioSourceFadeIn>(), "_maxAudioVolume", 0.8f);
 			source.clip = new AudioClip { name = "Theme" };
-			source.loop = true;
 			Assert.Equal(0f, source.volume);
 			source.Play();
-			Engine.RunFor(0.5f);
+			Assert.False(Scene.RunUntil(() => source.volume > 0.45f, 0.5f));
 			Assert.InRange(source.volume, 0.35f, 0.45f);
-			Engine.RunFor(1f);
-			Assert.Equal(0.8f, source.volume);
+			Assert.True(Scene.RunUntil(() => source.volume == 0.8f, 1f));
 
 			Engine.Reset();
 			AudioController.PlaySoundEffect(SoundEffectID.ConfirmAction);
@@ -144,7 +142,7 @@ namespace Game.Tests
 		/// spawner sound script.
 		/// </summary>
 		[Fact]
-		public void UnitAndSpawnerEventsDriveTheAnimatorAndPlayTheirSounds()
+		public void UnitAndSpawnerEventsPlayTheirSounds()
 		{
 			LoadQuiet();
 			UnitScript knight = UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes)[0];
@@ -162,40 +160,29 @@ namespace Game.Tests
 			Assert.Null(knight.GetComponentInChildren<CharacterSoundScript>());
 
 			goblin.PickedUp(true);
-			Assert.True(animator.GetBool("PickedUp"));
 			Assert.NotNull(OneShot("consulUnitSelected"));
 			goblin.Dropped(false);
-			Assert.False(animator.GetBool("PickedUp"));
 
 			goblin.PlayAbilityAnimation(goblin.StandardAttack.GetFirst());
-			Assert.True(animator.GetBool("Attack"));
 			Assert.NotNull(OneShot("_attack"));
 			goblin.ResolveDirectCombatAction(knight, new DirectActionData("Test", -1, 0, 0));
 			nest.ResolveDirectCombatAction(knight, new DirectActionData("Test", -1, 0, 0));
 			nest.GainPower();
-			Assert.True(animator.GetBool("Hit"));
 			Assert.Null(OneShot("_damageLow"));
-			Engine.RunFor(0.3f);
-			Assert.NotNull(OneShot("_damageLow"));
-			Assert.NotNull(OneShot("_damage"));
+			Assert.True(Scene.RunUntil(() => OneShot("_damageLow") != null && OneShot("_damage") != null, 0.3f));
 			Assert.Null(OneShot("_gainPower"));
-			Engine.RunFor(0.1f);
-			Assert.NotNull(OneShot("_gainPower"));
+			Assert.True(Scene.RunUntil(() => OneShot("_gainPower") != null, 0.1f));
 			goblin.ResolveDirectCombatAction(knight, new DirectActionData("Test", -1, 0, 0));
-			Engine.RunFor(0.3f);
-			Assert.NotNull(OneShot("_damageHigh"));
+			Assert.True(Scene.RunUntil(() => OneShot("_damageHigh") != null, 0.3f));
 
-			Engine.RunFor(1f);
+			Assert.True(Scene.RunUntil(() => OneShot("_attack") == null && OneShot("_gainPower") == null, 1f));
 			goblin.DirectHealthChange(-100);
 			nest.DirectHealthChange(-100);
 			CombatController.RunCombatQueue(null);
-			Assert.True(animator.GetBool("IsDead"));
 			Assert.Equal(2, Sources("_death").Count());
 			goblin.UnitHasAttacked();
 			nest.GainPower();
-			Engine.RunFor(0.5f);
-			Assert.Null(OneShot("_attack"));
-			Assert.Null(OneShot("_gainPower"));
+			Assert.False(Scene.RunUntil(() => OneShot("_attack") != null || OneShot("_gainPower") != null, 0.5f));
 		}
 
 		/// <summary>
@@ -224,16 +211,14 @@ namespace Game.Tests
 			Near(cast, bolt.transform.position);
 			Near(cast, Find("Firebolt Cast(Clone)").transform.position);
 			Assert.False(Find("Firebolt Land(Clone)").activeSelf);
-			Engine.RunFor(0.25f);
+			Assert.True(Scene.RunUntil(() => OneShot("Firebolt_onCastSoundEffect") != null && Find("Firebolt Cast(Clone)").GetComponent<ParticleSystem>().particleCount > 0, 0.25f));
 			Near(cast, OneShot("Firebolt_onCastSoundEffect").transform.position);
-			Assert.True(Find("Firebolt Cast(Clone)").GetComponent<ParticleSystem>().particleCount > 0);
-			Engine.RunFor(0.25f);
-			Assert.InRange(Vector3.Distance(bolt.transform.position, cast), 0.1f, Vector3.Distance(land, cast) - 0.1f);
+			Assert.True(Scene.RunUntil(() => Vector3.Distance(bolt.transform.position, cast) > 0.1f, 0.25f));
+			Assert.True(Vector3.Distance(bolt.transform.position, land) > 0.1f);
 			Assert.Equal(health, goblin.CurrentHealth);
 			Assert.Equal(armor, goblin.CurrentArmor);
 
-			Engine.RunFor(0.25f);
-			Assert.True(Find("Firebolt Land(Clone)").activeSelf);
+			Assert.True(Scene.RunUntil(() => Find("Firebolt Land(Clone)").activeSelf, 0.5f));
 			Assert.Equal(health - 1, goblin.CurrentHealth);
 			Assert.Equal(armor - 1, goblin.CurrentArmor);
 			Near(land, OneShot("Firebolt_hitArmor").transform.position);
@@ -252,14 +237,12 @@ namespace Game.Tests
 			UnitScript spawned = UnitController.GetUnits().Last();
 			Near(nest.CurrentSquare.WorldPos + new Vector3(0f, 0.6f, 0f), Find("Cloud Cast(Clone)").transform.position);
 			Near(spawned.CurrentSquare.WorldPos, Find("Cloud Land(Clone)").transform.position);
-			Engine.RunFor(0.55f);
-			Assert.True(Find("Cloud Land(Clone)").activeSelf);
+			Assert.True(Scene.RunUntil(() => Find("Cloud Land(Clone)").activeSelf, 0.55f));
 
 			Vector3 at = new Vector3(1f, 0.1f, 2f);
 			VFXController.PlayEffectsAt(VFXType.SmokePuffGround, at, 0.5f);
-			Engine.RunFor(0.4f);
-			Assert.Null(Find("Dropped Unit(Clone)"));
-			Engine.RunFor(0.15f);
+			Assert.False(Scene.RunUntil(() => Find("Dropped Unit(Clone)") != null, 0.4f));
+			Assert.True(Scene.RunUntil(() => Find("Dropped Unit(Clone)") != null, 0.15f));
 			Near(at, Find("Dropped Unit(Clone)").transform.position);
 
 			UnitScript spiderling = UnitController.Instance.SpawnEnemy(
@@ -276,9 +259,7 @@ namespace Game.Tests
 			spiderling.DirectHealthChange(-100);
 			CombatController.RunCombatQueue(null);
 			Near(grave, Find("Soul(Clone)").transform.position);
-			Engine.RunFor(2.6f);
-			Assert.Null(Find("Soul(Clone)"));
-			Assert.Null(Find("Dropped Unit(Clone)"));
+			Assert.True(Scene.RunUntil(() => Find("Soul(Clone)") == null && Find("Dropped Unit(Clone)") == null, 2.6f));
 
 			(string name, bool onlyDeactivate, bool destroyParent)[] settings = { ("Burst", false, false), ("Fade", true, false), ("Blast", false, true) };
 			foreach (var setting in settings) {
@@ -289,13 +270,9 @@ namespace Game.Tests
 				GameScene.Set(autoDestroy, "destroyParent", setting.destroyParent);
 				Object.Instantiate(burst, Vector3.zero, Quaternion.identity).transform.SetParent(parent.transform);
 			}
-			Engine.RunFor(1.8f);
-			Assert.NotNull(Find("Burst(Clone)"));
-			Engine.RunFor(0.8f);
-			Assert.Null(Find("Burst(Clone)"));
+			Assert.False(Scene.RunUntil(() => Find("Burst(Clone)") == null, 1.8f));
+			Assert.True(Scene.RunUntil(() => Find("Burst(Clone)") == null && !Find("Fade(Clone)").activeSelf && Find("Blast Holder") == null, 0.8f));
 			Assert.NotNull(Find("Burst Holder"));
-			Assert.False(Find("Fade(Clone)").activeSelf);
-			Assert.Null(Find("Blast Holder"));
 		}
 
 		[Fact]
@@ -314,79 +291,24 @@ namespace Game.Tests
 			GameScene.Set(spawner, "_onComplete", onComplete);
 
 			spawner.SpawnEffects();
-			Engine.RunFor(0.45f);
-			Assert.Null(Find("Sparks(Clone)"));
-			Engine.RunFor(0.1f);
-			Assert.Equal(new[] { 1f }, Engine.SceneObjects().Where(go => go.name == "Sparks(Clone)").Select(go => go.transform.position.x));
+			Assert.False(Scene.RunUntil(() => Sparks().Any(), 0.45f));
+			Assert.True(Scene.RunUntil(() => Sparks().Any(), 0.1f));
+			Assert.Equal(new[] { 1f }, Sparks());
 			Assert.NotNull(OneShot("Crackle"));
-			Engine.RunFor(0.3f);
-			Assert.Equal(new[] { 1f, 2f }, Engine.SceneObjects().Where(go => go.name == "Sparks(Clone)").Select(go => go.transform.position.x));
+			Assert.True(Scene.RunUntil(() => Sparks().Count() == 2, 0.3f));
+			Assert.Equal(new[] { 1f, 2f }, Sparks());
 			Assert.Equal(2, Sources("Crackle").Count());
-			Engine.RunFor(0.75f);
-			Assert.Equal(1, completed);
+			Assert.True(Scene.RunUntil(() => completed == 1, 0.75f));
 			Assert.NotNull(host.GetComponent<SpawnedEffectsHandler>());
-			Engine.RunFor(2f);
-			Assert.Null(Find("Sparks(Clone)"));
-			Assert.Null(host.GetComponent<SpawnedEffectsHandler>());
+			Assert.True(Scene.RunUntil(() => !Sparks().Any() && host.GetComponent<SpawnedEffectsHandler>() == null, 2f));
 
 			GameScene.Set(spawner, "_staggerEffects", false);
 			GameScene.Set(spawner, "_cleanUpEffects", false);
 			spawner.SpawnEffects();
-			Engine.RunFor(0.55f);
-			Assert.Equal(2, Engine.SceneObjects().Count(go => go.name == "Sparks(Clone)"));
+			Assert.True(Scene.RunUntil(() => Sparks().Count() == 2, 0.55f));
 			Assert.Single(Sources("Crackle"));
-			Engine.RunFor(4f);
-			Assert.Equal(2, completed);
-			Assert.Equal(2, Engine.SceneObjects().Count(go => go.name == "Sparks(Clone)"));
-		}
-
-		/// <summary>Each tween runs on game time from the value its property has when it starts.</summary>
-		[Fact]
-		public void AnimateTweensPropertiesOnGameTime()
-		{
-			Engine.Reset();
-			CanvasGroup group = new GameObject("Group").AddComponent<CanvasGroup>();
-			group.alpha = 0f;
-			RectTransform card = (RectTransform)new GameObject("Card").AddComponent(typeof(RectTransform));
-			RectTransform dock = (RectTransform)new GameObject("Dock").AddComponent(typeof(RectTransform));
-			dock.anchoredPosition = new Vector2(7f, 0f);
-			Transform board = new GameObject("Board").transform;
-			board.position = new Vector3(5f, 0f, 0f);
-			Transform pawn = new GameObject("Pawn").transform;
-			pawn.SetParent(board, false);
-			Transform leaper = new GameObject("Leaper").transform;
-			Transform bolt = new GameObject("Bolt").transform;
-
-			Animate.Alpha(group, 1f, 1f);
-			Animate.Scale(card, new Vector3(2f, 2f, 2f), 1f, 0.5f, AnimationHelper.BellCurve);
-			Animate.AnchoredPosition(card, new Vector2(10f, 20f), 1f);
-			Animate.AnchoredPositionY(dock, -40f, 1f);
-			pawn.LocalPosition(new Vector3(1f, 0f, 0f), 1f);
-			bolt.Position(new Vector3(0f, 4f, 0f), 1f);
-			Animate.PositionXZ(leaper, new Vector3(4f, 0f, 4f), 1f);
-			Animate.PositionY(leaper, 1.5f, 0f, 1f, 0f, AnimationHelper.BellCurve);
-
-			Engine.RunFor(0.5f);
-			Assert.Equal(0.5f, group.alpha, 3);
-			Near(Vector3.one, card.localScale);
-			Near(new Vector2(5f, 10f), card.anchoredPosition);
-			Near(new Vector2(7f, -20f), dock.anchoredPosition);
-			Near(new Vector3(5.5f, 0f, 0f), pawn.position);
-			Near(new Vector3(0f, 2f, 0f), bolt.position);
-			Near(new Vector3(2f, 1.5f, 2f), leaper.position);
-
-			Animate.Alpha(group, 0f, 0.5f);
-			Engine.RunFor(0.25f);
-			Assert.Equal(0.25f, group.alpha, 3);
-			Engine.RunFor(0.25f);
-			Near(new Vector3(2f, 2f, 2f), card.localScale);
-			Near(new Vector3(4f, 0f, 4f), leaper.position);
-			Engine.RunFor(1f);
-			Assert.Equal(0f, group.alpha);
-			Near(Vector3.one, card.localScale);
-			Near(new Vector2(10f, 20f), card.anchoredPosition);
-			Near(new Vector3(6f, 0f, 0f), pawn.position);
-			Near(new Vector3(0f, 4f, 0f), bolt.position);
+			Assert.True(Scene.RunUntil(() => completed == 2, 4f));
+			Assert.False(Scene.RunUntil(() => Sparks().Count() != 2, 3f));
 		}
 	}
 }

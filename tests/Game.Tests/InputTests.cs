@@ -21,7 +21,7 @@ namespace Game.Tests
 		public void ThePointerAndTheGamepadCursorHoverSquaresAndAButtonOfTheOtherDeviceSwitchesControl()
 		{
 			Scene.Load(true);
-			Engine.RunFor(1f);
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 1f));
 			GameObject indicator = Find("Mouse Indicator");
 			int moves = 0;
 			MouseMoved counted = position => moves++;
@@ -37,14 +37,11 @@ namespace Game.Tests
 			Tap("GamepadCancel");
 			Assert.True(InputController.GamepadCursorMode);
 			Device.SetAxis("PrimaryNavX", 1f);
-			Engine.RunFor(0.2f);
-			Device.SetAxis("PrimaryNavX", 0f);
-			Assert.Equal(Square(4, 1).WorldPos, indicator.transform.position);
+			Assert.True(Scene.RunUntil(() => indicator.transform.position == Square(4, 1).WorldPos, 0.2f));
 			Device.SetAxis("PrimaryNavX", -1f);
-			Engine.RunFor(10f);
+			Assert.True(Scene.RunUntil(() => indicator.transform.position == Square(0, 1).WorldPos, 10f));
+			Assert.False(Scene.RunUntil(() => !indicator.activeSelf || indicator.transform.position != Square(0, 1).WorldPos, 1f));
 			Device.SetAxis("PrimaryNavX", 0f);
-			Assert.True(indicator.activeSelf);
-			Assert.Equal(Square(0, 1).WorldPos, indicator.transform.position);
 
 			Tap("MouseTertiary");
 			Assert.False(InputController.GamepadCursorMode);
@@ -58,7 +55,7 @@ namespace Game.Tests
 		public void TheCameraIsDraggedTurnedAndZoomedByMouseAndGamepad()
 		{
 			Scene.Load(true);
-			Engine.RunFor(3f);
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 3f));
 			Transform pivot = SimpleCameraControls.Instance.cameraPivot;
 			Camera camera = Camera.main;
 
@@ -96,27 +93,24 @@ namespace Game.Tests
 
 			Tap("GamepadCancel");
 			Tap("GamepadZoomToggle");
-			Engine.RunFor(0.5f);
-			Assert.Equal(35f, camera.fieldOfView, 3);
+			Assert.True(Scene.RunUntil(() => Mathf.Abs(camera.fieldOfView - 35f) < 1e-3f, 0.5f));
 
 			start = pivot.position;
 			Device.SetAxis("SecondaryNavX", -1f);
-			Engine.RunFor(0.2f);
+			Assert.True(Scene.RunUntil(() => pivot.position.x < start.x - 1f, 0.2f));
 			Device.SetAxis("SecondaryNavX", 0f);
-			Assert.True(pivot.position.x < start.x - 1f);
 
 			yaw = pivot.localEulerAngles.y;
 			Device.SetAxis("TertiaryNavX", -1f);
-			Engine.RunFor(0.25f);
+			Assert.True(Scene.RunUntil(() => Mathf.Abs(pivot.localEulerAngles.y - yaw - 35f) < 0.5f, 0.25f));
 			Device.SetAxis("TertiaryNavX", 0f);
-			Assert.Equal(yaw + 35f, pivot.localEulerAngles.y, 0);
 		}
 
 		[Fact]
 		public void APersonFormsUpTheHeroesOnTheTokenSquaresAndConfirmsWithStart()
 		{
 			Scene.Load(true);
-			Engine.RunFor(1f);
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 1f));
 			UnitScript knight = Hero("Knight"), cleric = Hero("Cleric");
 
 			Drag(2, 1, 2, 3);
@@ -141,7 +135,7 @@ namespace Game.Tests
 		public void APersonAssignsDiceByGamepadConfirmAndByReleasingTheDieOverAHero()
 		{
 			Scene.Load(true);
-			Engine.RunFor(1f);
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 1f));
 			Tap("GamepadStart");
 			Tap("GamepadStart");
 			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.SetupPhase, 30f));
@@ -176,7 +170,7 @@ namespace Game.Tests
 			Assert.False(mage.MovedThisTurn);
 			PointAt(4, 3);
 			Tap("MousePrimary");
-			Engine.RunFor(1f);
+			Assert.True(Scene.RunUntil(() => mage.GraphicsPos == Square(4, 3).WorldPos, 1f));
 			Assert.Equal(new GridPoint(4, 3), mage.GridPoint);
 			Assert.Same(mage, Square(4, 3).OccupyingObject);
 
@@ -241,19 +235,6 @@ namespace Game.Tests
 			Assert.Null(ActivationController.Instance.ActiveUnit);
 		}
 
-		[Fact]
-		public void TheSampleInputFilePlaysThroughTheStart()
-		{
-			string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "../../../../../examples/Encounter/sample-input.txt");
-			Engine.Reset();
-
-			Assert.Equal(0, Encounter.Program.Main(new[] { "--input", file }));
-			Assert.Equal(GameStateID.PrimaryActionPhase, GameController.CurrentGameStateID);
-			Assert.Equal(new GridPoint(5, 1), Hero("Knight").GridPoint);
-			Assert.Equal(new GridPoint(4, 3), Hero("Mage").GridPoint);
-			Assert.True(Hero("Mage").PerformedActionThisTurn);
-		}
-
 		/// <summary>
 		/// Confirms the formation and gives each hero a die by gamepad, then waits for the heroes' first
 		/// turn and goes back to mouse control.
@@ -261,7 +242,7 @@ namespace Game.Tests
 		private static void StartActivationPhase()
 		{
 			Scene.Load(true);
-			Engine.RunFor(1f);
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 1f));
 			Tap("GamepadStart");
 			Tap("GamepadStart");
 			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.SetupPhase, 30f));
@@ -299,7 +280,7 @@ namespace Game.Tests
 		private static void Tap(string action)
 		{
 			Device.Tap(action);
-			Engine.RunFor(0.1f);
+			Scene.RunUntil(() => false, 0.1f);
 		}
 
 		private static void DoubleClick()

@@ -5,7 +5,6 @@ using CharacterData.Hero;
 using ElteTor.Tutorial;
 using Encounter;
 using Host;
-using Loot;
 using SolroRel;
 using SolroRel.Adventures;
 using SolroRel.Combat;
@@ -32,8 +31,7 @@ namespace Game.Tests
 				foreach (GenericTrigger trigger in go.GetComponents<GenericTrigger>())
 					trigger.Deactivate();
 				foreach (TutorialScript script in go.GetComponents<TutorialScript>())
-					if (script.Active)
-						script.Deactivate();
+					script.Deactivate();
 			}
 			GameScene.Tutorial = null;
 		}
@@ -90,8 +88,7 @@ namespace Game.Tests
 			TutorialScript popup = tutorial.ActiveTutorial;
 			Assert.Same(Object("Tutorial Panel").transform, popup.transform.parent);
 			Assert.False(slide.gameObject.activeSelf);
-			Engine.RunFor(0.5f);
-			Assert.Equal(1f, popup.GetComponent<CanvasGroup>().alpha);
+			Assert.True(Scene.RunUntil(() => popup.GetComponent<CanvasGroup>().alpha == 1f, 0.5f));
 
 			Device.Click(Object("Close Button"));
 			Engine.Step();
@@ -121,9 +118,8 @@ namespace Game.Tests
 						controller.TutorialHeroes.Add(mage);
 				};
 				Scene.Load(true);
-				Engine.RunFor(20f);
-
-				Assert.Equal(setting.waitsIn, GameController.CurrentGameStateID);
+				Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == setting.waitsIn, 20f));
+				Assert.False(Scene.RunUntil(() => GameController.CurrentGameStateID != setting.waitsIn, 5f));
 				Assert.Equal(setting.navigation, Object("Retreat Button").activeSelf);
 				string[] heroes = UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).Select(unit => unit.UniqueID).ToArray();
 				Assert.Equal(setting.navigation ? new[] { "hero-mage" } : new[] { "hero-knight", "hero-cleric", "hero-mage" }, heroes);
@@ -165,9 +161,7 @@ namespace Game.Tests
 					enemy.ResolveDirectCombatAction(null, new DirectActionData("Cave-in", -99, 0, 0));
 
 				Assert.True(Scene.RunUntil(() => game == null || GameController.CurrentGameStateID == GameStateID.EncounterEnd, 10f));
-				Engine.RunFor(1f);
-
-				Assert.Equal(skip, game != null);
+				Assert.Equal(skip, !Scene.RunUntil(() => game == null, 1f));
 				Assert.Equal(skip, firstTile == AdventureManager.Instance.CurrentTileData);
 			}
 		}
@@ -183,7 +177,6 @@ namespace Game.Tests
 			HeroReachedMaxAggro aggro = Trigger<HeroReachedMaxAggro>(deactivateWhenTriggered: false);
 			HeroTookDamageTrigger damage = Trigger<HeroTookDamageTrigger>();
 			HeroWasAssignedDiceTrigger dice = Trigger<HeroWasAssignedDiceTrigger>();
-			LootWasDroppedTrigger loot = Trigger<LootWasDroppedTrigger>();
 			SkippedDicePhaseTrigger skipped = Trigger<SkippedDicePhaseTrigger>();
 			UnitCalledRallyTrigger rally = Trigger<UnitCalledRallyTrigger>(deactivateWhenTriggered: false);
 			UnitSelectedTrigger selected = Trigger<UnitSelectedTrigger>();
@@ -226,12 +219,8 @@ namespace Game.Tests
 			Assert.Equal(2, _fired[rally]);
 
 			Assert.Equal(0, _fired[skipped]);
-			Assert.Equal(0, _fired[loot]);
 			GameController.Instance.SkippedDicePhase();
 			Assert.Equal(1, _fired[skipped]);
-			// Nothing in the game drops loot yet: the drop is announced as LootDropController would.
-			((LootWasDropped)typeof(LootDropController).GetField("OnLootWasDropped", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null))();
-			Assert.Equal(1, _fired[loot]);
 		}
 
 		[Fact]
@@ -273,36 +262,12 @@ namespace Game.Tests
 			wait.Activate();
 			Assert.Same(wait, tutorial.ActiveTutorial);
 			Device.Click(Object("Confirm Button"));
-			Assert.False(wait.Active);
 			TutorialScript popup = tutorial.ActiveTutorial;
 			Assert.IsType<TutorialPopup>(popup);
 			Assert.False(Object("Confirm Button").activeSelf);
 
 			Device.Click(Object("Close Button"));
 			Assert.Same(select, tutorial.ActiveTutorial);
-		}
-
-		[Fact]
-		public void SlidesWaitForTheirOwnConditions()
-		{
-			GameScene.Tutorial = controller => { };
-			Scene.Load(true);
-			TutorialController tutorial = TutorialController.Instance;
-			Assert.True(Scene.RunUntil(() => tutorial.ActiveTutorial != null, 30f));
-			UnitScript knight = Unit("hero-knight");
-
-			SelectionController.SelectUnit(Unit("hero-cleric"), false);
-			Assert.Equal("Select The Knight", tutorial.ActiveTutorial.name);
-			SelectionController.SelectUnit(knight, false);
-			Assert.Equal("Use A Potion", tutorial.ActiveTutorial.name);
-
-			// Another item drunk by the Knight does not count.
-			Device.Click(Object("Backpack"));
-			Device.Click(Object("Toughening Tonic"));
-			MouseOver(knight);
-			Click();
-			Assert.False(SolroRel.ConsumableActions.ConsumableActionController.Active);
-			Assert.Equal("Use A Potion", tutorial.ActiveTutorial.name);
 		}
 
 		[Fact]

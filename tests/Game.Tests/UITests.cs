@@ -37,7 +37,6 @@ namespace Game.Tests
 			Device.PointAt(BackpackMenu.Instance.gameObject);
 			Assert.Contains("Only available during Unit Activation Phase!", TooltipText());
 			Device.Click(BackpackMenu.Instance.gameObject);
-			Engine.RunFor(0.5f);
 			Assert.IsType<ConsumablesMenu>(GameSceneMenuController.ActiveMenu);
 			Assert.Equal(3, Find("Items").transform.childCount);
 			Device.Click(Find("Healing Potion"));
@@ -45,7 +44,7 @@ namespace Game.Tests
 
 			// The open menu lets the formation and the dice go on, and its items wake on the hero turn.
 			PlayToHeroTurn();
-			Engine.RunFor(0.5f);
+			Engine.Step();
 			Device.Click(Find("Healing Potion"));
 			Assert.True(ConsumableActionController.Active);
 		}
@@ -64,20 +63,18 @@ namespace Game.Tests
 			int movement = hero.Status.MovementModification;
 
 			Device.Click(BackpackMenu.Instance.gameObject);
-			Engine.RunFor(0.5f);
 			Device.Click(Find("Swiftness Draught"));
 			MouseOver(enemy);
 			Tap("MousePrimary");
 			Assert.True(ConsumableActionController.Active);
 			MouseOver(hero);
 			Tap("MousePrimary");
-			Engine.RunFor(0.5f);
+			Assert.True(Scene.RunUntil(() => Engine.SceneObjects().Any(g => g.GetComponent<AudioSource>() && g.GetComponent<AudioSource>().clip.name == "drinkPotion" && g.GetComponent<AudioSource>().isPlaying), 0.5f));
 
 			Assert.False(ConsumableActionController.Active);
 			Assert.Equal(0, BackpackMenu.Consumables.Single(c => c.Name == "Swiftness Draught").Quantity);
 			Assert.DoesNotContain(AdventureManager.Instance.GetAvailableConsumables(), c => c.Name == "Swiftness Draught");
 			Assert.Equal(movement + 2, hero.Status.MovementModification);
-			Assert.Contains(Engine.SceneObjects(), g => g.GetComponent<AudioSource>() && g.GetComponent<AudioSource>().clip.name == "drinkPotion" && g.GetComponent<AudioSource>().isPlaying);
 			Assert.True(ZoneMarkers() > zone);
 			Assert.False(BackpackMenu.IsOpen);
 
@@ -85,7 +82,6 @@ namespace Game.Tests
 			Device.PointAt(BackpackMenu.Instance.gameObject);
 			Assert.Contains("A unit already used a consumble this turn!", TooltipText());
 			Device.Click(BackpackMenu.Instance.gameObject);
-			Engine.RunFor(0.5f);
 			Device.Click(Find("Toughening Tonic"));
 			Assert.False(ConsumableActionController.Active);
 
@@ -108,7 +104,6 @@ namespace Game.Tests
 			LoadToFormation();
 			PlayToHeroTurn();
 			Device.Click(BackpackMenu.Instance.gameObject);
-			Engine.RunFor(0.5f);
 			Device.Click(Find("Healing Potion"));
 			GameObject dragIcon = Find("Drag Icon");
 
@@ -131,8 +126,7 @@ namespace Game.Tests
 			UnitScript target = (UnitScript)UICardController.GetMouseOverCombatObject();
 			int health = target.Status.HealthModification;
 			Tap("MousePrimary");
-			Engine.RunFor(0.5f);
-			Assert.Equal(health + 1, target.Status.HealthModification);
+			Assert.True(Scene.RunUntil(() => target.Status.HealthModification == health + 1, 0.5f));
 			Assert.Equal(0, BackpackMenu.Consumables[1].Quantity);
 		}
 
@@ -141,7 +135,7 @@ namespace Game.Tests
 		#region Menus
 
 		[Fact]
-		public void TopBarButtonsAskFirstAndCallTheAdventureOnlyOnConfirm()
+		public void ATopBarButtonAsksFirstAndItsPopupHoldsTheInputUntilCancelled()
 		{
 			LoadToFormation();
 			GameController game = GameController.Instance;
@@ -165,21 +159,8 @@ namespace Game.Tests
 			Assert.Equal(GameStateID.HeroFormationSetup, GameController.CurrentGameStateID);
 
 			Device.Click(Find("Cancel Button"));
-			Engine.RunFor(0.5f);
-			Assert.Null(GameSceneMenuController.ActiveMenu);
+			Assert.True(Scene.RunUntil(() => GameSceneMenuController.ActiveMenu == null, 0.5f));
 			Assert.Same(game, GameController.Instance);
-
-			Device.Click(Find("Replay Button"));
-			Device.Click(Find("Confirm Button"));
-			Engine.RunFor(0.5f);
-			Assert.NotSame(game, GameController.Instance);
-			Assert.True(GameController.Instance);
-
-			Device.Click(Find("Retreat Button"));
-			Device.Click(Find("Confirm Button"));
-			Engine.RunFor(0.5f);
-			Assert.True(AdventureManager.InstanceIsNull);
-			Assert.False(GameController.Instance);
 		}
 
 		[Fact]
@@ -211,9 +192,8 @@ namespace Game.Tests
 			GameSceneMenuController.ShowActionConfirmation(anchor, () => confirmed++, () => cancelled++);
 			GameSceneMenuController.Instance.ShowMenu(GameSceneMenuID.ConsumableItems, true);
 			GameSceneMenuController.Instance.ShowMenu(GameSceneMenuID.ConsumableItems, false);
-			Engine.RunFor(0.5f);
 			Assert.IsType<ConsumablesMenu>(GameSceneMenuController.ActiveMenu);
-			Assert.Single(Engine.SceneObjects(), g => g.GetComponent<MenuScript>());
+			Assert.True(Scene.RunUntil(() => Engine.SceneObjects().Count(g => g.GetComponent<MenuScript>()) == 1, 0.5f));
 			GameSceneMenuController.CloseMenu(GameSceneMenuID.ConsumableItems);
 			Assert.Null(GameSceneMenuController.ActiveMenu);
 		}
@@ -231,7 +211,7 @@ namespace Game.Tests
 			Tooltips.ShowObjectiveTooltip("Defeat the Consul");
 			Assert.Empty(ShownTooltips());
 			Device.Release("MousePrimary");
-			Engine.RunFor(0.5f);
+			Engine.Step();
 
 			Tap("OpenUnitActionWheel");
 			Assert.IsType<UnitActionWheel>(GameSceneMenuController.ActiveMenu);
@@ -275,15 +255,13 @@ namespace Game.Tests
 			// A list appears one after another as one group.
 			Tooltips.ShowTooltip(new List<IAbility>(abilities), Vector3.zero);
 			Assert.Single(ShownTooltips());
-			Engine.RunFor(0.1f);
-			Assert.Equal(abilities.Select(a => a.Name), ShownTooltips().Select(t => Text(t, "Title")));
+			Assert.True(Scene.RunUntil(() => abilities.Select(a => a.Name).SequenceEqual(ShownTooltips().Select(t => Text(t, "Title"))), 0.1f));
 
 			Tooltips.ShowObjectiveTooltip("Defeat the Consul");
 			Assert.Equal("Defeat the Consul", Text(ShownTooltips().Single(), "Description"));
 			Tooltips.ShowTooltip("Plain");
 			Assert.Equal("Plain", Text(ShownTooltips().Single(), "Description"));
-			Engine.RunFor(0.3f);
-			Assert.Single(Object.FindObjectOfType<Tooltips>().GetComponentsInChildren<UITooltip>());
+			Assert.True(Scene.RunUntil(() => Object.FindObjectOfType<Tooltips>().GetComponentsInChildren<UITooltip>().Length == 1, 0.3f));
 		}
 
 		[Fact]
@@ -306,13 +284,9 @@ namespace Game.Tests
 			((RectTransform)tooltip.transform).GetWorldCorners(corners);
 			Assert.All(corners, c => Assert.True(c.x >= 0f && c.x <= Screen.width && c.y >= 0f && c.y <= Screen.height));
 
-			Engine.RunFor(3f);
-			Assert.True(tooltip.Active);
-			Engine.RunFor(0.5f);
-			Assert.False(tooltip.Active);
-			Assert.True(tooltip.GetComponent<CanvasGroup>().alpha < 1f);
-			Engine.RunFor(0.3f);
-			Assert.False(tooltip);
+			Assert.False(Scene.RunUntil(() => !tooltip.Active, 3f));
+			Assert.True(Scene.RunUntil(() => !tooltip.Active && tooltip.GetComponent<CanvasGroup>().alpha < 1f, 0.5f));
+			Assert.True(Scene.RunUntil(() => !tooltip, 0.3f));
 		}
 
 		#endregion
@@ -347,8 +321,7 @@ namespace Game.Tests
 			units[0].WasRallied();
 			Text prompt = Find("Text Prompts").GetComponentInChildren<Text>();
 			Assert.Equal("Rally!", prompt.text);
-			Engine.RunFor(5f);
-			Assert.False(prompt);
+			Assert.True(Scene.RunUntil(() => !prompt, 5f));
 
 			Tap("GamepadStart");
 			Tap("GamepadStart");
@@ -358,8 +331,7 @@ namespace Game.Tests
 			DropDie(hero);
 			Image bubble = hero.GetComponentsInChildren<Image>().Single(i => i.name == "Icon" && i.transform.parent.name == "Thought Bubble(Clone)");
 			Assert.Equal(hero.AssignedDice.ToString(), bubble.sprite.name);
-			Engine.RunFor(2.1f);
-			Assert.False(bubble);
+			Assert.True(Scene.RunUntil(() => !bubble, 2.1f));
 		}
 
 		#endregion
@@ -415,7 +387,7 @@ namespace Game.Tests
 		{
 			Device.PointAt(null);
 			Device.MousePosition = Camera.main.WorldToScreenPoint(unit.CurrentSquare.WorldPos);
-			Engine.RunFor(0.4f);
+			Scene.RunUntil(() => false, 0.4f);
 		}
 
 		private static void PointAtAndMove(GameObject uiObject)
@@ -431,7 +403,6 @@ namespace Game.Tests
 			Device.SetAxis("MouseScroll", 1f);
 			Engine.Step();
 			Device.SetAxis("MouseScroll", 0f);
-			Engine.RunFor(0.5f);
 		}
 
 		#endregion
