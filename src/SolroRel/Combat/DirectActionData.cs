@@ -9,15 +9,15 @@ namespace SolroRel.Combat {
 	public class DirectActionData {
 		private readonly string _directSourceName;
 		private readonly int _healthAdjustment;
+		private readonly int _armorAdjustment;
+		private readonly int _blockAdjustment;
 		private readonly List<IStatusEffect> _appliedStatusEffects;
 
-		/// <summary>
-		/// The armour and block adjustments are taken as given by the callers, who always pass 0;
-		/// resolution only changes health.
-		/// </summary>
 		public DirectActionData(string directSourceName, int healthAdjustment, int armorAdjustment, int blockAdjustment) {
 			_directSourceName = directSourceName;
 			_healthAdjustment = healthAdjustment;
+			_armorAdjustment = armorAdjustment;
+			_blockAdjustment = blockAdjustment;
 			_appliedStatusEffects = new List<IStatusEffect>();
 		}
 

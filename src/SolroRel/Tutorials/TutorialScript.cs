@@ -20,7 +20,6 @@ namespace SolroRel.Tutorials
         protected UnityEngine.Events.UnityEvent OnCompleted = new UnityEngine.Events.UnityEvent();
 
         protected bool active;
-        public bool Active { get { return active; } }
 
         public bool AllowInputCascade { get { return allowInputCascade; } }
         public bool AllowsMouseIndicatorUpdate { get { return allowsMouseIndicatorUpdate; } }

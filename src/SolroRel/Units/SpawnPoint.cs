@@ -67,11 +67,6 @@ namespace SolroRel.Units
             get { return Mathf.Max(Mathf.RoundToInt(_spawnerData.Health*_difficultyHealthMultiplier), 1) + Status.HealthModification; }
         }
 
-        public int CurrentArmor
-        {
-            get { return _currentArmor; }
-        }
-
         public int MaxArmor
         {
             get { return Mathf.Max(Mathf.RoundToInt(_spawnerData.Armor*_difficultyArmorMultiplier), 0) + Status.ArmorModification; }
