@@ -73,11 +73,6 @@ namespace Host
 			_tapped[name] = SeenFrame;
 		}
 
-		public static bool GetButton(string name)
-		{
-			return _held.Contains(name);
-		}
-
 		public static bool GetButtonDown(string name)
 		{
 			int frame;
@@ -89,10 +84,6 @@ namespace Host
 			int frame;
 			return _upFrame.TryGetValue(name, out frame) && frame == _frame;
 		}
-
-		public static bool GetButton(int mouseButton) { return GetButton("Mouse" + mouseButton); }
-		public static bool GetButtonDown(int mouseButton) { return GetButtonDown("Mouse" + mouseButton); }
-		public static bool GetButtonUp(int mouseButton) { return GetButtonUp("Mouse" + mouseButton); }
 
 		public static void SetAxis(string name, float value)
 		{
@@ -132,7 +123,6 @@ namespace Host
 				return;
 			PointerEventData data = new PointerEventData { button = PointerEventData.InputButton.Left };
 			Send<IPointerDownHandler>(uiObject, h => h.OnPointerDown(data));
-			Send<IPointerUpHandler>(uiObject, h => h.OnPointerUp(data));
 			Send<IPointerClickHandler>(uiObject, h => h.OnPointerClick(data));
 		}
 

@@ -64,12 +64,6 @@ namespace Host
 			FrameEnded?.Invoke();
 		}
 
-		public static void RunFor(float seconds, float dt = 1f / 60f)
-		{
-			for (int i = (int)Math.Ceiling(seconds / dt - 1e-4); i > 0; i--)
-				Step(dt);
-		}
-
 		public static bool RunUntil(Func<bool> condition, float limitSeconds, float dt = 1f / 60f)
 		{
 			for (int i = (int)Math.Ceiling(limitSeconds / dt - 1e-4); !condition(); i--)
@@ -137,7 +131,7 @@ namespace Host
 			if (info == null)
 			{
 				if (complain)
-					Debug.LogError("Trying to Invoke method: " + type.Name + "." + method + " couldn't be called.");
+					Debug.LogError("Invoke: " + type.Name + " has no method " + method + ".");
 				return;
 			}
 			try

@@ -21,7 +21,7 @@ namespace Rewired
 			{
 				Player player;
 				if (!_players.TryGetValue(playerId, out player))
-					_players[playerId] = player = new Player(playerId);
+					_players[playerId] = player = new Player();
 				return player;
 			}
 		}
@@ -36,14 +36,6 @@ namespace Rewired
 
 		private readonly Dictionary<string, (int frame, float time, bool isDouble)> _presses = new Dictionary<string, (int, float, bool)>();
 
-		internal Player(int id)
-		{
-			this.id = id;
-		}
-
-		public int id { get; }
-
-		public bool GetButton(string actionName) { return Host.Device.GetButton(actionName); }
 		public bool GetButtonDown(string actionName) { return Host.Device.GetButtonDown(actionName); }
 		public bool GetButtonUp(string actionName) { return Host.Device.GetButtonUp(actionName); }
 		public float GetAxis(string actionName) { return Host.Device.GetAxis(actionName); }

@@ -8,12 +8,7 @@ namespace UnityEngine
 		private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
 
 		public void SetInteger(string name, int value) { _parameters[name] = value; }
-		public void SetFloat(string name, float value) { _parameters[name] = value; }
 		public void SetBool(string name, bool value) { _parameters[name] = value; }
 		public void SetTrigger(string name) { _parameters[name] = true; }
-
-		public int GetInteger(string name) { return _parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public float GetFloat(string name) { return _parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public bool GetBool(string name) { return _parameters.TryGetValue(name, out object v) && v is bool b && b; }
 	}
 }

@@ -8,11 +8,10 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 
 		public bool isPlaying
 		{
-			get { return _playing && (loop || Time.now < _endTime); }
+			get { return _playing && Time.now < _endTime; }
 		}
 
 		public void Play()
@@ -21,19 +20,6 @@ namespace UnityEngine
 				return;
 			_playing = true;
 			_endTime = Time.now + clip.length;
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-		{
-			if (clip == null)
-				return;
-			_endTime = isPlaying ? System.Math.Max(_endTime, Time.now + clip.length) : Time.now + clip.length;
-			_playing = true;
-		}
-
-		public void Stop()
-		{
-			_playing = false;
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
 				foreach (GameObject go in Engine.gameObjects)
 				{
 					Camera cam = go.Live ? go.GetComponent<Camera>() : null;
-					if (cam == null || !cam.enabled)
+					if (cam == null)
 						continue;
 					if (go.tag == "MainCamera")
 						return cam;

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine (engine host): an RGBA colour with components from 0 to 1.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -31,7 +30,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+			return FormattableString.Invariant($"colour r={r} g={g} b={b} a={a}");
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace UnityEngine
 
 		private static void Write(string level, object message)
 		{
-			Console.Out.WriteLine(level + (message ?? "Null"));
+			Console.Out.WriteLine(level + message);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
 				awoken = true;
 				Engine.Call(this, "Awake");
 			}
-			bool wanted = !destroyed && enabled && gameObject.Live;
+			bool wanted = !destroyed && gameObject.Live;
 			if (wanted && !live)
 			{
 				live = true;
@@ -54,18 +54,13 @@ namespace UnityEngine
 		{
 			if (!gameObject.Live)
 			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+				Debug.LogError("StartCoroutine: " + name + " is not active, so the coroutine does not run.");
 				return null;
 			}
 			var coroutine = new Coroutine(this, routine);
 			Engine.coroutines.Add(coroutine);
 			coroutine.Advance();
 			return coroutine;
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			routine?.Stop();
 		}
 
 		public void StopAllCoroutines()

@@ -16,11 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get; set; }
 
-		public int GetInstanceID()
-		{
-			return _id;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -103,7 +98,7 @@ namespace UnityEngine
 		private static T Clone<T>(T original, bool place, Vector3 position, Quaternion rotation) where T : Object
 		{
 			if (!original)
-				throw new ArgumentException("The Object you want to instantiate is null.");
+				throw new ArgumentException("Instantiate was given nothing to copy.");
 			var map = new Dictionary<Object, Object>();
 			if (original is ScriptableObject)
 			{

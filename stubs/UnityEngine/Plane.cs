@@ -3,24 +3,20 @@ namespace UnityEngine
 {
 	public struct Plane
 	{
-		public Vector3 normal;
-		public float distance;
+		private readonly Vector3 _normal;
+		private readonly Vector3 _point;
 
-		public Plane(Vector3 inNormal, Vector3 inPoint)
+		public Plane(Vector3 normal, Vector3 point)
 		{
-			normal = inNormal.normalized;
-			distance = -Vector3.Dot(normal, inPoint);
+			_normal = normal;
+			_point = point;
 		}
 
+		/// <summary>How far along the ray it meets the plane; false when the ray runs beside it or away from it.</summary>
 		public bool Raycast(Ray ray, out float enter)
 		{
-			float along = Vector3.Dot(ray.direction, normal);
-			if (Mathf.Abs(along) < 1e-6f)
-			{
-				enter = 0f;
-				return false;
-			}
-			enter = (-Vector3.Dot(ray.origin, normal) - distance) / along;
+			float towards = Vector3.Dot(ray.direction, _normal);
+			enter = towards == 0f ? 0f : Vector3.Dot(_point - ray.origin, _normal) / towards;
 			return enter > 0f;
 		}
 	}

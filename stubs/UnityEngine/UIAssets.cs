@@ -25,37 +25,20 @@ namespace UnityEngine
 		{
 			_floats[name] = value;
 		}
-
-		public float GetFloat(string name)
-		{
-			float value;
-			return _floats.TryGetValue(name, out value) ? value : 0f;
-		}
 	}
 
 	public class CanvasGroup : Behaviour
 	{
-		[SerializeField] private float m_Alpha = 1f;
-		[SerializeField] private bool m_Interactable = true;
-		[SerializeField] private bool m_BlocksRaycasts = true;
+		private float _alpha = 1f;
 
 		public float alpha
 		{
-			get { return m_Alpha; }
-			set { m_Alpha = Mathf.Clamp(value, 0f, 1f); }
+			get { return _alpha; }
+			set { _alpha = Mathf.Clamp01(value); }
 		}
 
-		public bool interactable
-		{
-			get { return m_Interactable; }
-			set { m_Interactable = value; }
-		}
-
-		public bool blocksRaycasts
-		{
-			get { return m_BlocksRaycasts; }
-			set { m_BlocksRaycasts = value; }
-		}
+		public bool interactable { get; set; } = true;
+		public bool blocksRaycasts { get; set; } = true;
 	}
 
 	public static class GUI

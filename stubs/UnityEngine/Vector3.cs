@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine (engine host): a 3D vector.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -33,7 +32,7 @@ namespace UnityEngine
 			get
 			{
 				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
+				return m > 0f ? this / m : zero;
 			}
 		}
 
@@ -50,15 +49,13 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
 		public static bool operator ==(Vector3 a, Vector3 b)
 		{
-			Vector3 d = a - b;
-			return Dot(d, d) < 1e-10f;
+			return (a - b).magnitude < 1e-4f;
 		}
 
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -68,7 +65,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
+			return FormattableString.Invariant($"[{x} {y} {z}]");
 		}
 	}
 }

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	[Serializable]
 	public abstract class UnityEventBase
@@ -23,11 +21,6 @@ namespace UnityEngine.Events
 			_calls.Add(call);
 		}
 
-		protected void RemoveCall(Delegate call)
-		{
-			_calls.RemoveAll(c => c.Equals(call));
-		}
-
 		/// <summary>A copy, so listeners may add or remove listeners while the event runs.</summary>
 		protected Delegate[] Calls()
 		{
@@ -39,7 +32,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { AddCall(call); }
-		public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
 		public void Invoke()
 		{
@@ -51,26 +43,10 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
-
-		public void Invoke(T0 arg0)
-		{
-			foreach (Delegate call in Calls())
-				((UnityAction<T0>)call)(arg0);
-		}
 	}
 
 	[Serializable]
 	public class UnityEvent<T0, T1> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-
-		public void Invoke(T0 arg0, T1 arg1)
-		{
-			foreach (Delegate call in Calls())
-				((UnityAction<T0, T1>)call)(arg0, arg1);
-		}
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.UI (uGUI graphics and selectables).
-using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -8,29 +7,24 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public class Graphic : UIBehaviour
 	{
-		private static Material _defaultMaterial;
+		private static Material _sharedMaterial;
 
-		[SerializeField] private Color m_Color = Color.white;
-		[SerializeField] private Material m_Material;
+		private Material _material;
 
-		public Color color
-		{
-			get { return m_Color; }
-			set { m_Color = value; }
-		}
+		public Color color { get; set; } = Color.white;
 
-		/// <summary>The default UI material when none is set, as Unity does.</summary>
+		/// <summary>One material shared by every graphic that was given none of its own.</summary>
 		public Material material
 		{
 			get
 			{
-				if (m_Material != null)
-					return m_Material;
-				if (_defaultMaterial == null)
-					_defaultMaterial = new Material { name = "Default UI Material" };
-				return _defaultMaterial;
+				if (_material != null)
+					return _material;
+				if (_sharedMaterial == null)
+					_sharedMaterial = new Material { name = "Shared Graphic" };
+				return _sharedMaterial;
 			}
-			set { m_Material = value; }
+			set { _material = value; }
 		}
 
 		public RectTransform rectTransform
@@ -45,71 +39,42 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		[SerializeField] private Sprite m_Sprite;
-
-		public Sprite sprite
-		{
-			get { return m_Sprite; }
-			set { m_Sprite = value; }
-		}
+		public Sprite sprite { get; set; }
 	}
 
 	public class Text : MaskableGraphic
 	{
-		[SerializeField] private string m_Text = "";
-
-		public string text
-		{
-			get { return m_Text; }
-			set { m_Text = value; }
-		}
+		public string text { get; set; } = "";
 	}
 
 	public class Selectable : UIBehaviour
 	{
-		[SerializeField] private bool m_Interactable = true;
+		public bool interactable { get; set; } = true;
 
-		public bool interactable
+		/// <summary>True while it and every CanvasGroup above it let the player use it.</summary>
+		protected bool Usable
 		{
-			get { return m_Interactable; }
-			set { m_Interactable = value; }
-		}
-
-		/// <summary>False when this or a CanvasGroup above it is not interactable.</summary>
-		protected bool IsInteractable()
-		{
-			if (!m_Interactable)
-				return false;
-			for (Transform t = transform; t != null; t = t.parent)
+			get
 			{
-				CanvasGroup group = t.GetComponent<CanvasGroup>();
-				if (group != null && !group.interactable)
-					return false;
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					CanvasGroup group = t.GetComponent<CanvasGroup>();
+					if (group != null && !group.interactable)
+						return false;
+				}
+				return interactable;
 			}
-			return true;
 		}
 	}
 
 	public class Button : Selectable, IPointerClickHandler
 	{
-		[Serializable]
-		public class ButtonClickedEvent : UnityEvent
-		{
-		}
-
-		[SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-		public ButtonClickedEvent onClick
-		{
-			get { return m_OnClick; }
-			set { m_OnClick = value; }
-		}
+		public UnityEvent onClick { get; } = new UnityEvent();
 
 		public void OnPointerClick(PointerEventData eventData)
 		{
-			if (eventData.button != PointerEventData.InputButton.Left || !isActiveAndEnabled || !IsInteractable())
-				return;
-			m_OnClick.Invoke();
+			if (eventData.button == PointerEventData.InputButton.Left && isActiveAndEnabled && Usable)
+				onClick.Invoke();
 		}
 	}
 }
