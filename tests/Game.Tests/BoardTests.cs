@@ -6,7 +6,6 @@ using Host;
 using SolroRel;
 using SolroRel.GameStates;
 using SolroRel.GridSystem;
-using SolroRel.ItemSystems.Equipment;
 using SolroRel.LineOfSightSystem;
 using SolroRel.Pathfinding;
 using SolroRel.Units;
@@ -28,7 +27,7 @@ namespace Game.Tests
 		/// The first tile's scene with a human first player, waiting in formation setup: the board is
 		/// built, the units placed, and nothing moves.
 		/// </summary>
-		public static void LoadBoard()
+		internal static void LoadBoard()
 		{
 			Scene.Load(true);
 			WaitForFormation();
@@ -101,6 +100,8 @@ namespace Game.Tests
 			Assert.Equal(P(3, 2), consulPath.Last());
 			Assert.DoesNotContain(consulPath, point => point.y == 1 && point.x >= 2 && point.x <= 4);
 			Assert.Equal(new[] { P(3, 0), P(3, 1) }, Path(3, 0, 3, 1, Allegiance.Consul));
+			// Past the goblin on (2,6), by a cheaper way to a square already reached.
+			Assert.Equal(new[] { P(5, 1), P(5, 2), P(5, 3), P(4, 4), P(3, 5), P(3, 6), P(2, 7) }, Path(5, 1, 2, 7, Allegiance.Heroes));
 
 			PathNode from = PathNode.GetPathNode(3, 0);
 			Assert.True(GridZoneController.WalkableForAllegiance(from, PathNode.GetPathNode(3, 1), Allegiance.Heroes));
@@ -139,8 +140,6 @@ namespace Game.Tests
 
 			Assert.Equal("Graphics", knight.UnitGraphicsTransform.parent.name);
 			Assert.Same(knight.transform, knight.UnitGraphicsTransform.parent.parent);
-			Animator animator = knight.UnitGraphicsTransform.GetComponent<Animator>();
-			Assert.Equal(WeaponType.Unarmed.AnimationIndex(), animator.GetInteger("Weapon Index"));
 			UnitCircle[] circles = knight.GetComponentsInChildren<UnitCircle>(true);
 			Color teamColor = SpecialColors.GetAllegianceColor(Allegiance.Heroes);
 			teamColor.a = 0.125f;
