@@ -41,6 +41,7 @@ namespace SolroRel
 		Vector3 _cursorPosition;
 
 		public static event MouseMoved OnMouseMoved;
+		public static event MouseEnteredNewSquare OnMouseEnteredNewSquare;
 
 		public static InputController Instance { get { return _instance; } }
 
@@ -143,6 +144,10 @@ namespace SolroRel
 			_mouseOverSquare = squareScript;
 			_mouseOverPoint = mousePoint;
 			UpdateMouseIndicator();
+			if (OnMouseEnteredNewSquare != null)
+			{
+				OnMouseEnteredNewSquare(squareScript, mousePoint);
+			}
 			SendMouseOverSquare();
 		}
 

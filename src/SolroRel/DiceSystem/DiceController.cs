@@ -23,12 +23,15 @@ namespace SolroRel.DiceSystem {
 		}
 
 		[SerializeField] private Image _heldDiceImage;
+		[SerializeField] private RectTransform _poolContainer;
+		[SerializeField] private MouseOverZone _poolDicePrefab;
 
 		private SetupPhase _setupPhase;
 		private List<RolledDice>[] _pools;
 		private int _selectedDiceIndex;
 		private CombatObject _selectedUnit;
 		private bool _holdingDice;
+		private readonly List<GameObject> _poolImages = new List<GameObject>();
 
 		/// <summary>
 		/// The player's objects in play that take a die this round: those with a die and none assigned yet.
@@ -74,6 +77,7 @@ namespace SolroRel.DiceSystem {
 
 				_selectedDiceIndex = 0;
 				TurnOrder.Instance.SetCurrentPlayer(player);
+				ShowPool(_pools[player]);
 
 				if (GameController.Instance.Players[player].Type == PlayerType.AI)
 					AssignAIDice(player);
@@ -81,7 +85,35 @@ namespace SolroRel.DiceSystem {
 				return;
 			}
 
+			ShowPool(new List<RolledDice>());
 			_setupPhase.AllDiceHaveBeenAssigned();
+		}
+
+		/// <summary>
+		/// One image per die of the pool with its face; pointing at one selects it and shows its face's tooltip.
+		/// </summary>
+		private void ShowPool(List<RolledDice> pool) {
+			foreach (GameObject image in _poolImages)
+				Destroy(image);
+			_poolImages.Clear();
+
+			for (int i = 0; i < pool.Count; i++) {
+				int index = i;
+				ActionDiceFace face = pool[i].Face;
+				MouseOverZone die = Instantiate(_poolDicePrefab);
+				die.transform.SetParent(_poolContainer, false);
+				die.name = "Die " + (i + 1);
+				die.GetComponent<Image>().sprite = IconManager.GetSprite(face);
+				die.OnMouseOver += mouseOver => {
+					if (!mouseOver) {
+						Tooltips.Clear();
+						return;
+					}
+					_selectedDiceIndex = index;
+					Tooltips.ShowTooltip(face, die.transform.position);
+				};
+				_poolImages.Add(die.gameObject);
+			}
 		}
 
 		private void AssignAIDice(int player) {

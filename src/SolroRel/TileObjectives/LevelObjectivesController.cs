@@ -17,6 +17,14 @@ namespace SolroRel.TileObjectives
 			get { return _defeatTheConsul && !ConsulRemains; }
 		}
 
+		/// <summary>
+		/// What the heroes must do on this tile; null when it has no objective.
+		/// </summary>
+		public static string Objective
+		{
+			get { return _defeatTheConsul ? "Defeat every Consul unit and spawner." : null; }
+		}
+
 		private static bool ConsulRemains
 		{
 			get

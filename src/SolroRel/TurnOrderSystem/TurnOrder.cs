@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SolroRel.UI;
 using SolroRel.UnitGroups;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SolroRel.TurnOrderSystem
 {
@@ -25,8 +27,10 @@ namespace SolroRel.TurnOrderSystem
 
 		[SerializeField] private GameObject _indicator;
 		[SerializeField] private List<TokenIcon> _tokenIcons = new List<TokenIcon>();
+		[SerializeField] private MouseOverZone _tokenPrefab;
 
 		private readonly List<TurnOrderToken> _tokens = new List<TurnOrderToken>();
+		private readonly List<GameObject> _tokenImages = new List<GameObject>();
 		private int _currentTokenIndex = -1;
 		private int _currentPlayerIndex;
 
@@ -112,7 +116,33 @@ namespace SolroRel.TurnOrderSystem
 				}
 			}
 
+			ShowTokens();
 			TurnOrderHasChanged();
+		}
+
+		/// <summary>
+		/// One icon per token in round order; pointing at one shows its tooltip.
+		/// </summary>
+		private void ShowTokens()
+		{
+			foreach (GameObject image in _tokenImages)
+				Destroy(image);
+			_tokenImages.Clear();
+
+			for (int i = 0; i < _tokens.Count; i++) {
+				TurnOrderToken token = _tokens[i];
+				MouseOverZone icon = Instantiate(_tokenPrefab);
+				icon.transform.SetParent(transform, false);
+				icon.name = "Token " + (i + 1);
+				icon.GetComponent<Image>().sprite = token.Icon;
+				icon.OnMouseOver += mouseOver => {
+					if (mouseOver)
+						Tooltips.ShowTooltip(token, icon.transform.position);
+					else
+						Tooltips.Clear();
+				};
+				_tokenImages.Add(icon.gameObject);
+			}
 		}
 
 		public void StartDiceAssignmentPhase()

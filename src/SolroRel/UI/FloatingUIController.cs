@@ -1,12 +1,17 @@
 using System.Collections.Generic;
+using System.Linq;
+using SolroRel.Abilities.StatusEffects;
 using SolroRel.Units;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SolroRel.UI
 {
     /// <summary>
     /// Keeps a floating UI element on the screen over each unit that requests one, shown while the
-    /// unit is active, selected or hovered, and removed with it.
+    /// unit is active, selected or hovered, and removed with it. It shows the unit's health and an icon
+    /// per status effect that is not hidden; pointing at an icon shows the effect's tooltip.
     /// </summary>
     public class FloatingUIController : MonoBehaviour
     {
@@ -15,6 +20,8 @@ namespace SolroRel.UI
         private RectTransform _container;
         [SerializeField]
         private GameObject _unitUIPrefab;
+        [SerializeField]
+        private MouseOverZone _statusEffectIconPrefab;
         [SerializeField]
         private Vector3 _worldOffset = new Vector3(0f, 2f, 0f);
 
@@ -39,6 +46,36 @@ namespace SolroRel.UI
             unitUI.transform.SetParent(_instance._container, false);
             _instance._units.Add(unit);
             _instance._unitUIs.Add(unitUI.transform as RectTransform);
+
+            FloatingUIController controller = _instance;
+            unit.OnStatsChanged += () => controller.UpdateUnitUI(unit, unitUI);
+            controller.UpdateUnitUI(unit, unitUI);
+        }
+
+        private void UpdateUnitUI(UnitScript unit, GameObject unitUI)
+        {
+            if (!unitUI)
+                return;
+
+            unitUI.GetComponentInChildren<TextMeshProUGUI>(true).text = unit.CurrentHealth + "/" + unit.MaxHealth;
+
+            foreach (MouseOverZone oldIcon in unitUI.GetComponentsInChildren<MouseOverZone>(true))
+                Destroy(oldIcon.gameObject);
+
+            foreach (StatusEffect statusEffect in unit.Status.StatusEffects.OfType<StatusEffect>().Where(statusEffect => !statusEffect.Hidden))
+            {
+                MouseOverZone icon = Instantiate(_statusEffectIconPrefab);
+                icon.transform.SetParent(unitUI.transform, false);
+                icon.name = statusEffect.Name;
+                icon.GetComponent<Image>().sprite = statusEffect.Sprite;
+                icon.OnMouseOver += mouseOver =>
+                {
+                    if (mouseOver)
+                        Tooltips.ShowTooltip(statusEffect, icon.transform.position);
+                    else
+                        Tooltips.Clear();
+                };
+            }
         }
 
         /// <summary>

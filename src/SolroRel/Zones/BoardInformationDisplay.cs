@@ -1,10 +1,14 @@
 using System.Collections.Generic;
+using SolroRel.TileObjectives;
+using SolroRel.UI;
+using SolroRel.Units;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace SolroRel.Zones {
 	/// <summary>
-	/// Marks zones on the board with a coloured marker over each square.
+	/// Marks zones on the board with a coloured marker over each square, and tells what is on the square
+	/// under the pointer: a unit's abilities, else the tile effect lying there, else the objective.
 	/// </summary>
 	public class BoardInformationDisplay : MonoBehaviour {
 		private static BoardInformationDisplay _instance;
@@ -15,6 +19,26 @@ namespace SolroRel.Zones {
 
 		private void Awake() {
 			_instance = this;
+		}
+
+		private void OnEnable() {
+			InputController.OnMouseEnteredNewSquare += MouseEnteredNewSquare;
+		}
+
+		private void OnDisable() {
+			InputController.OnMouseEnteredNewSquare -= MouseEnteredNewSquare;
+		}
+
+		private void MouseEnteredNewSquare(ISquareScript square, GridPoint gridPoint) {
+			if (square == null || InputController.IsPointerOverUI) return;
+
+			UnitScript unit = square.OccupyingObject as UnitScript;
+			if (unit != null && unit.IsValidTarget)
+				Tooltips.ShowTooltip(unit.GetAllAbilities(), Input.mousePosition);
+			else if (square.CurrentTileEffect != null)
+				Tooltips.ShowTooltip(square.CurrentTileEffect, Input.mousePosition);
+			else if (LevelObjectivesController.Objective != null)
+				Tooltips.ShowObjectiveTooltip(LevelObjectivesController.Objective);
 		}
 
 		public static void DrawMovementZone(List<GridPoint> gridPoints, Color color) {

@@ -16,6 +16,12 @@ namespace SolroRel.Abilities.StatusEffects {
 			_host = host;
 		}
 
+		public IEnumerable<IStatusEffect> StatusEffects {
+			get {
+				return _statusEffects.AsReadOnly();
+			}
+		}
+
 		public int HealthModification {
 			get {
 				return _statusEffects.Sum(statusEffect => statusEffect.HealthModification);

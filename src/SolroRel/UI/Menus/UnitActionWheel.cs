@@ -42,6 +42,18 @@ namespace SolroRel.UI.Menus
 				button.GetComponentInChildren<TextMeshProUGUI>().text = unitAction.Name;
 				button.interactable = unitAction.UnitMeetsAllRequirements(unit);
 				button.onClick.AddListener(() => ActionSelected(unitAction));
+
+				UnitAbilityAction abilityAction = unitAction as UnitAbilityAction;
+				if (abilityAction != null)
+				{
+					button.GetComponent<MouseOverZone>().OnMouseOver += mouseOver =>
+					{
+						if (mouseOver)
+							Tooltips.ShowTooltip(abilityAction.Ability, button.transform.position);
+						else
+							Tooltips.Clear();
+					};
+				}
 			}
 		}
 

@@ -1,14 +1,17 @@
 using System.Collections.Generic;
 using ReusableScripts.MonoBehaviours;
+using SolroRel.GameStates;
 using SolroRel.Units;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SolroRel.UI.UnitUI
 {
     /// <summary>
     /// Holds a unit card in the card dock for each unit that requests one; a card goes when its
-    /// unit is destroyed. Generated without a card prefab when the scene has no controller, it makes
-    /// no cards.
+    /// unit is destroyed. The dock slides in for the activation phase, where the cards are used, and
+    /// out for the other states. Generated without a card prefab when the scene has no controller, it
+    /// makes no cards.
     /// </summary>
     public class UICardController : AutoGeneratingSingletonMonoBehaviour<UICardController>
     {
@@ -21,6 +24,30 @@ namespace SolroRel.UI.UnitUI
         private readonly List<UnitScript> _units = new List<UnitScript>();
         private readonly List<GameObject> _cards = new List<GameObject>();
 
+        private const float DOCK_DURATION = 0.3f;
+
+        private void OnEnable()
+        {
+            GameController.OnGameStateChanged += GameStateChanged;
+        }
+
+        private void OnDisable()
+        {
+            GameController.OnGameStateChanged -= GameStateChanged;
+        }
+
+        private void GameStateChanged(GameStateID gameStateID)
+        {
+            if (_cardContainer == null)
+                return;
+
+            UnitCardDock dock = _cardContainer.GetComponent<UnitCardDock>();
+            if (gameStateID == GameStateID.PrimaryActionPhase)
+                dock.AnimateIn(DOCK_DURATION);
+            else
+                dock.AnimateOut(DOCK_DURATION);
+        }
+
         public void RequestUnitCard(UnitScript unit)
         {
             if (_unitCardPrefab == null)
@@ -28,6 +55,8 @@ namespace SolroRel.UI.UnitUI
 
             GameObject card = Instantiate(_unitCardPrefab) as GameObject;
             card.transform.SetParent(_cardContainer, false);
+            card.GetComponent<Image>().sprite = unit.UnitPortrait;
+            card.GetComponent<MouseOverZone>().OnMouseOver += unit.OnMouseOverCard;
             _units.Add(unit);
             _cards.Add(card);
         }
