@@ -5,6 +5,7 @@ using SolroRel.CameraSystem;
 using SolroRel.GameStates;
 using SolroRel.InputLayer.RawInput;
 using SolroRel.TurnOrderSystem;
+using SolroRel.UI;
 using SolroRel.Units;
 using UnityEngine;
 using Xunit;
@@ -176,6 +177,9 @@ namespace Game.Tests
 			Assert.False(mage.MovedThisTurn);
 			PointAt(4, 3);
 			Tap("MousePrimary");
+			Assert.IsType<ActionConfirmationUI>(GameSceneMenuController.ActiveMenu);
+			Assert.False(mage.MovedThisTurn);
+			Device.Click(Find("Confirm Button"));
 			Engine.RunFor(1f);
 			Assert.Equal(new GridPoint(4, 3), mage.GridPoint);
 			Assert.Same(mage, Square(4, 3).OccupyingObject);
@@ -191,6 +195,12 @@ namespace Game.Tests
 			Assert.False(mage.PerformedActionThisTurn);
 			PointAt(5, 6);
 			Tap("MousePrimary");
+			Device.Click(Find("Cancel Button"));
+			Engine.Step();
+			Assert.True(ActionController.ActiveUnitIsAiming);
+			Assert.False(mage.PerformedActionThisTurn);
+			Tap("MousePrimary");
+			Device.Click(Find("Confirm Button"));
 			Assert.True(mage.PerformedActionThisTurn);
 
 			Assert.True(Scene.RunUntil(() => TurnOrder.IsAITurn, 10f));

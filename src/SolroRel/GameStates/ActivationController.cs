@@ -7,6 +7,7 @@ using SolroRel.Combat;
 using SolroRel.LineOfSightSystem;
 using SolroRel.Pathfinding;
 using SolroRel.TurnOrderSystem;
+using SolroRel.UI;
 using SolroRel.Units;
 using SolroRel.Zones;
 
@@ -43,6 +44,7 @@ namespace SolroRel.GameStates
 		private ISquareScript _mouseOverSquare;
 		private IAbilityComponent _aimedAbility;
 		private ISquareScript _aimTarget;
+		private ISquareScript _confirmTarget;
 		/// <summary>
 		/// The next component of an ability whose earlier components have resolved.
 		/// </summary>
@@ -605,12 +607,38 @@ namespace SolroRel.GameStates
 			Cancel();
 		}
 
+		/// <summary>
+		/// A person's valid target opens the action confirmation at its square.
+		/// </summary>
 		private void ConfirmHoveredSquare()
 		{
+			ISquareScript target = Aiming ? _aimTarget : _mouseOverSquare;
+			if (!IsHumanTurn || !_activeUnit || _pendingAction || target == null
+				|| (Aiming ? !IsValidTarget(_aimedAbility, target) : !_movementZone.Contains(target.GridPoint))) {
+				return;
+			}
+
+			_confirmTarget = target;
+			GameSceneMenuController.ShowActionConfirmation(target.WorldPos,
+				() => GameController.Instance.CurrentGameStateInput.UnitActionConfirmationPressed(true),
+				() => GameController.Instance.CurrentGameStateInput.UnitActionConfirmationPressed(false));
+		}
+
+		/// <summary>
+		/// Confirm carries out the action on the chosen square; cancel leaves the unit aiming or moving.
+		/// </summary>
+		public void UnitActionConfirmationPressed(bool confirm)
+		{
+			ISquareScript target = _confirmTarget;
+			_confirmTarget = null;
+			if (!confirm || target == null) {
+				return;
+			}
+
 			if (Aiming) {
-				CompleteAimedActionCommand(_aimedAbility, _aimTarget);
-			} else if (_mouseOverSquare != null) {
-				CompleteMoveCommand(_mouseOverSquare);
+				CompleteAimedActionCommand(_aimedAbility, target);
+			} else {
+				CompleteMoveCommand(target);
 			}
 		}
 

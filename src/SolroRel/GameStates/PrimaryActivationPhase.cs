@@ -272,6 +272,15 @@ namespace SolroRel.GameStates
 
 		#region IGameStateInput Methods
 
+		public override void UnitActionConfirmationPressed (bool confirm)
+		{
+			if (activationController == null) {
+				return;
+			}
+
+			activationController.UnitActionConfirmationPressed (confirm);
+		}
+
 		public override void MouseOverSquareChanged (ISquareScript squareScript, GridPoint mousePoint)
 		{
 			_lastMouseOverSquare = squareScript;
