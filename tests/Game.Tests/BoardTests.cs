@@ -123,7 +123,7 @@ namespace Game.Tests
 			Assert.Equal(Allegiance.Consul, goblin.Allegiance);
 			Assert.Equal(new[] { 3, 3, 1, 3 }, new[] { goblin.MaxHealth, goblin.CurrentHealth, goblin.CurrentArmor, goblin.MovementRange });
 			Assert.Equal("Goblin Archer", Unit(3, 7).Name);
-			Assert.Equal(6, UnitController.GetUnits().Count);
+			Assert.Equal(7, UnitController.GetUnits().Count);
 
 			foreach (UnitScript unit in UnitController.GetUnits())
 			{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SolroRel;
 using SolroRel.CombatEvent;
+using SolroRel.FloatingTextSystem;
 using SolroRel.GameStates;
 using SolroRel.TileObjectives;
 using SolroRel.TurnOrderSystem;
@@ -14,7 +15,7 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The rules the encounter loop's controllers hold, on the first tile: three heroes against two
-	/// goblins, a goblin archer and a spider nest.
+	/// goblins, a goblin archer leading a spiderling, and a spider nest.
 	/// </summary>
 	public class LoopTests
 	{
@@ -95,7 +96,7 @@ namespace Game.Tests
 				}
 			}
 
-			Assert.Equal(new[] { "0 Hero", "1 Pack", "0 Hero", "1 Pack", "1 SpawnPoint" }, turns);
+			Assert.Equal(new[] { "0 Hero", "1 Pack", "0 Hero", "1 Squad", "1 SpawnPoint" }, turns);
 		}
 
 		[Fact]
@@ -144,8 +145,8 @@ namespace Game.Tests
 				CombatEvents.OnUnitWasAssignedActionDice -= assigned;
 			}
 
-			Assert.Equal(new[] { "0 Heroes", "1 Consul", "0 Heroes", "1 Consul", "0 Heroes", "1 Consul" }, turns);
-			Assert.Equal(7, CombatObjects().Count);
+			Assert.Equal(new[] { "0 Heroes", "1 Consul", "0 Heroes", "1 Consul", "0 Heroes", "1 Consul", "1 Consul" }, turns);
+			Assert.Equal(8, CombatObjects().Count);
 			Assert.All(CombatObjects(), obj => Assert.Contains(obj.AssignedDice, obj.GetDiceData().DieFaces));
 		}
 
@@ -272,6 +273,45 @@ namespace Game.Tests
 			Assert.True(Scene.RunUntil(() => InRound(GameStateID.SetupPhase, 2)));
 			Assert.NotNull(spawned.UnitGroup);
 			Assert.NotEqual(ActionDiceFace.None, spawned.AssignedDice);
+		}
+
+		/// <summary>
+		/// The heroes sit out round one. On its squad's turn the archer calls the rally and the spiderling is
+		/// rallied; once the archer dies the spiderling scatters.
+		/// </summary>
+		[Fact]
+		public void ASquadsLeaderRalliesItOnItsTurnAndItsInsignificantMembersScatterWhenTheLeaderDies()
+		{
+			int rallies = 0;
+			CEUnitCalledRally called = obj => rallies++;
+			GameStateChanged heroesWait = state => {
+				if (state == GameStateID.RoundStart && GameController.Instance.RoundCount == 1)
+					UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).ForEach(hero => hero.ActivationComplete());
+			};
+			CombatEvents.OnUnitCalledRally += called;
+			try {
+				LoadScene(heroesWait);
+				Assert.True(Scene.RunUntil(() => rallies > 0));
+			} finally {
+				CombatEvents.OnUnitCalledRally -= called;
+				GameController.OnGameStateChanged -= heroesWait;
+			}
+
+			UnitScript archer = UnitController.GetUnits().Single(unit => unit.UniqueID == "enemy-goblin-archer");
+			UnitScript spiderling = UnitController.GetUnits().First(unit => unit.UniqueID == "enemy-spiderling");
+			Assert.Equal(UnitGroupType.Squad, archer.UnitGroup.Type);
+			Assert.Same(archer.UnitGroup, spiderling.UnitGroup);
+			Assert.Equal(new[] { "Rally!", "Rally!" }, Prompts());
+
+			Assert.True(Scene.RunUntil(() => InRound(GameStateID.SetupPhase, 2)));
+			archer.DirectHealthChange(-archer.CurrentHealth);
+			Assert.True(Scene.RunUntil(() => spiderling.Scattering));
+			Assert.Contains("Scatter!", Prompts());
+		}
+
+		private static string[] Prompts()
+		{
+			return UnityEngine.Object.FindObjectOfType<TextPromptController>().portraitsPanel.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray();
 		}
 	}
 }

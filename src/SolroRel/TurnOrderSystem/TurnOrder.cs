@@ -190,8 +190,13 @@ namespace SolroRel.TurnOrderSystem
 			MoveToNextToken();
 		}
 
+		/// <summary>
+		/// The first group committed to on a token has its turn: a squad is rallied.
+		/// </summary>
 		public void CommittedToActivation(UnitGroup unitGroup)
 		{
+			if (CurrentToken.UnitGroup == null)
+				unitGroup.Rally();
 			CurrentToken.UnitGroup = unitGroup;
 			TurnOrderHasChanged();
 		}

@@ -1,17 +1,21 @@
 using System.Collections.Generic;
 using System.Linq;
 using SolroRel.Units;
+using UnityEngine;
 
 namespace SolroRel.UnitGroups
 {
     /// <summary>
-    /// Combat objects that activate together on one turn order token.
+    /// Combat objects that activate together on one turn order token. A squad is led by its highest
+    /// ranked member: when the squad's turn comes the leader calls the rally, and when the leader dies its
+    /// Insignificant members scatter.
     /// </summary>
     public class UnitGroup
     {
         private readonly UnitGroupType _type;
         private readonly List<CombatObject> _members;
         private readonly IPlayer _player;
+        private readonly UnitScript _leader;
 
         public UnitGroup(UnitGroupType type, IEnumerable<CombatObject> members)
         {
@@ -21,6 +25,12 @@ namespace SolroRel.UnitGroups
 
             foreach (var member in _members)
                 member.UnitGroup = this;
+
+            if (_type == UnitGroupType.Squad)
+            {
+                _leader = _members.OfType<UnitScript>().OrderByDescending(member => member.Rank).First();
+                _leader.OnUnitDied += LeaderHasDied;
+            }
         }
 
         public UnitGroupType Type
@@ -52,6 +62,36 @@ namespace SolroRel.UnitGroups
         public bool GroupIsSelected
         {
             get { return _members.Any(member => member && (member.Selected || member.MouseOver)); }
+        }
+
+        /// <summary>
+        /// The squad's leader, while alive, calls the rally and the other members are rallied; other groups
+        /// have no leader.
+        /// </summary>
+        public void Rally()
+        {
+            if (_leader == null || !_leader.IsValidTarget)
+                return;
+
+            Debug.Log(string.Format("{0} calls a rally.", _leader.Name));
+            _leader.CallRally();
+            foreach (UnitScript member in LivingMembers.Where(member => member != _leader))
+                member.WasRallied();
+        }
+
+        private void LeaderHasDied()
+        {
+            foreach (UnitScript member in LivingMembers)
+            {
+                member.SetScatterState(true);
+                if (member.Scattering)
+                    Debug.Log(string.Format("{0} scatters.", member.Name));
+            }
+        }
+
+        private IEnumerable<UnitScript> LivingMembers
+        {
+            get { return _members.OfType<UnitScript>().Where(member => member && member.IsValidTarget); }
         }
 
         /// <summary>
