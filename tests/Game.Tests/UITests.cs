@@ -482,5 +482,105 @@ namespace Game.Tests
 		}
 
 		#endregion
+
+		#region Shown in play
+
+		[Fact]
+		public void TheDicePoolShowsThePlayersDiceAndThePointedDieIsTheOneTaken()
+		{
+			LoadToFormation();
+			Tap("GamepadStart");
+			Tap("GamepadStart");
+			Tap("MousePrimary");
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.SetupPhase && TurnOrder.IsHumanTurn, 30f));
+			List<Transform> dice = Children(Find("Dice Pool"));
+			Assert.Equal(3, dice.Count);
+
+			string face = dice[2].GetComponent<Image>().sprite.name;
+			Device.PointAt(dice[2].gameObject);
+			Assert.Equal(face, ShownTooltips().Single().GetComponentsInChildren<Image>().Single(i => i.name == "Icon").sprite.name);
+			UnitScript hero = UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes)[0];
+			DropDie(hero);
+			Assert.Equal(face, hero.AssignedDice.ToString());
+			Assert.Equal(2, Children(Find("Dice Pool")).Count);
+		}
+
+		[Fact]
+		public void TheTurnOrderBarDrawsOneIconPerTokenInRoundOrder()
+		{
+			LoadToFormation();
+			PlayToHeroTurn();
+			List<Transform> tokens = Children(Find("Turn Order")).Where(t => t.name.StartsWith("Token")).ToList();
+			Assert.Equal(new[] { "Hero Token", "Pack Token", "Hero Token", "Squad Token", "Hero Token", "SpawnPoint Token" }, tokens.Select(t => t.GetComponent<Image>().sprite.name));
+
+			Device.PointAt(tokens[3].gameObject);
+			AssertShown("Consul Squad Activation", "Squad Token");
+		}
+
+		[Fact]
+		public void UnitCardsShowTheirUnitsPortraitAndHighlightItAndTheDockIsInForTheActivationPhase()
+		{
+			LoadToFormation();
+			RectTransform dock = (RectTransform)Find("Unit Cards").transform;
+			Engine.RunFor(0.5f);
+			Assert.Equal(-192f, dock.anchoredPosition.y);
+			UnitScript knight = UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).Single(u => u.Name == "Knight");
+			Transform card = Children(dock.gameObject).Single(c => c.GetComponent<Image>().sprite == knight.UnitPortrait);
+			Device.PointAt(card.gameObject);
+			Assert.True(knight.MouseOver);
+			Device.PointAt(null);
+			Assert.False(knight.MouseOver);
+
+			PlayToHeroTurn();
+			Engine.RunFor(0.5f);
+			Assert.Equal(16f, dock.anchoredPosition.y);
+		}
+
+		[Fact]
+		public void AFloatingUIShowsItsUnitsHealthAndStatusEffectIconsWithTheirTooltips()
+		{
+			LoadToFormation();
+			UnitScript knight = UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).Single(u => u.Name == "Knight");
+			Transform ui = Children(Find("Unit UIs"))[UnitController.GetUnits().IndexOf(knight)];
+			knight.DirectHealthChange(-3);
+			Assert.Equal("5/8", ui.GetComponentInChildren<TextMeshProUGUI>(true).text);
+
+			knight.Status.ApplyStatusEffect(StatusEffectFactory.CreateStatusEffect(knight, StatusEffectID.Toughen, 1, 2));
+			Device.Press("HighlightFloatingUI");
+			Engine.Step();
+			Device.PointAt(Children(ui.gameObject).Single(t => t.name == "Toughen1").gameObject);
+			AssertShown("Toughen1", "HeartPlus");
+		}
+
+		[Fact]
+		public void PointingAtAWheelButtonOrASquareShowsTheTooltipOfWhatIsThere()
+		{
+			LoadToFormation();
+			PlayToHeroTurn();
+			UnitScript knight = UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).Single(u => u.Name == "Knight");
+			MouseOver(knight);
+			Assert.Equal(knight.GetAllAbilities().Select(a => a.Name), ShownTooltips().Select(t => Text(t, "Title")));
+
+			DungeonController.GetSquareScript(4, 4).SetTileEffect(new TileEffect(knight, TileEffectID.Fire, 2, 3));
+			MouseOverSquare(4, 4);
+			AssertShown("Fire2", "Fire");
+			MouseOverSquare(3, 4);
+			Assert.Equal("Defeat every Consul unit and spawner.", TooltipText());
+
+			MouseOver(knight);
+			Tap("MousePrimary");
+			Tap("OpenUnitActionWheel");
+			IAbility strike = knight.GetAbilities(AbilityTriggerType.OnCast).Single(a => a.Name == "Strike");
+			Device.PointAt(Find("Strike"));
+			AssertShown(strike.Name, strike.Icon.name);
+		}
+
+		private static void MouseOverSquare(int x, int y)
+		{
+			Device.MousePosition = Camera.main.WorldToScreenPoint(DungeonController.GetSquareScript(x, y).WorldPos);
+			Engine.Step();
+		}
+
+		#endregion
 	}
 }
