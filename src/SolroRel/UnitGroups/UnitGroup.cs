@@ -20,17 +20,29 @@ namespace SolroRel.UnitGroups
         public UnitGroup(UnitGroupType type, IEnumerable<CombatObject> members)
         {
             _type = type;
-            _members = members.ToList();
+            _members = new List<CombatObject>();
+            AddMembers(members);
             _player = _members[0].Player;
-
-            foreach (var member in _members)
-                member.UnitGroup = this;
 
             if (_type == UnitGroupType.Squad)
             {
                 _leader = _members.OfType<UnitScript>().OrderByDescending(member => member.Rank).First();
                 _leader.OnUnitDied += LeaderHasDied;
             }
+        }
+
+        public void AddMembers(IEnumerable<CombatObject> members)
+        {
+            foreach (var member in members)
+            {
+                _members.Add(member);
+                member.UnitGroup = this;
+            }
+        }
+
+        public bool HasLivingLeader
+        {
+            get { return _leader != null && _leader.IsValidTarget; }
         }
 
         public UnitGroupType Type
@@ -70,7 +82,7 @@ namespace SolroRel.UnitGroups
         /// </summary>
         public void Rally()
         {
-            if (_leader == null || !_leader.IsValidTarget)
+            if (!HasLivingLeader)
                 return;
 
             Debug.Log(string.Format("{0} calls a rally.", _leader.Name));

@@ -7,7 +7,7 @@ namespace SolroRel.UnitGroups
     /// <summary>
     /// Sorts the combat objects in play into unit groups. Each hero and each spawn point is a group of its
     /// own; a player's other units form one group per kind: a squad when a leader (elite or higher) is among
-    /// them, else a pack. Insignificant units that come into play with a leader of their player join its squad.
+    /// them, else a pack. Insignificant units join a squad of their player whose leader is alive.
     /// </summary>
     public static class UnitGroupController
     {
@@ -21,18 +21,17 @@ namespace SolroRel.UnitGroups
             foreach (CombatObject combatObject in ungrouped.Where(combatObject => combatObject is SpawnPoint || combatObject.Rank == UnitRank.Hero))
                 new UnitGroup(combatObject is SpawnPoint ? UnitGroupType.SpawnPoint : UnitGroupType.Hero, new[] { combatObject });
 
-            foreach (var kind in ungrouped.Where(combatObject => combatObject.UnitGroup == null).GroupBy(combatObject => new { combatObject.Player, Kind = GetKind(ungrouped, combatObject) }))
+            foreach (var kind in ungrouped.Where(combatObject => combatObject.UnitGroup == null && combatObject.Rank != UnitRank.Insignificant).GroupBy(combatObject => new { combatObject.Player, combatObject.UniqueID }))
                 new UnitGroup(kind.Any(combatObject => combatObject.Rank >= UnitRank.Elite) ? UnitGroupType.Squad : UnitGroupType.Pack, kind);
-        }
 
-        /// <summary>
-        /// An Insignificant unit is of the kind of the first leader of its player that came into play with it.
-        /// </summary>
-        private static string GetKind(List<CombatObject> ungrouped, CombatObject combatObject)
-        {
-            CombatObject leader = combatObject.Rank != UnitRank.Insignificant ? null : ungrouped.FirstOrDefault(other =>
-                other.UnitGroup == null && other.Player == combatObject.Player && other.Rank >= UnitRank.Elite);
-            return (leader ?? combatObject).UniqueID;
+            foreach (var kind in ungrouped.Where(combatObject => combatObject.UnitGroup == null).GroupBy(combatObject => new { combatObject.Player, combatObject.UniqueID }))
+            {
+                UnitGroup squad = GetUnitGroups().FirstOrDefault(unitGroup => unitGroup.Player == kind.Key.Player && unitGroup.HasLivingLeader);
+                if (squad != null)
+                    squad.AddMembers(kind);
+                else
+                    new UnitGroup(UnitGroupType.Pack, kind);
+            }
         }
 
         /// <summary>
