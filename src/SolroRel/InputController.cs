@@ -48,6 +48,7 @@ namespace SolroRel
 		Vector3 _cursorPosition;
 
 		public static event MouseMoved OnMouseMoved;
+		public static event MouseEnteredNewSquare OnMouseEnteredNewSquare;
 
 		public static InputController Instance { get { return _instance; } }
 
@@ -155,6 +156,10 @@ namespace SolroRel
 			_mouseOverPoint = mousePoint;
 			UpdateMouseOverUnit(squareScript != null ? squareScript.OccupyingObject as CombatObject : null);
 			UpdateMouseIndicator();
+			if (OnMouseEnteredNewSquare != null)
+			{
+				OnMouseEnteredNewSquare(squareScript, mousePoint);
+			}
 			SendMouseOverSquare();
 		}
 

@@ -7,6 +7,7 @@ using SolroRel.GameStates;
 using SolroRel.InputLayer.RawInput;
 using SolroRel.TurnOrderSystem;
 using SolroRel.UI.Menus;
+using SolroRel.UI;
 using SolroRel.Units;
 using UnityEngine;
 using Xunit;
@@ -172,6 +173,9 @@ namespace Game.Tests
 			Assert.False(mage.MovedThisTurn);
 			PointAt(4, 3);
 			Tap("MousePrimary");
+			Assert.IsType<ActionConfirmationUI>(GameSceneMenuController.ActiveMenu);
+			Assert.False(mage.MovedThisTurn);
+			Device.Click(Find("Confirm Button"));
 			Assert.True(Scene.RunUntil(() => mage.GraphicsPos == Square(4, 3).WorldPos, 1f));
 			Assert.Equal(new GridPoint(4, 3), mage.GridPoint);
 			Assert.Same(mage, Square(4, 3).OccupyingObject);
@@ -187,6 +191,12 @@ namespace Game.Tests
 			Assert.False(mage.PerformedActionThisTurn);
 			PointAt(5, 6);
 			Tap("MousePrimary");
+			Device.Click(Find("Cancel Button"));
+			Engine.Step();
+			Assert.True(ActionController.ActiveUnitIsAiming);
+			Assert.False(mage.PerformedActionThisTurn);
+			Tap("MousePrimary");
+			Device.Click(Find("Confirm Button"));
 			Assert.True(mage.PerformedActionThisTurn);
 
 			Assert.True(Scene.RunUntil(() => TurnOrder.IsAITurn, 10f));
@@ -354,6 +364,7 @@ namespace Game.Tests
 			Scene.RunUntil(() => false, 0.33f);
 			Device.SetAxis("PrimaryNavY", 0f);
 			Tap("GamepadConfirm");
+			Tap("GamepadConfirm");
 			Scene.RunUntil(() => false, 1f);
 			Assert.Equal(new GridPoint(start.x, start.y + 2), hero.GridPoint);
 
@@ -403,6 +414,7 @@ namespace Game.Tests
 			Scene.RunUntil(() => false, 0.33f);
 			Device.SetAxis("PrimaryNavX", 0f);
 			Tap("MousePrimary");
+			Device.Click(Find("Confirm Button"));
 			Assert.True(Scene.RunUntil(() => mage.GridPoint == new GridPoint(3, 2), 1f));
 		}
 

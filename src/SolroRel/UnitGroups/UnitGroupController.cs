@@ -7,7 +7,7 @@ namespace SolroRel.UnitGroups
     /// <summary>
     /// Sorts the combat objects in play into unit groups. Each hero and each spawn point is a group of its
     /// own; a player's other units form one group per kind: a squad when a leader (elite or higher) is among
-    /// them, else a pack.
+    /// them, else a pack. Insignificant units join a squad of their player whose leader is alive.
     /// </summary>
     public static class UnitGroupController
     {
@@ -21,8 +21,17 @@ namespace SolroRel.UnitGroups
             foreach (CombatObject combatObject in ungrouped.Where(combatObject => combatObject is SpawnPoint || combatObject.Rank == UnitRank.Hero))
                 new UnitGroup(combatObject is SpawnPoint ? UnitGroupType.SpawnPoint : UnitGroupType.Hero, new[] { combatObject });
 
-            foreach (var kind in ungrouped.Where(combatObject => combatObject.UnitGroup == null).GroupBy(combatObject => new { combatObject.Player, combatObject.UniqueID }))
+            foreach (var kind in ungrouped.Where(combatObject => combatObject.UnitGroup == null && combatObject.Rank != UnitRank.Insignificant).GroupBy(combatObject => new { combatObject.Player, combatObject.UniqueID }))
                 new UnitGroup(kind.Any(combatObject => combatObject.Rank >= UnitRank.Elite) ? UnitGroupType.Squad : UnitGroupType.Pack, kind);
+
+            foreach (var kind in ungrouped.Where(combatObject => combatObject.UnitGroup == null).GroupBy(combatObject => new { combatObject.Player, combatObject.UniqueID }))
+            {
+                UnitGroup squad = GetUnitGroups().FirstOrDefault(unitGroup => unitGroup.Player == kind.Key.Player && unitGroup.HasLivingLeader);
+                if (squad != null)
+                    squad.AddMembers(kind);
+                else
+                    new UnitGroup(UnitGroupType.Pack, kind);
+            }
         }
 
         /// <summary>
