@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Audio;
-using CharacterData.AbilityComponent;
 using CharacterData.Enemy;
 using Encounter;
 using Host;
@@ -10,6 +9,7 @@ using SolroRel;
 using SolroRel.Abilities;
 using SolroRel.Combat;
 using SolroRel.GameStates;
+using SolroRel.PlayerSettingsData;
 using SolroRel.SFX;
 using SolroRel.Units;
 using SolroRel.VFX;
@@ -51,38 +51,12 @@ namespace Game.Tests
 			return audioEvent;
 		}
 
-		/// <summary>A sound set whose every event plays one clip named after its field.</summary>
-		private static T Sounds<T>(params string[] fields) where T : ScriptableObject
-		{
-			T sounds = ScriptableObject.CreateInstance<T>();
-			foreach (string field in fields)
-				GameScene.Set(sounds, field, Event(1f, field));
-			return sounds;
-		}
-
 		private static GameObject Particles(string name)
 		{
 			GameObject prefab = new GameObject(name);
 			Engine.MakePrefab(prefab);
 			prefab.AddComponent<ParticleSystem>();
 			return prefab;
-		}
-
-		private static AbilityEffectsData Effects(string name, float delayUntilCast, float delayUntilLand, bool projectile)
-		{
-			AbilityEffectsData effects = ScriptableObject.CreateInstance<AbilityEffectsData>();
-			GameScene.Set(effects, "_castingParticleEffectPrefab", Particles(name + " Cast"));
-			GameScene.Set(effects, "_landingParticleEffectPrefab", Particles(name + " Land"));
-			if (projectile) {
-				GameObject bolt = new GameObject(name + " Projectile");
-				Engine.MakePrefab(bolt);
-				GameScene.Set(effects, "_projectilePrefab", bolt);
-			}
-			foreach (string sound in new[] { "_onCastSoundEffect", "_onLandSoundEffect", "_hitWound", "_hitArmor", "_hitBlock" })
-				GameScene.Set(effects, sound, new AudioClip { name = name + sound });
-			GameScene.Set(effects, "_delayUntilCast", delayUntilCast);
-			GameScene.Set(effects, "_delayUntilLand", delayUntilLand);
-			return effects;
 		}
 
 		/// <summary>
@@ -117,7 +91,7 @@ namespace Game.Tests
 			Assert.Null(OneShot("Growl"));
 			Engine.RunFor(0.15f);
 			Near(at, OneShot("drinkPotion").transform.position);
-			Assert.Equal(0.4f, OneShot("Growl").volume);
+			Assert.Equal(0.4f * PlayerSettings.SoundEffectsVolume, OneShot("Growl").volume);
 			Engine.RunFor(1f);
 			Assert.Null(OneShot("confirmAction"));
 			Assert.Null(OneShot("Thud"));
@@ -140,8 +114,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// A goblin's model carries a character sound script and its Animator; the spider nest's model a
-		/// spawner sound script.
+		/// The scene's unit and spawn point prefabs carry the shipped character and spawner sounds.
 		/// </summary>
 		[Fact]
 		public void UnitAndSpawnerEventsDriveTheAnimatorAndPlayTheirSounds()
@@ -151,15 +124,12 @@ namespace Game.Tests
 			UnitScript goblin = UnitController.Instance.GetAllegianceUnits(Allegiance.Consul).First(unit => unit.UniqueID == "enemy-goblin");
 			SpawnPoint nest = SpawnPointController.Instance.GetAllSpawnPoints()[0];
 			Animator animator = goblin.GetComponentInChildren<Animator>();
-			CharacterSoundScript voice = animator.gameObject.AddComponent<CharacterSoundScript>();
-			GameScene.Set(voice, "_characterSounds", Sounds<CharacterSounds>("_attack", "_damageLow", "_damageHigh", "_death", "_spawn", "_scared", "_bold"));
-			voice.SetPlayOnSpawnSoundFlag(true);
-			knight.GetComponentInChildren<Animator>().gameObject.AddComponent<CharacterSoundScript>();
-			SpawnerSoundScript nestSounds = nest.GetComponentInChildren<Animator>().gameObject.AddComponent<SpawnerSoundScript>();
-			GameScene.Set(nestSounds, "_spawnerSounds", Sounds<SpawnerSounds>("_damage", "_gainPower", "_death"));
+			nest.GainPower();
+			nest.SpawnUnit();
+			Assert.Null(OneShot("Spawn"));
 			Engine.Step();
-			Assert.NotNull(OneShot("_spawn"));
-			Assert.Null(knight.GetComponentInChildren<CharacterSoundScript>());
+			Assert.NotNull(OneShot("Spawn"));
+			Engine.RunFor(1.5f);
 
 			goblin.PickedUp(true);
 			Assert.True(animator.GetBool("PickedUp"));
@@ -169,75 +139,67 @@ namespace Game.Tests
 
 			goblin.PlayAbilityAnimation(goblin.StandardAttack.GetFirst());
 			Assert.True(animator.GetBool("Attack"));
-			Assert.NotNull(OneShot("_attack"));
+			Assert.NotNull(OneShot("Attack"));
 			goblin.ResolveDirectCombatAction(knight, new DirectActionData("Test", -1, 0, 0));
 			nest.ResolveDirectCombatAction(knight, new DirectActionData("Test", -1, 0, 0));
 			nest.GainPower();
 			Assert.True(animator.GetBool("Hit"));
-			Assert.Null(OneShot("_damageLow"));
+			Assert.Null(OneShot("Hurt"));
 			Engine.RunFor(0.3f);
-			Assert.NotNull(OneShot("_damageLow"));
-			Assert.NotNull(OneShot("_damage"));
-			Assert.Null(OneShot("_gainPower"));
+			Assert.Equal(2, Sources("Hurt").Count());
+			Assert.Null(OneShot("Gain Power"));
 			Engine.RunFor(0.1f);
-			Assert.NotNull(OneShot("_gainPower"));
+			Assert.NotNull(OneShot("Gain Power"));
 			goblin.ResolveDirectCombatAction(knight, new DirectActionData("Test", -1, 0, 0));
 			Engine.RunFor(0.3f);
-			Assert.NotNull(OneShot("_damageHigh"));
+			Assert.NotNull(OneShot("Badly Hurt"));
 
 			Engine.RunFor(1f);
 			goblin.DirectHealthChange(-100);
 			nest.DirectHealthChange(-100);
 			CombatController.RunCombatQueue(null);
 			Assert.True(animator.GetBool("IsDead"));
-			Assert.Equal(2, Sources("_death").Count());
+			Assert.Equal(2, Sources("Death").Count());
 			goblin.UnitHasAttacked();
 			nest.GainPower();
 			Engine.RunFor(0.5f);
-			Assert.Null(OneShot("_attack"));
-			Assert.Null(OneShot("_gainPower"));
+			Assert.Null(OneShot("Attack"));
+			Assert.Null(OneShot("Gain Power"));
 		}
 
 		/// <summary>
-		/// The mage's firebolt, given effects that cast after 0.2 s and land 0.5 s later, at a goblin.
+		/// The mage's firebolt, whose shipped missile effects cast after 0.1 s and land 0.4 s later, at a goblin.
 		/// </summary>
 		[Fact]
 		public void AbilityEffectsCastFlyAndLandWhileTheAbilitysResolveWaitsForThem()
 		{
-			Engine.Reset();
-			AbilityEffectsData effects = Effects("Firebolt", 0.2f, 0.5f, true);
-			// Held, so the registries' unloading of unused assets keeps the edited asset.
-			AbilityComponentData fireboltData = Resources.Load<AbilityComponentData>("Abilities/Components/Firebolt");
-			GameScene.Set(fireboltData, "_abilityEffectsData", effects);
-			Program.Start(true);
-			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 10f));
-			System.GC.KeepAlive(fireboltData);
+			LoadQuiet();
 			UnitScript mage = UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).Single(unit => unit.UniqueID == "hero-mage");
 			UnitScript goblin = UnitController.Instance.GetAllegianceUnits(Allegiance.Consul).First(unit => unit.UniqueID == "enemy-goblin");
 			IAbilityComponent firebolt = mage.GetAbilities(AbilityTriggerType.OnCast).Single(ability => ability.Name == "Firebolt").GetFirst();
 			int health = goblin.CurrentHealth, armor = goblin.CurrentArmor;
-			Vector3 cast = mage.CurrentSquare.WorldPos + effects.CastingOffset, land = goblin.CurrentSquare.WorldPos + effects.LandingOffset;
+			Vector3 cast = mage.CurrentSquare.WorldPos + firebolt.AbilityEffectsData.CastingOffset, land = goblin.CurrentSquare.WorldPos + firebolt.AbilityEffectsData.LandingOffset;
 
 			CombatController.AddAbilityAction(mage, firebolt, goblin.CurrentSquare, new List<GridPoint> { goblin.GridPoint });
 			CombatController.RunCombatQueue(null);
-			GameObject bolt = Find("Firebolt Projectile(Clone)");
+			GameObject bolt = Find("Missile(Clone)");
 			Near(cast, bolt.transform.position);
-			Near(cast, Find("Firebolt Cast(Clone)").transform.position);
-			Assert.False(Find("Firebolt Land(Clone)").activeSelf);
-			Engine.RunFor(0.25f);
-			Near(cast, OneShot("Firebolt_onCastSoundEffect").transform.position);
-			Assert.True(Find("Firebolt Cast(Clone)").GetComponent<ParticleSystem>().particleCount > 0);
-			Engine.RunFor(0.25f);
+			Near(cast, Find("Launch Flash(Clone)").transform.position);
+			Assert.False(Find("Missile Burst(Clone)").activeSelf);
+			Engine.RunFor(0.15f);
+			Near(cast, OneShot("Launch").transform.position);
+			Assert.True(Find("Launch Flash(Clone)").GetComponent<ParticleSystem>().particleCount > 0);
+			Engine.RunFor(0.15f);
 			Assert.InRange(Vector3.Distance(bolt.transform.position, cast), 0.1f, Vector3.Distance(land, cast) - 0.1f);
 			Assert.Equal(health, goblin.CurrentHealth);
 			Assert.Equal(armor, goblin.CurrentArmor);
 
 			Engine.RunFor(0.25f);
-			Assert.True(Find("Firebolt Land(Clone)").activeSelf);
+			Assert.True(Find("Missile Burst(Clone)").activeSelf);
 			Assert.Equal(health - 1, goblin.CurrentHealth);
 			Assert.Equal(armor - 1, goblin.CurrentArmor);
-			Near(land, OneShot("Firebolt_hitArmor").transform.position);
-			Assert.False(bolt);
+			Near(land, OneShot("Hit Armor").transform.position);
+			Near(land, bolt.transform.position);
 			Assert.Null(Object.FindObjectOfType<AbilityEffectsHandler>());
 		}
 
@@ -245,15 +207,14 @@ namespace Game.Tests
 		public void BoardEffectsPlayWhereTheyHappenAndParticlesRemoveThemselves()
 		{
 			LoadQuiet();
-			GameScene.Set(Object.FindObjectOfType<VFXController>(), "_spawnCloudBlackEffects", Effects("Cloud", 0f, 0.5f, false));
 			SpawnPoint nest = SpawnPointController.Instance.GetAllSpawnPoints()[0];
 			nest.GainPower();
 			nest.SpawnUnit();
 			UnitScript spawned = UnitController.GetUnits().Last();
-			Near(nest.CurrentSquare.WorldPos + new Vector3(0f, 0.6f, 0f), Find("Cloud Cast(Clone)").transform.position);
-			Near(spawned.CurrentSquare.WorldPos, Find("Cloud Land(Clone)").transform.position);
+			Near(nest.CurrentSquare.WorldPos + new Vector3(0f, 0.6f, 0f), Find("Black Cloud Rise(Clone)").transform.position);
+			Near(spawned.CurrentSquare.WorldPos, Find("Black Cloud(Clone)").transform.position);
 			Engine.RunFor(0.55f);
-			Assert.True(Find("Cloud Land(Clone)").activeSelf);
+			Assert.True(Find("Black Cloud(Clone)").activeSelf);
 
 			Vector3 at = new Vector3(1f, 0.1f, 2f);
 			VFXController.PlayEffectsAt(VFXType.SmokePuffGround, at, 0.5f);

@@ -1,5 +1,6 @@
 using CharacterData.Effects;
 using CharacterData.Enemy;
+using SolroRel.SFX;
 using SolroRel.Units;
 using SolroRel.VFX;
 
@@ -27,7 +28,9 @@ namespace SolroRel.Abilities {
 					continue;
 
 				VFXController.CreateSpawnerEffects(source, square);
-				UnitController.Instance.SpawnEnemy(_monsterSummaryData, source.Allegiance, square);
+				CharacterSoundScript sounds = UnitController.Instance.SpawnEnemy(_monsterSummaryData, source.Allegiance, square).GetComponentInChildren<CharacterSoundScript>();
+				if (sounds)
+					sounds.SetPlayOnSpawnSoundFlag(true);
 				return;
 			}
 		}

@@ -1,6 +1,7 @@
 namespace SolroRel.SFX
 {
 	using System.Collections;
+	using PlayerSettingsData;
 	using UnityEngine;
 	/// <summary>
 	/// Plays the game's sound effects and audio events. The last controller to wake is the one the
@@ -123,7 +124,7 @@ namespace SolroRel.SFX
 			oneShot.transform.position = position;
 			AudioSource audioSource = oneShot.AddComponent<AudioSource>();
 			audioSource.clip = clip;
-			audioSource.volume = volume;
+			audioSource.volume = volume * PlayerSettings.SoundEffectsVolume;
 			audioSource.Play();
 			Destroy(oneShot, clip.length);
 		}

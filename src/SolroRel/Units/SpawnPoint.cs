@@ -4,6 +4,7 @@ using SolroRel.Abilities;
 using SolroRel.Abilities.StatusEffects;
 using SolroRel.Combat;
 using SolroRel.DiceSystem;
+using SolroRel.SFX;
 using SolroRel.Units.UnitEffects;
 using SolroRel.VFX;
 using Unit.Registry;
@@ -205,7 +206,9 @@ namespace SolroRel.Units
             _currentPower -= level;
 
             VFXController.CreateSpawnerEffects(this, square);
-            UnitController.Instance.SpawnEnemy(choice.Summary, Allegiance, square);
+            CharacterSoundScript sounds = UnitController.Instance.SpawnEnemy(choice.Summary, Allegiance, square).GetComponentInChildren<CharacterSoundScript>();
+            if (sounds)
+                sounds.SetPlayOnSpawnSoundFlag(true);
         }
 
         #endregion
