@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using SolroRel.Abilities;
 using SolroRel.Abilities.PhysicalEffects;
 using SolroRel.Abilities.StatusEffects;
 using SolroRel.Abilities.TileEffects;
 using SolroRel.Units;
 using SolroRel.VFX;
+using SolroRel.Zones;
+using UnityEngine;
 
 namespace SolroRel.Combat {
 	/// <summary>
@@ -47,10 +50,17 @@ namespace SolroRel.Combat {
 			_effectsHandler = VFXController.CreateAbilityEffectsHandler(_abilityComponent.AbilityEffectsData, Source, _targetSquare, this);
 		}
 
+		/// <summary>
+		/// Each square's damage modifier is added to the power of the hit on it.
+		/// </summary>
 		protected override void Resolve() {
+			List<AreaEffectPoint> zone = GridZoneController.GetDamageZone(Source.GridPoint, _targetSquare.GridPoint, _abilityComponent);
 			foreach (ISquareScript square in targetSquares) {
-				if (square != null && square.IsOccupied && square.OccupyingObject.IsValidTarget)
-					square.ResolveCombatAbility(Source, Source.GenerateAttackData(_abilityComponent), this);
+				if (square != null && square.IsOccupied && square.OccupyingObject.IsValidTarget) {
+					CombatActionData attackData = Source.GenerateAttackData(_abilityComponent);
+					attackData.Power = Mathf.Max(0, attackData.Power + zone.Find(point => point.GridPoint == square.GridPoint).value);
+					square.ResolveCombatAbility(Source, attackData, this);
+				}
 			}
 
 			foreach (IPhysicalEffectAction physicalEffectAction in _abilityComponent.PhysicalEffectActions)

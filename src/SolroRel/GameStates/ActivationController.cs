@@ -382,7 +382,7 @@ namespace SolroRel.GameStates
 			UnitScript unit = _activeUnit;
 			BeginStep();
 			unit.CompletedActionActivation();
-			CombatController.AddAbilityAction(unit, ability, target, GridZoneController.GetDamageZoneGridPoints(target.GridPoint, ability));
+			CombatController.AddAbilityAction(unit, ability, target, GridZoneController.GetDamageZoneGridPoints(unit.GridPoint, target.GridPoint, ability));
 
 			int next = ability.ComponentIndex + 1;
 			_sequenceComponent = ability.ParentAbility != null && next < ability.ParentAbility.Length ? ability.ParentAbility.Get(next) : null;
@@ -528,7 +528,7 @@ namespace SolroRel.GameStates
 			}
 			if (Aiming) {
 				if (_aimTarget != null && IsValidTarget(_aimedAbility, _aimTarget)) {
-					BoardInformationDisplay.DrawMovementZone(GridZoneController.GetDamageZoneGridPoints(_aimTarget.GridPoint, _aimedAbility), SpecialColors.Red);
+					BoardInformationDisplay.DrawMovementZone(GridZoneController.GetDamageZoneGridPoints(_activeUnit.GridPoint, _aimTarget.GridPoint, _aimedAbility), SpecialColors.Red);
 				}
 				return;
 			}
