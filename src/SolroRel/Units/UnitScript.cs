@@ -1177,7 +1177,10 @@ namespace SolroRel.Units
 
             // If it's an offensive attack
             if (combatActionData.TriggersDefenses)
+            {
                 ResolveOffensiveAbility(combatActionData, abilityAction);
+                TriggerPassiveAbilities(AbilityTriggerType.OnHit);
+            }
             else
                 ResolveSupportiveAbility(source, combatActionData);
         }
