@@ -1,16 +1,10 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using CharacterData.Ability;
-using CharacterData.AbilityComponent;
-using CharacterData.AreaEffect;
-using CharacterData.Effects;
 using CharacterData.Enemy;
-using Encounter;
 using Host;
 using SolroRel;
 using SolroRel.Abilities;
-using SolroRel.Abilities.PhysicalEffects;
 using SolroRel.Abilities.StatusEffects;
 using SolroRel.Abilities.TileEffects;
 using SolroRel.Combat;
@@ -91,30 +85,32 @@ namespace Game.Tests
 			Assert.Equal(4, cleric.CurrentAggro);
 		}
 
+		/// <summary>
+		/// The knight's cleave lies ahead of him, turned to the nearest of eight directions, its middle square
+		/// hitting harder; the mage's frost nova lies around her and hits through block.
+		/// </summary>
 		[Fact]
-		public void AnAreaAbilityHitsEveryEnemyInItsPatternEachWithItsOwnStatusEffect()
+		public void DirectionalAreasTurnTowardTheTargetSelfAreasLieAroundTheUserAndSquaresAddTheirModifiers()
 		{
 			BoardTests.LoadBoard();
-			IAbilityComponent venomBurst = Component("Venom Burst", AbilityType.Offensive, 1, ValidTargets.Enemies, data =>
-			{
-				data.OrthogonalAreaEffect = Cross();
-				data.SpecialProperties = SpecialProperties.IgnoreArmor;
-				data.StatusEffectsTarget.Add(new StatusEffectData(StatusEffectID.Poison, 1, 2, StatusEffectID.None));
-			});
+			UnitScript knight = At(2, 1), cleric = At(3, 1), mage = At(4, 1);
+			IAbilityComponent cleave = Component(knight, "Cleave"), nova = Component(mage, "Frost Nova");
+			Assert.Equal(new[] { (1, 2, 0), (2, 2, 1), (3, 2, 0), (2, 3, 0) }, Zone(P(2, 1), P(2, 3), cleave));
+			Assert.Equal(new[] { (2, 2, 0), (3, 2, 1), (3, 1, 0) }, Zone(P(2, 1), P(3, 2), cleave));
+			Assert.Equal(new[] { (2, 0, 0), (1, 0, 1), (1, 1, 0) }, Zone(P(2, 1), P(1, 0), cleave));
+			Assert.Equal(new[] { (4, 2, 0), (5, 1, 0), (4, 0, 0), (3, 1, 0), (5, 2, 0), (5, 0, 0), (3, 0, 0), (3, 2, 0) }, Zone(P(4, 1), P(4, 1), nova));
 
-			Assert.Equal(AreaEffectType.Custom, venomBurst.AreaEffectType);
-			Assert.Equal(new[] { P(3, 6), P(4, 6), P(2, 6), P(3, 7), P(3, 5) }, GridZoneController.GetDamageZoneGridPoints(P(3, 6), venomBurst));
-			Assert.Equal(new[] { P(0, 1), P(1, 1), P(0, 2) }, GridZoneController.GetDamageZoneGridPoints(P(0, 1), venomBurst));
-
-			UnitScript knight = At(2, 1), goblin = At(2, 6), archer = At(3, 7), otherGoblin = At(5, 6);
-			Use(knight, venomBurst, 3, 6);
+			UnitScript side = Spawn("Goblin (enemy-goblin)", 1, 2), middle = Spawn("Goblin (enemy-goblin)", 2, 2), guarded = Spawn("Goblin (enemy-goblin)", 5, 2);
+			guarded.Status.ApplyStatusEffect(Effect(StatusEffectID.Block, 2));
+			Use(knight, cleave, 2, 3);
+			Use(mage, nova, 4, 1);
 			RunQueue();
-			Assert.Equal(new[] { 2, 1, 3 }, new[] { goblin.CurrentHealth, archer.CurrentHealth, otherGoblin.CurrentHealth });
+			Assert.Equal(new[] { 3, 0, 2, 0, 3, 0 }, new[] { side.CurrentHealth, side.CurrentArmor, middle.CurrentHealth, middle.CurrentArmor, guarded.CurrentHealth, guarded.CurrentArmor });
+			Assert.Equal(new[] { 6, 2 }, new[] { cleric.CurrentHealth, guarded.MovementRange });
 
-			goblin.CompletedAbilityAction();
-			Assert.Equal(1, CombatController.PendingActionsCount);
+			middle.CompletedMoveAction(1);
 			RunQueue();
-			Assert.Equal(new[] { 1, 1 }, new[] { goblin.CurrentHealth, archer.CurrentHealth });
+			Assert.Equal(1, middle.CurrentHealth);
 		}
 
 		[Fact]
@@ -173,51 +169,42 @@ namespace Game.Tests
 			Assert.Equal(3, knight.MovementRange);
 		}
 
+		/// <summary>
+		/// A hexer's hex passes armour, weakens and charms; its curse strips buffs, sickens and breaks; the cleric's
+		/// sanctify clears everything, then guards against poison, toughens, hastens and heals; her vigil rids debuffs.
+		/// </summary>
 		[Fact]
-		public void ImmunityCureRemedyDispelAndClearRemoveTheirKindOfEffectAndAggroIsCapped()
+		public void ShippedAbilitiesGiveTheirEffectsAndImmunityRemedyDispelAndClearRemoveTheirKindAndAggroIsCapped()
 		{
 			BoardTests.LoadBoard();
-			UnitScript knight = At(2, 1);
-			StatusEffectsHost status = knight.Status;
-			status.ApplyStatusEffect(Effect(StatusEffectID.Weaken, 1, 5));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Slow, 1, 5));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Enpower, 2, 5));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Hasten, 1, 5));
-			Assert.Equal(new[] { 1, 3 }, new[] { status.PowerModification, knight.MovementRange });
+			UnitScript knight = At(2, 1), cleric = At(3, 1), goblin = At(2, 6), hexer = Spawn("Goblin Hexer (enemy-goblin-hexer)", 2, 3);
+			Use(hexer, Component(hexer, "Hex"), 2, 1);
+			RunQueue();
+			Assert.Equal(new[] { 8, 2, -1, 3, -1 }, Stats(knight));
+			Assert.Equal(new[] { 7, 2 }, new[] { knight.CurrentHealth, knight.CurrentArmor });
 
-			status.ApplyStatusEffect(Effect(StatusEffectID.Immune, 1, 5, StatusEffectID.Weaken));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Weaken, 1, 5));
-			Assert.Equal(2, status.PowerModification);
+			knight.AssignActionDice(ActionDiceFace.RedSpecial);
+			Use(hexer, Component(hexer, "Withering Curse"), 2, 1);
+			RunQueue();
+			Assert.Equal(new[] { 7, 1, -1, 3, -1 }, Stats(knight));
+			Assert.Equal(new[] { 6, 0 }, new[] { knight.CurrentHealth, knight.CurrentArmor });
 
-			status.ApplyStatusEffect(Effect(StatusEffectID.Cure, 1, 1, StatusEffectID.Slow));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Break, 1, 5));
-			Assert.Equal(new[] { 4, 1 }, new[] { knight.MovementRange, knight.MaxArmor });
+			Use(cleric, Component(cleric, "Sanctify"), 2, 1);
+			RunQueue();
+			Assert.Equal(new[] { 9, 2, 0, 4, 0 }, Stats(knight));
+			Assert.Same(knight, At(3, 1));
+			Use(goblin, Shipped("Venom Bite"), 3, 1);
+			Use(hexer, Component(hexer, "Hex"), 3, 1);
+			RunQueue();
+			knight.CompletedAbilityAction();
+			Assert.Equal(0, CombatController.PendingActionsCount);
+			Assert.Equal(new[] { 6, 0, -1 }, new[] { knight.CurrentHealth, knight.CurrentArmor, knight.Status.PowerModification });
 
-			status.ApplyStatusEffect(Effect(StatusEffectID.Remedy));
-			Assert.Equal(new[] { 2, 4, 2 }, new[] { status.PowerModification, knight.MovementRange, knight.MaxArmor });
-
-			status.ApplyStatusEffect(Effect(StatusEffectID.Slow, 1, 5));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Dispel));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Weaken, 1, 5));
-			Assert.Equal(new[] { -1, 2 }, new[] { status.PowerModification, knight.MovementRange });
-
-			status.ApplyStatusEffect(Effect(StatusEffectID.Enpower, 3, 5));
-			status.ApplyStatusEffect(Effect(StatusEffectID.Clear));
-			Assert.Equal(new[] { 0, 3 }, new[] { status.PowerModification, knight.MovementRange });
-
-			var aggroEvents = new List<int>();
-			CEUnitGainedAggro onAggro = (unit, aggro) => aggroEvents.Add(aggro);
-			CombatEvents.OnUnitGainedAggro += onAggro;
-			try
-			{
-				status.ApplyStatusEffect(Effect(StatusEffectID.Aggro, 4));
-				status.ApplyStatusEffect(Effect(StatusEffectID.Aggro, 7));
-			}
-			finally
-			{
-				CombatEvents.OnUnitGainedAggro -= onAggro;
-			}
-			Assert.Equal(new[] { 4, 9 }, aggroEvents);
+			UnitController.Instance.TriggerAbilitiesOfTriggerType(AbilityTriggerType.OnRoundEnd);
+			RunQueue();
+			Assert.Equal(new[] { 9, 2, 0, 4, 0 }, Stats(knight));
+			Assert.Equal(7, knight.CurrentHealth);
+			knight.Status.ApplyStatusEffect(Effect(StatusEffectID.Aggro, 12));
 			Assert.Equal(9, knight.CurrentAggro);
 		}
 
@@ -251,22 +238,26 @@ namespace Game.Tests
 			Assert.Equal(5, knight.CurrentHealth);
 		}
 
+		/// <summary>
+		/// The knight pounces (leaps) a square ahead, the mage shadow-steps (teleports), not onto a unit but east;
+		/// the cleric's sanctify swaps her with the knight, who grabs (pulls) a goblin, and the mage bashes (pushes) it.
+		/// </summary>
 		[Fact]
 		public void PhysicalEffectsMoveUnitsBetweenSquaresAndAnnounceEachEntry()
 		{
 			BoardTests.LoadBoard();
-			UnitScript knight = At(2, 1), cleric = At(3, 1), mage = At(4, 1), goblin = At(2, 6), archer = At(3, 7);
+			UnitScript knight = At(2, 1), cleric = At(3, 1), mage = At(4, 1), goblin = At(5, 6);
 			var entered = new List<ICombatObject>();
 			CEUnitEnteredSquare onEntered = (unit, square) => entered.Add(unit);
 			CombatEvents.OnUnitEnteredSquare += onEntered;
 			try
 			{
-				Use(knight, Physical(PhysicalEffectID.Leap, 0), 2, 5);
-				Use(knight, Component(knight, "Shield Bash"), 2, 6);
-				Use(knight, Physical(PhysicalEffectID.Pull, 2), 3, 7);
-				Use(cleric, Physical(PhysicalEffectID.Teleport, 0), 6, 2);
-				Use(cleric, Physical(PhysicalEffectID.Teleport, 0), 3, 6);
-				Use(mage, Physical(PhysicalEffectID.Swap, 0), 3, 6);
+				Use(knight, Shipped("Pounce"), 2, 3);
+				Use(mage, Shipped("Shadow Step"), 3, 1);
+				Use(mage, Shipped("Shadow Step"), 6, 1);
+				Use(cleric, Component(cleric, "Sanctify"), 2, 2);
+				Use(knight, Shipped("Chain Grab"), 5, 6);
+				Use(mage, Component(knight, "Shield Bash"), 4, 2);
 				RunQueue();
 				Engine.RunFor(0.5f);
 			}
@@ -275,18 +266,17 @@ namespace Game.Tests
 				CombatEvents.OnUnitEnteredSquare -= onEntered;
 			}
 
-			Assert.Equal(new[] { P(2, 5), P(2, 7), P(4, 1), P(3, 6), P(6, 2) },
-				new[] { knight.GridPoint, goblin.GridPoint, archer.GridPoint, mage.GridPoint, cleric.GridPoint });
-			foreach (UnitScript unit in new[] { knight, goblin, archer, mage, cleric })
+			Assert.Equal(new[] { P(3, 1), P(2, 2), P(5, 1), P(3, 3) }, new[] { knight.GridPoint, cleric.GridPoint, mage.GridPoint, goblin.GridPoint });
+			foreach (UnitScript unit in new[] { knight, cleric, mage, goblin })
 			{
 				Assert.Same(unit, unit.CurrentSquare.OccupyingObject);
 				Assert.Equal(unit.CurrentSquare.WorldPos, unit.WorldPos);
 			}
 			Assert.False(DungeonController.GetSquareScript(2, 1).IsOccupied);
-			Assert.False(DungeonController.GetSquareScript(3, 1).IsOccupied);
-			Assert.False(DungeonController.GetSquareScript(3, 7).IsOccupied);
-			Assert.Equal(2, goblin.CurrentHealth);
-			Assert.Equal(new ICombatObject[] { knight, goblin, archer, cleric, mage, archer }, entered);
+			Assert.False(DungeonController.GetSquareScript(4, 1).IsOccupied);
+			Assert.False(DungeonController.GetSquareScript(5, 6).IsOccupied);
+			Assert.Equal(1, goblin.CurrentHealth);
+			Assert.Equal(new ICombatObject[] { knight, mage, cleric, knight, goblin, goblin }, entered);
 		}
 
 		[Fact]
@@ -315,23 +305,16 @@ namespace Game.Tests
 			Assert.Equal(0, CombatController.PendingActionsCount);
 		}
 
+		/// <summary>
+		/// A goblin summons a spiderling on the first open square; a hexer dies once and its dying curse sets the
+		/// mage beside it aflame.
+		/// </summary>
 		[Fact]
 		public void ASummonedUnitDiesOnceIsRemovedFromTheBoardAndTriggersItsOnDeathAbility()
 		{
-			Engine.Reset();
-			EnemyUnitData spiderling = Resources.Load<EnemyUnitData>("Enemy Assets/Enemy Data/Spiderling (enemy-spiderling)");
-			AbilityData deathThroes = Data("Death Throes", AbilityType.Offensive, 1, ValidTargets.Enemies, data =>
-			{
-				data.OrthogonalAreaEffect = Cross();
-				data.SpecialProperties = SpecialProperties.IgnoreArmor;
-			}, AbilityTriggerType.OnDeath);
-			GameScene.Set(spiderling, "_abilities", spiderling.Abilities.Cast<AbilityData>().Append(deathThroes).ToList());
-			Program.Start(true);
-			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 10f));
-
-			UnitScript knight = At(2, 1), cleric = At(3, 1), goblin = At(2, 6);
-			IAbilityComponent summon = new Ability(Resources.Load<AbilityData>("Abilities/Summon Spiderling")).GetFirst();
-			CombatController.AddAbilityAction(goblin, summon, DungeonController.GetSquareScript(3, 2), new List<GridPoint> { P(3, 1), P(3, 2) });
+			BoardTests.LoadBoard();
+			UnitScript knight = At(2, 1), mage = At(4, 1), goblin = At(2, 6), hexer = Spawn("Goblin Hexer (enemy-goblin-hexer)", 5, 2);
+			CombatController.AddAbilityAction(goblin, Shipped("Summon Spiderling"), DungeonController.GetSquareScript(3, 2), new List<GridPoint> { P(3, 1), P(3, 2) });
 			RunQueue();
 			UnitScript spider = At(3, 2);
 			Assert.Equal("Spiderling", spider.Name);
@@ -344,7 +327,8 @@ namespace Game.Tests
 			try
 			{
 				CombatController.AddDirectAction(knight, spider, new DirectActionData("Test", -1, 0, 0));
-				CombatController.AddDirectAction(knight, spider, new DirectActionData("Test", -1, 0, 0));
+				CombatController.AddDirectAction(knight, hexer, new DirectActionData("Test", -4, 0, 0));
+				CombatController.AddDirectAction(knight, hexer, new DirectActionData("Test", -1, 0, 0));
 				RunQueue();
 				CombatController.AddDeathAction(goblin);
 				CombatController.AddDeathAction(goblin);
@@ -356,44 +340,39 @@ namespace Game.Tests
 				CombatEvents.OnUnitHasDied -= onDied;
 			}
 
-			Assert.Equal(new ICombatObject[] { spider }, died);
+			Assert.Equal(new ICombatObject[] { spider, hexer }, died);
 			Assert.False(spider.IsValidTarget);
 			Assert.False(goblin.IsValidTarget);
 			Assert.DoesNotContain(spider, UnitController.GetUnits());
 			Assert.DoesNotContain(goblin, UnitController.GetUnits());
 			Assert.False(DungeonController.GetSquareScript(3, 2).IsOccupied);
 			Assert.False(DungeonController.GetSquareScript(2, 6).IsOccupied);
-			Assert.Equal(5, cleric.CurrentHealth);
+			Assert.Equal(4, mage.CurrentHealth);
+			UnitController.Instance.TickStatusEffects();
+			RunQueue();
+			Assert.Equal(3, mage.CurrentHealth);
 			Engine.RunFor(6f);
 			Assert.True(spider == null);
-			GC.KeepAlive(spiderling);
 		}
 
+		/// <summary>
+		/// The troll regenerates at round start and hardens when hit, the cleric's vigil heals at round end, the
+		/// knight's defiance answers his red die; each special face makes its owner's ability castable.
+		/// </summary>
 		[Fact]
 		public void PassiveAbilitiesTriggerByTypeAndAssignedDiceGiveTheirEffectsUntilTheRoundReset()
 		{
-			Engine.Reset();
-			EnemyUnitData goblinData = Resources.Load<EnemyUnitData>("Enemy Assets/Enemy Data/Goblin (enemy-goblin)");
-			AbilityData regrowth = Data("Regrowth", AbilityType.Supportive, 1, ValidTargets.Self, null, AbilityTriggerType.OnRoundStart);
-			AbilityData bloodlust = Data("Bloodlust", AbilityType.Supportive, 1, ValidTargets.Self, null, AbilityTriggerType.OnAssign, ActionDiceFace.Skull);
-			GameScene.Set(goblinData, "_abilities", goblinData.Abilities.Cast<AbilityData>().Append(regrowth).Append(bloodlust).ToList());
-			Program.Start(true);
-			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.HeroFormationSetup, 10f));
-
-			UnitScript knight = At(2, 1), goblin = At(2, 6), otherGoblin = At(5, 6);
-			goblin.DirectHealthChange(-2);
-			UnitController.Instance.TriggerAbilitiesOfTriggerType(AbilityTriggerType.OnRoundEnd);
-			Assert.Equal(0, CombatController.PendingActionsCount);
+			BoardTests.LoadBoard();
+			UnitScript knight = At(2, 1), cleric = At(3, 1), mage = At(4, 1), troll = Spawn("Cave Troll (enemy-cave-troll)", 2, 3);
+			troll.DirectHealthChange(-5);
+			knight.DirectHealthChange(-4);
 			UnitController.Instance.TriggerAbilitiesOfTriggerType(AbilityTriggerType.OnRoundStart);
-			Assert.Equal(2, CombatController.PendingActionsCount);
-			RunQueue();
-			Assert.Equal(new[] { 2, 3 }, new[] { goblin.CurrentHealth, otherGoblin.CurrentHealth });
-			goblin.AssignActionDice(ActionDiceFace.MovementBonus);
-			Assert.Equal(0, CombatController.PendingActionsCount);
-			goblin.AssignActionDice(ActionDiceFace.Skull);
 			Assert.Equal(1, CombatController.PendingActionsCount);
 			RunQueue();
-			Assert.Equal(3, goblin.CurrentHealth);
+			UnitController.Instance.TriggerAbilitiesOfTriggerType(AbilityTriggerType.OnRoundEnd);
+			Use(knight, knight.StandardAttack.GetFirst(), 2, 3);
+			RunQueue();
+			Assert.Equal(new[] { 7, 5, 1, 1 }, new[] { troll.CurrentHealth, knight.CurrentHealth, troll.CurrentArmor, troll.Status.PowerModification });
 
 			var assigned = new List<ActionDiceFace>();
 			CEUnitWasAssignedActionDice onAssigned = (unit, face) => assigned.Add(face);
@@ -407,12 +386,13 @@ namespace Game.Tests
 				knight.AssignActionDice(ActionDiceFace.MovementBonusX2);
 				Assert.Equal(new[] { 0, 5 }, new[] { knight.BlockAmount, knight.MovementRange });
 				Assert.DoesNotContain(knight.GetActiveAbilities(AbilityTriggerType.OnCast), ability => ability.Name == "Shield Bash");
+				Assert.Equal(0, CombatController.PendingActionsCount);
 				knight.AssignActionDice(ActionDiceFace.RedSpecial);
 				Assert.Contains(knight.GetActiveAbilities(AbilityTriggerType.OnCast), ability => ability.Name == "Shield Bash");
-				knight.DirectHealthChange(-4);
+				Assert.Equal(1, CombatController.PendingActionsCount);
 				knight.AssignActionDice(ActionDiceFace.HealX2);
 				RunQueue();
-				Assert.Equal(6, knight.CurrentHealth);
+				Assert.Equal(new[] { 7, 2, 1 }, new[] { knight.CurrentHealth, knight.CurrentAggro, knight.BlockAmount });
 				knight.AssignActionDice(ActionDiceFace.BlockBonusX2);
 			}
 			finally
@@ -424,8 +404,50 @@ namespace Game.Tests
 			knight.DirectArmorChange(-2);
 			UnitController.ResetTurnPropertiesForAllUnits();
 			Assert.Equal(ActionDiceFace.None, knight.AssignedDice);
-			Assert.Equal(new[] { 0, 2 }, new[] { knight.BlockAmount, knight.CurrentArmor });
-			GC.KeepAlive(goblinData);
+			Assert.Equal(new[] { 1, 2 }, new[] { knight.BlockAmount, knight.CurrentArmor });
+
+			UnitScript hexer = Spawn("Goblin Hexer (enemy-goblin-hexer)", 5, 2), cutthroat = Spawn("Goblin Cutthroat (enemy-goblin-cutthroat)", 6, 2);
+			foreach (var (unit, face, name) in new[] { (knight, ActionDiceFace.MeleeBonus, "Cleave"), (mage, ActionDiceFace.GreenSpecial, "Frost Nova"), (cleric, ActionDiceFace.BlueSpecial, "Sanctify"),
+				(troll, ActionDiceFace.WildSpecial, "Chain Grab"), (hexer, ActionDiceFace.MagicBonus, "Withering Curse"), (cutthroat, ActionDiceFace.RangedBonus, "Shadow Step") })
+			{
+				Assert.Contains(face, unit.GetDiceData().DieFaces);
+				Assert.DoesNotContain(unit.GetActiveAbilities(AbilityTriggerType.OnCast), ability => ability.Name == name);
+				unit.AssignActionDice(face);
+				Assert.Contains(unit.GetActiveAbilities(AbilityTriggerType.OnCast), ability => ability.Name == name);
+			}
+		}
+
+		/// <summary>
+		/// Round one with only a cave troll (the boss) and a hexer at 1 health acting: the troll flanks the
+		/// weakened knight from the square farthest from its allies and slams every hero around it; the hexer
+		/// sits out of reach of the knight and hexes the mage, the weakest it reaches.
+		/// </summary>
+		[Fact]
+		public void TheBossFlanksAndSlamsAndAWoundedHexerSitsAndHexesByTheirShippedAI()
+		{
+			UnitScript troll = null, hexer = null;
+			GameStateChanged arrange = state => {
+				if (GameController.Instance.RoundCount != 1)
+					return;
+				if (state == GameStateID.RoundStart) {
+					troll = Spawn("Cave Troll (enemy-cave-troll)", 3, 3);
+					hexer = Spawn("Goblin Hexer (enemy-goblin-hexer)", 6, 2);
+					hexer.DirectHealthChange(-3);
+					At(2, 1).DirectHealthChange(-4);
+					UnitController.GetUnits().Except(new[] { troll, hexer }).Cast<CombatObject>().Concat(SpawnPointController.Instance.GetAllSpawnPoints()).ToList().ForEach(obj => obj.ActivationComplete());
+				} else if (state == GameStateID.PrimaryActionPhase) {
+					foreach (UnitScript unit in UnitController.GetUnits()) {
+						unit.AssignActionDice(ActionDiceFace.Skull);
+						unit.AdjustAggro(-9);
+					}
+				}
+			};
+			Scene.Load();
+			GameController.OnGameStateChanged += arrange;
+			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.RoundEnd));
+
+			Assert.Equal(new[] { P(2, 2), P(6, 2) }, new[] { troll.GridPoint, hexer.GridPoint });
+			Assert.Equal(new[] { 4, 5, 4, -1 }, new[] { At(2, 1).CurrentHealth, At(3, 1).CurrentHealth, At(4, 1).CurrentHealth, At(4, 1).Status.PowerModification });
 		}
 
 		#region Helpers
@@ -462,51 +484,25 @@ namespace Game.Tests
 			return unit.GetAllAbilities().First(ability => ability.Name == abilityName).GetFirst();
 		}
 
-		private static IAbilityComponent Component(string name, AbilityType type, int power, ValidTargets validTargets, Action<AbilityComponentData> setup)
+		private static IAbilityComponent Shipped(string abilityName)
 		{
-			return new Ability(Data(name, type, power, validTargets, setup)).GetFirst();
+			return new Ability(Resources.Load<AbilityData>("Abilities/" + abilityName)).GetFirst();
 		}
 
-		private static IAbilityComponent Physical(PhysicalEffectID id, int power)
+		private static UnitScript Spawn(string kind, int x, int y)
 		{
-			return Component(id.ToString(), AbilityType.Supportive, 0, 0, data => data.PhysicalEffects.Add(new PhysicalEffectData(id, power)));
+			return UnitController.Instance.SpawnEnemy(Resources.Load<EnemySummaryData>("Enemy Assets/Enemy Summaries/" + kind), Allegiance.Consul, DungeonController.GetSquareScript(x, y));
 		}
 
-		private static AreaEffectData Cross()
+		/// <summary>The squares and modifiers of the component aimed from one square at another.</summary>
+		private static IEnumerable<(int, int, int)> Zone(GridPoint from, GridPoint to, IAbilityComponent component)
 		{
-			AreaEffectData cross = ScriptableObject.CreateInstance<AreaEffectData>();
-			cross.SetWidthRadius(1);
-			cross.SetHeightRadius(1);
-			foreach (GridPoint point in new[] { P(0, 0), P(1, 0), P(-1, 0), P(0, 1), P(0, -1) })
-				cross.RegisterTileData(new AreaEffectTileData((short)point.x, (short)point.y));
-			return cross;
-		}
-
-		/// <summary>A one-component ability asset, as the editor would make it.</summary>
-		private static AbilityData Data(string name, AbilityType type, int power, ValidTargets validTargets, Action<AbilityComponentData> setup,
-			AbilityTriggerType triggerType = AbilityTriggerType.OnCast, ActionDiceFace castingRequirement = ActionDiceFace.None)
-		{
-			AbilityComponentData component = ScriptableObject.CreateInstance<AbilityComponentData>();
-			component.Name = name;
-			component.Type = type;
-			component.Power = (short)power;
-			component.ValidTargets = validTargets;
-			// A serialized asset always has its lists; these getters create them.
-			_ = component.StatusEffectsTarget.Count + component.StatusEffectsSelf.Count + component.TileEffects.Count + component.PhysicalEffects.Count + component.SpawnEffects.Count;
-			if (setup != null)
-				setup(component);
-
-			AbilityData ability = ScriptableObject.CreateInstance<AbilityData>();
-			ability.Name = name;
-			ability.TriggerType = triggerType;
-			ability.CastingRequirement = castingRequirement;
-			ability.AbilityComponents.Add(component);
-			return ability;
+			return GridZoneController.GetDamageZone(from, to, component).Select(point => (point.x, point.y, point.value));
 		}
 
 		private static void Use(ICombatObject source, IAbilityComponent component, int x, int y)
 		{
-			CombatController.AddAbilityAction(source, component, DungeonController.GetSquareScript(x, y), GridZoneController.GetDamageZoneGridPoints(P(x, y), component));
+			CombatController.AddAbilityAction(source, component, DungeonController.GetSquareScript(x, y), GridZoneController.GetDamageZoneGridPoints(source.GridPoint, P(x, y), component));
 		}
 
 		private static void RunQueue()
