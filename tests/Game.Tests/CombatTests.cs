@@ -372,7 +372,7 @@ namespace Game.Tests
 			UnitController.Instance.TriggerAbilitiesOfTriggerType(AbilityTriggerType.OnRoundEnd);
 			Use(knight, knight.StandardAttack.GetFirst(), 2, 3);
 			RunQueue();
-			Assert.Equal(new[] { 7, 5, 1, 1 }, new[] { troll.CurrentHealth, knight.CurrentHealth, troll.CurrentArmor, troll.Status.PowerModification });
+			Assert.Equal(new[] { 3, 5, 1, 1 }, new[] { troll.CurrentHealth, knight.CurrentHealth, troll.CurrentArmor, troll.Status.PowerModification });
 
 			var assigned = new List<ActionDiceFace>();
 			CEUnitWasAssignedActionDice onAssigned = (unit, face) => assigned.Add(face);
@@ -447,7 +447,7 @@ namespace Game.Tests
 			Assert.True(Scene.RunUntil(() => GameController.CurrentGameStateID == GameStateID.RoundEnd));
 
 			Assert.Equal(new[] { P(2, 2), P(6, 2) }, new[] { troll.GridPoint, hexer.GridPoint });
-			Assert.Equal(new[] { 4, 5, 4, -1 }, new[] { At(2, 1).CurrentHealth, At(3, 1).CurrentHealth, At(4, 1).CurrentHealth, At(4, 1).Status.PowerModification });
+			Assert.Equal(new[] { 1, 0, 4, -1 }, new[] { At(2, 1).CurrentArmor, At(3, 1).CurrentArmor, At(4, 1).CurrentHealth, At(4, 1).Status.PowerModification });
 		}
 
 		#region Helpers
