@@ -199,7 +199,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTutorialSampleFilePlaysTheChainThroughTheStart()
+		public void TheTutorialSampleFilePlaysTheChainThroughTheStartUntilTheTileIsLost()
 		{
 			string file = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../examples/Encounter/tutorial-input.txt");
 			using (var log = new Log())
@@ -207,6 +207,7 @@ namespace Game.Tests
 				Engine.Reset();
 				Assert.Equal(0, Program.Main(new[] { "--tutorial", "--input", file }));
 				Assert.Equal(1, log.Count("Tutorial Trigger! Activation Phase Trigger"));
+				Assert.Equal(1, log.Count("the party has been defeated!"));
 			}
 			Assert.Null(TutorialController.Instance.ActiveTutorial);
 			Assert.DoesNotContain(AdventureManager.Instance.GetAvailableConsumables(), item => item.name == "Healing Potion");
