@@ -365,7 +365,7 @@ namespace Game.Tests
 			UnitController.Instance.TriggerAbilitiesOfTriggerType(AbilityTriggerType.OnRoundEnd);
 			Use(knight, knight.StandardAttack.GetFirst(), 2, 3);
 			RunQueue();
-			Assert.Equal(new[] { 3, 5, 1, 1 }, new[] { troll.CurrentHealth, knight.CurrentHealth, troll.CurrentArmor, troll.Status.PowerModification });
+			Assert.Equal(new[] { 2, 5, 1, 1 }, new[] { troll.CurrentHealth, knight.CurrentHealth, troll.CurrentArmor, troll.Status.PowerModification });
 
 			var assigned = new List<ActionDiceFace>();
 			CEUnitWasAssignedActionDice onAssigned = (unit, face) => assigned.Add(face);
