@@ -28,9 +28,7 @@ namespace SolroRel.Abilities {
 					continue;
 
 				VFXController.CreateSpawnerEffects(source, square);
-				CharacterSoundScript sounds = UnitController.Instance.SpawnEnemy(_monsterSummaryData, source.Allegiance, square).GetComponentInChildren<CharacterSoundScript>();
-				if (sounds)
-					sounds.SetPlayOnSpawnSoundFlag(true);
+				UnitController.Instance.SpawnEnemy(_monsterSummaryData, source.Allegiance, square).GetComponentInChildren<CharacterSoundScript>().SetPlayOnSpawnSoundFlag(true);
 				return;
 			}
 		}

@@ -201,9 +201,7 @@ namespace SolroRel.Units
             _currentPower -= level;
 
             VFXController.CreateSpawnerEffects(this, square);
-            CharacterSoundScript sounds = UnitController.Instance.SpawnEnemy(choice.Summary, Allegiance, square).GetComponentInChildren<CharacterSoundScript>();
-            if (sounds)
-                sounds.SetPlayOnSpawnSoundFlag(true);
+            UnitController.Instance.SpawnEnemy(choice.Summary, Allegiance, square).GetComponentInChildren<CharacterSoundScript>().SetPlayOnSpawnSoundFlag(true);
         }
 
         #endregion
