@@ -46,6 +46,7 @@ namespace SolroRel
 		GridPoint _mousePoint;
 		bool _showMouseIndicator = true;
 		Vector3 _cursorPosition;
+		bool _secondaryPressWentToConsumable;
 
 		public static event MouseMoved OnMouseMoved;
 		public static event MouseEnteredNewSquare OnMouseEnteredNewSquare;
@@ -306,6 +307,7 @@ namespace SolroRel
 		/// </summary>
 		public void MouseSecondaryPressed()
 		{
+			_secondaryPressWentToConsumable = ConsumableActionController.Active;
 			SendToCamera(camera => camera.MouseRotatePressed());
 			if (PassMenuAndTutorial(menu => menu.MouseSecondaryPressed(), null))
 			{
@@ -313,13 +315,16 @@ namespace SolroRel
 			}
 		}
 
+		/// <summary>
+		/// The click that puts an item back is not also a cancel on the board.
+		/// </summary>
 		public void MouseSecondaryReleased(float holdTime)
 		{
 			if (SimpleCameraControls.CameraInput != null)
 			{
 				SimpleCameraControls.CameraInput.MouseRotateReleased();
 			}
-			if (PassMenuAndTutorial(menu => menu.MouseSecondaryReleased(holdTime), null))
+			if (PassMenuAndTutorial(menu => menu.MouseSecondaryReleased(holdTime), null) && !_secondaryPressWentToConsumable)
 			{
 				Send(consumable => consumable.MouseSecondaryReleased(), state => state.MouseSecondaryReleased(holdTime));
 			}

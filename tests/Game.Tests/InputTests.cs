@@ -243,8 +243,20 @@ namespace Game.Tests
 			Assert.Same(mage, ActivationController.Instance.ActiveUnit);
 			Assert.Equal(InputCategory.Battle, InputController.CurrentInputCategory);
 
+			// A right click that puts an item back keeps the hero and its move confirmation; one on the board
+			// lets the hero go and closes its confirmation.
+			PointAt(4, 1);
+			Tap("MousePrimary");
+			PointAt(4, 3);
+			Tap("MousePrimary");
+			Device.Click(BackpackMenu.Instance.gameObject);
+			Device.Click(Find("Healing Potion"));
+			Tap("MouseSecondary");
+			Assert.Same(mage, ActivationController.Instance.ActiveUnit);
 			Tap("MouseSecondary");
 			Assert.Null(ActivationController.Instance.ActiveUnit);
+			Device.Click(BackpackMenu.Instance.gameObject);
+			Assert.Null(GameSceneMenuController.ActiveMenu);
 		}
 
 		/// <summary>

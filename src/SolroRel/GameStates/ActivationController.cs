@@ -8,6 +8,7 @@ using SolroRel.LineOfSightSystem;
 using SolroRel.Pathfinding;
 using SolroRel.TurnOrderSystem;
 using SolroRel.UI;
+using SolroRel.UI.Menus;
 using SolroRel.Units;
 using SolroRel.Units.UnitActions;
 using SolroRel.Zones;
@@ -426,10 +427,17 @@ namespace SolroRel.GameStates
 			return Mathf.Abs(a.x - b.x) + Mathf.Abs(a.y - b.y);
 		}
 
+		/// <summary>
+		/// The action confirmation belongs to the aim and the active unit, so it closes with them.
+		/// </summary>
 		private void ClearAim()
 		{
 			_aimedAbility = null;
 			_aimTarget = null;
+			if (_confirmTarget != null) {
+				_confirmTarget = null;
+				GameSceneMenuController.CloseMenu(GameSceneMenuID.ActionConfirmation);
+			}
 		}
 
 		#endregion
