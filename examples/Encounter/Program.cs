@@ -59,11 +59,11 @@ namespace Encounter
 
 		/// <summary>
 		/// The person's input file has been played to its last line and, in an activation phase, the turn
-		/// has passed to the AI.
+		/// has passed to the AI or the heroes' last step has played out.
 		/// </summary>
 		private static bool InputDone(float scriptEnd)
 		{
-			return Time.time >= scriptEnd && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || TurnOrder.IsAITurn);
+			return Time.time >= scriptEnd && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || TurnOrder.IsAITurn || !ActivationController.Instance.HasPendingActions);
 		}
 
 		/// <summary>
