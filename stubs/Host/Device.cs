@@ -115,7 +115,7 @@ namespace Host
 				Send<IPointerEnterHandler>(uiObject, h => h.OnPointerEnter(data));
 		}
 
-		/// <summary>Points at the object and clicks it with the left button: down, up, click.</summary>
+		/// <summary>Points at the object and clicks it with the left button: down, then click.</summary>
 		public static void Click(GameObject uiObject)
 		{
 			PointAt(uiObject);
@@ -202,7 +202,7 @@ namespace Host
 
 		private static GameObject Find(string name)
 		{
-			GameObject found = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+			GameObject found = Engine.SceneObjects().LastOrDefault(g => g.name == name && g.activeInHierarchy);
 			if (found == null)
 				throw new InvalidOperationException("Input script: no active object named '" + name + "'.");
 			return found;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine (engine host): a component that can be enabled and disabled.
+// Stand-in for Unity's UnityEngine (engine host): a component that tells whether it is active and enabled.
 namespace UnityEngine
 {
 	public class Behaviour : Component
