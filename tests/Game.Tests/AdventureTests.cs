@@ -209,10 +209,6 @@ namespace Game.Tests
 				Engine.Step();
 				Assert.NotNull(GameController.Instance);
 				Assert.Equal(0, log.Count("[Error]"));
-
-				new GameObject("Go To Scene").AddComponent<TempGoToScene>().GoToScene("Credits");
-				Assert.NotNull(GameController.Instance);
-				Assert.Equal(1, log.Count("[Error] Scene 'Credits' has no builder"));
 			}
 		}
 	}

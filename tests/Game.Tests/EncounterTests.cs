@@ -60,33 +60,17 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>
-		/// A person's file forms up, is defeated as the dice phase begins, exits to the main menu, goes on
-		/// to Elte Tor and enters the tile again with Space.
-		/// </summary>
 		[Fact]
-		public void AnInputRunGoesOnAfterADefeatThroughTheMainMenuAndElteTorBackToTheTile()
+		public void ThePersonsSampleFileMovesTheMageAndCastsFireboltThroughTheStart()
 		{
-			string file = Path.GetTempFileName();
-			File.WriteAllText(file, "2.0 key GamepadStart\n2.2 key GamepadStart\n5.0 click Main Menu Button\n5.5 click Confirm Button\n"
-				+ "6.0 click Elte Tor Button\n6.5 key Space\n7.0 point\n");
-			Action strike = () => {
-				if (GameController.CurrentGameStateID == GameStateID.SetupPhase && UnitController.Instance.GetAllegianceUnits(Allegiance.Heroes).Any(unit => unit.IsValidTarget))
-					AdventureTests.Defeat(Allegiance.Heroes);
-			};
-			Engine.FrameStarting += strike;
+			string file = Path.Combine(AppContext.BaseDirectory, "../../../../../examples/Encounter/sample-input.txt");
 			using (var log = new Log())
 			{
-				try {
-					Engine.Reset();
-					Assert.Equal(0, Program.Main(new[] { "--input", file }));
-				} finally {
-					Engine.FrameStarting -= strike;
-				}
-
-				Assert.Equal(1, log.Count("the party has been defeated!"));
-				Assert.Equal(2, log.Count("Analytics LevelStarted"));
-				Assert.Equal(GameStateID.HeroFormationSetup, GameController.CurrentGameStateID);
+				Engine.Reset();
+				Assert.Equal(0, Program.Main(new[] { "--input", file }));
+				Assert.Equal(1, log.Count("Commited to unit activation: Mage"));
+				Assert.Equal(new GridPoint(4, 3), UnitController.GetUnits().Single(unit => unit.Name == "Mage").GridPoint);
+				Assert.NotNull(DungeonController.GetSquareScript(5, 6).CurrentTileEffect);
 				Assert.EndsWith("[Log] The input has run out.", log.Text.TrimEnd());
 			}
 		}

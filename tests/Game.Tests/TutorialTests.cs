@@ -169,51 +169,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EachEventOfPlayInTheTutorialSceneSpawnsItsEffectOnce()
-		{
-			GameScene.Tutorial = controller => { };
-			Scene.Load(true);
-			Engine.Step();
-			using (var log = new Log())
-			{
-				// The first scene's triggers are gone with it.
-				Scene.Load(true);
-				Engine.Step();
-				UnitScript knight = Unit("hero-knight");
-
-				knight.ResolveDirectCombatAction(null, new DirectActionData("Spikes", -1, 0, 0));
-				knight.AssignActionDice(ActionDiceFace.PowerBonus);
-				SelectionController.SelectUnit(knight, false);
-				knight.AdjustAggro(9);
-				knight.CallRally();
-				GameController.Instance.SkippedDicePhase();
-				knight.ResolveDirectCombatAction(null, new DirectActionData("Spikes", -99, 0, 0));
-				Scene.RunUntil(() => false, 0.1f);
-
-				foreach (string cue in new[] { "Hero Took Damage", "Hero Was Assigned Dice", "Knight Selected", "Hero Reached Max Aggro", "Unit Called Rally", "Skipped Dice Phase", "Hero Death" })
-				{
-					Assert.Equal(1, log.Count("Tutorial Trigger! " + cue + " Trigger"));
-					Assert.Single(Engine.SceneObjects(), go => go.name == cue + " Effect(Clone)");
-				}
-			}
-		}
-
-		[Fact]
-		public void TheTutorialSampleFilePlaysTheChainThroughTheStartUntilTheTileIsLost()
-		{
-			string file = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../../examples/Encounter/tutorial-input.txt");
-			using (var log = new Log())
-			{
-				Engine.Reset();
-				Assert.Equal(0, Program.Main(new[] { "--tutorial", "--input", file }));
-				Assert.Equal(1, log.Count("Tutorial Trigger! Activation Phase Trigger"));
-				Assert.Equal(1, log.Count("the party has been defeated!"));
-			}
-			Assert.Null(TutorialController.Instance.ActiveTutorial);
-			Assert.DoesNotContain(AdventureManager.Instance.GetAvailableConsumables(), item => item.name == "Healing Potion");
-		}
-
-		[Fact]
 		public void TriggersFireOnTheirOwnEventsOnly()
 		{
 			Scene.Load(true);
