@@ -13,7 +13,7 @@ namespace Encounter
 	/// </summary>
 	public static class EltetorScene
 	{
-		public const string Name = SceneTransition.EltetorSceneName;
+		public const string Name = SceneTransition.ELTETOR_SCENE_NAME;
 
 		public static void Build()
 		{

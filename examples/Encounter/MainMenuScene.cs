@@ -9,7 +9,7 @@ namespace Encounter
 	/// </summary>
 	public static class MainMenuScene
 	{
-		public const string Name = SceneTransition.MainMenuSceneName;
+		public const string Name = SceneTransition.MAIN_MENU_SCENE_NAME;
 
 		public static void Build()
 		{

@@ -10,8 +10,8 @@ namespace SolroRel.SceneTransitions
 	/// </summary>
 	public static class SceneTransition
 	{
-		public const string MainMenuSceneName = "Main Menu";
-		public const string EltetorSceneName = "Elte Tor";
+		public const string MAIN_MENU_SCENE_NAME = "Main Menu";
+		public const string ELTETOR_SCENE_NAME = "Elte Tor";
 
 		private class Loader : MonoBehaviour
 		{
@@ -31,12 +31,12 @@ namespace SolroRel.SceneTransitions
 
 		public static void LoadEltetor()
 		{
-			Load(EltetorSceneName);
+			Load(ELTETOR_SCENE_NAME);
 		}
 
 		public static void LoadMainMenu()
 		{
-			Load(MainMenuSceneName);
+			Load(MAIN_MENU_SCENE_NAME);
 		}
 
 		private static void Load(string sceneName)

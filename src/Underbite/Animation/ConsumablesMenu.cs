@@ -15,11 +15,11 @@ namespace Underbite.Animation
 	/// </summary>
 	public class ConsumablesMenu : MenuScript
 	{
-		private const float ItemSpacing = 90f;
+		private const float ITEM_SPACING = 90f;
 		/// <summary>
 		/// Seconds between steps while the stick is held.
 		/// </summary>
-		private const float NavigationRepeatDelay = 0.3f;
+		private const float NAVIGATION_REPEAT_DELAY = 0.3f;
 
 		[SerializeField, Header("Consumables Menu")]
 		private ConsumableMenuItem _menuItemPrefab;
@@ -106,7 +106,7 @@ namespace Underbite.Animation
 				menuItem.transform.SetParent(_itemContainer, false);
 				menuItem.name = consumables[i].Name;
 				menuItem.Setup(this, consumables[i]);
-				menuItem.AnimateTransform(new Vector3(i * ItemSpacing, 0f, 0f), Vector3.one, 0.2f);
+				menuItem.AnimateTransform(new Vector3(i * ITEM_SPACING, 0f, 0f), Vector3.one, 0.2f);
 				_menuItems.Add(menuItem);
 			}
 
@@ -134,7 +134,7 @@ namespace Underbite.Animation
 				return;
 			}
 
-			_nextNavigationTime = Time.time + NavigationRepeatDelay;
+			_nextNavigationTime = Time.time + NAVIGATION_REPEAT_DELAY;
 			HighlightItem(Mathf.Clamp(_highlightedIndex + step, 0, _menuItems.Count - 1));
 		}
 

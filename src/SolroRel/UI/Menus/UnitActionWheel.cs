@@ -19,8 +19,8 @@ namespace SolroRel.UI.Menus
 	/// </summary>
 	public class UnitActionWheel : MenuScript
 	{
-		private const float ButtonRadius = 120f;
-		private const float SelectedScale = 1.2f;
+		private const float BUTTON_RADIUS = 120f;
+		private const float SELECTED_SCALE = 1.2f;
 
 		[SerializeField, Header("Action Buttons")]
 		private Button _actionButtonPrefab;
@@ -45,7 +45,7 @@ namespace SolroRel.UI.Menus
 				Button button = Instantiate(_actionButtonPrefab);
 				button.transform.SetParent(_buttonContainer, false);
 				float angle = _buttons.Count * 2f * Mathf.PI / unitActions.Count;
-				((RectTransform)button.transform).anchoredPosition = new Vector2(Mathf.Sin(angle), Mathf.Cos(angle)) * ButtonRadius;
+				((RectTransform)button.transform).anchoredPosition = new Vector2(Mathf.Sin(angle), Mathf.Cos(angle)) * BUTTON_RADIUS;
 				_buttons.Add(button);
 				button.name = unitAction.Name;
 				button.GetComponentInChildren<TextMeshProUGUI>().text = unitAction.Name;
@@ -85,7 +85,7 @@ namespace SolroRel.UI.Menus
 				_selectedButton.transform.localScale = Vector3.one;
 			}
 			_selectedButton = _buttons[Mathf.RoundToInt((int)navDir * _buttons.Count / 8f) % _buttons.Count];
-			_selectedButton.transform.localScale = Vector3.one * SelectedScale;
+			_selectedButton.transform.localScale = Vector3.one * SELECTED_SCALE;
 		}
 
 		public override void GamepadConfirm()
