@@ -5,6 +5,7 @@ using CharacterData.AbilityComponent;
 using CharacterData.Effects;
 using DifficultySetting;
 using Glossary;
+using Loot.Armor;
 using SolroRel;
 using Unit.Registry;
 using UnityEngine;
@@ -38,6 +39,14 @@ namespace Game.Tests
 			Assert.Same(ability.AbilityComponents[0], copy.AbilityComponents[0]);
 			Assert.True(copy.IsCastable(ability.CastingRequirement));
 			Assert.False(copy.IsCastable(ability.CastingRequirement == ActionDiceFace.Skull ? ActionDiceFace.RedSpecial : ActionDiceFace.Skull));
+		}
+
+		[Fact]
+		public void NewAssetsCopyWithEmptyLists()
+		{
+			Assert.Empty(((AbilityComponentData)ScriptableObject.CreateInstance<AbilityComponentData>().Copy()).PhysicalEffects);
+			Assert.Empty(((AbilityData)ScriptableObject.CreateInstance<AbilityData>().Copy()).AbilityComponents);
+			Assert.Empty(((ArmorItemData)ScriptableObject.CreateInstance<ArmorItemData>().Copy()).DieFaces);
 		}
 
 		[Fact]

@@ -97,7 +97,7 @@ namespace CharacterData.Ability
 
 			// The new list holds the same component references, so editing a component changes
 			// both copies.
-			newAbilityData._abilityComponents = new List<AbilityComponentData>(_abilityComponents);
+			newAbilityData._abilityComponents = new List<AbilityComponentData>(AbilityComponents);
 			newAbilityData._castingRequirement = _castingRequirement;
 			newAbilityData._description = _description;
 			newAbilityData._icon = _icon;

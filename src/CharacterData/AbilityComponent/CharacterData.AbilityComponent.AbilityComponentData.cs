@@ -307,18 +307,18 @@ namespace CharacterData.AbilityComponent
             componentData._orthogonalAreaEffect     = _orthogonalAreaEffect;
             componentData._effectsEntireBoard       = _effectsEntireBoard;
             // Each list is new, so adding or removing items on the copy leaves this asset's lists
-            // unchanged. The items themselves are carried over as the lists hold them.
-            componentData._physicalEffects          = new List<PhysicalEffectData>(_physicalEffects);
+            // unchanged. The items themselves are carried over as the lists hold them. The lists
+            // are read through their properties, so a list that was never created copies as an
+            // empty list.
+            componentData._physicalEffects          = new List<PhysicalEffectData>(PhysicalEffects);
             componentData._power                    = _power;
             componentData._rangeMaximum             = _rangeMaximum;
             componentData._rangeMinimum             = _rangeMinimum;
-            componentData._spawnEffects             = new List<SpawnEffectData>(_spawnEffects);
+            componentData._spawnEffects             = new List<SpawnEffectData>(SpawnEffects);
             componentData._specialProperties        = _specialProperties;
             componentData._speed                    = _speed;
-            componentData._statusEffectsSelf        = new List<StatusEffectData>(_statusEffectsSelf);
-            componentData._statusEffectTarget       = new List<StatusEffectData>(_statusEffectTarget);
-            // This line reads through the property, so a tile list that was never created copies
-            // as an empty list.
+            componentData._statusEffectsSelf        = new List<StatusEffectData>(StatusEffectsSelf);
+            componentData._statusEffectTarget       = new List<StatusEffectData>(StatusEffectsTarget);
             componentData._tileEffects              = new List<TileEffectData>(TileEffects);
             componentData._type                     = _type;
             componentData._validTargets             = _validTargets;

@@ -73,8 +73,8 @@ namespace Loot.Armor
 			newArmorData._name = _name;
 			newArmorData._armorClass = _armorClass;
 			// The lists are new, but AbilityData assets are shared with the original.
-			newArmorData._abilities = new List<AbilityData>(_abilities);
-			newArmorData._dieFaces = new List<ActionDiceFace>(_dieFaces);
+			newArmorData._abilities = new List<AbilityData>(Abilities);
+			newArmorData._dieFaces = new List<ActionDiceFace>(DieFaces);
 			newArmorData._armorModification = _armorModification;
 			newArmorData._movementModification = _movementModification;
 
