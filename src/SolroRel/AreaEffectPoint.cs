@@ -52,7 +52,7 @@ namespace SolroRel
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return HashCode.Combine(x, y);
 		}
 
 		/// <summary>

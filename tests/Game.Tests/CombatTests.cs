@@ -233,11 +233,20 @@ namespace Game.Tests
 			knight.Status.ApplyStatusEffect(Effect(StatusEffectID.Heal, 2));
 			RunQueue();
 			Assert.Equal(5, knight.CurrentHealth);
+
+			// A heal of two rounds heals again when the first round ends, then runs out.
+			knight.Status.ApplyStatusEffect(Effect(StatusEffectID.Heal, 1, 2));
+			for (int round = 0; round < 2; round++)
+				UnitController.Instance.TickStatusEffects();
+			RunQueue();
+			Assert.Equal(7, knight.CurrentHealth);
+			Assert.DoesNotContain(knight.Status.StatusEffects, effect => effect.ID == StatusEffectID.Heal);
 		}
 
 		/// <summary>
 		/// The knight pounces (leaps) a square ahead, the mage shadow-steps (teleports), not onto a unit but east;
-		/// the cleric's sanctify swaps her with the knight, who grabs (pulls) a goblin, and the mage bashes (pushes) it.
+		/// the cleric's sanctify swaps her with the knight, who grabs (pulls) a goblin two squares nearer, and the mage
+		/// bashes (pushes) it.
 		/// </summary>
 		[Fact]
 		public void PhysicalEffectsMoveUnitsBetweenSquaresAndAnnounceEachEntry()
@@ -255,7 +264,7 @@ namespace Game.Tests
 				Use(mage, Shipped("Shadow Step"), 6, 1);
 				Use(cleric, Component(cleric, "Sanctify"), 2, 2);
 				Use(knight, Shipped("Chain Grab"), 5, 6);
-				Use(mage, Component(knight, "Shield Bash"), 4, 2);
+				Use(mage, Component(knight, "Shield Bash"), 4, 4);
 				RunQueue();
 				Assert.True(Scene.RunUntil(() => moved.All(unit => unit.WorldPos == unit.CurrentSquare.WorldPos), 0.5f));
 			}
@@ -264,13 +273,26 @@ namespace Game.Tests
 				CombatEvents.OnUnitEnteredSquare -= onEntered;
 			}
 
-			Assert.Equal(new[] { P(3, 1), P(2, 2), P(5, 1), P(3, 3) }, moved.Select(unit => unit.GridPoint));
+			Assert.Equal(new[] { P(3, 1), P(2, 2), P(5, 1), P(3, 5) }, moved.Select(unit => unit.GridPoint));
 			Assert.All(moved, unit => Assert.Same(unit, unit.CurrentSquare.OccupyingObject));
 			Assert.False(DungeonController.GetSquareScript(2, 1).IsOccupied);
 			Assert.False(DungeonController.GetSquareScript(4, 1).IsOccupied);
 			Assert.False(DungeonController.GetSquareScript(5, 6).IsOccupied);
 			Assert.Equal(1, goblin.CurrentHealth);
 			Assert.Equal(new ICombatObject[] { knight, mage, cleric, knight, goblin, goblin }, entered);
+		}
+
+		/// <summary>
+		/// The cleric beside the mage has no square to be pulled to; the goblin farther off is still pulled.
+		/// </summary>
+		[Fact]
+		public void APullGoesOnPastATargetWithNoRoomToComeNearer()
+		{
+			BoardTests.LoadBoard();
+			UnitScript mage = At(4, 1), cleric = At(3, 1), goblin = At(5, 6);
+			CombatController.AddAbilityAction(mage, Shipped("Chain Grab"), goblin.CurrentSquare, new List<GridPoint> { P(3, 1), P(5, 6) });
+			RunQueue();
+			Assert.Equal(new[] { P(3, 1), P(4, 4) }, new[] { cleric.GridPoint, goblin.GridPoint });
 		}
 
 		[Fact]

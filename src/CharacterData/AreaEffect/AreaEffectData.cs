@@ -121,7 +121,7 @@ namespace CharacterData.AreaEffect
 				string message = string.Format("The given tile data's X position is outside the range of this area effect.\n The area effect's width radius is {0} and the given X coordinate is {1}.",
 					_widthRadius,
 					tileData.LocalTileLocation.x);
-				throw new ArgumentOutOfRangeException(message);
+				throw new ArgumentOutOfRangeException(nameof(tileData), message);
 			}
 
 			if (Math.Abs(tileData.LocalTileLocation.y) > _heightRadius)
@@ -131,7 +131,7 @@ namespace CharacterData.AreaEffect
 						"The given tile data's Y position is outside the range of this area effect.\n The area effect's height radius is {0} and the given Y coordinate is {1}.",
 						_heightRadius,
 						tileData.LocalTileLocation.y);
-				throw new ArgumentOutOfRangeException(message);
+				throw new ArgumentOutOfRangeException(nameof(tileData), message);
 			}
 
 			// One tile per location; a duplicate throws instead of replacing the existing tile.

@@ -179,16 +179,17 @@ namespace SolroRel.GameStates
 		#region Activation Management
 
 		/// <summary>
-		/// Only AI turns need a nudge to go on; human players drive the next step through input.
+		/// Only AI turns, spawn point tokens included, need a nudge to go on; human players drive
+		/// the next step through input.
 		/// </summary>
 		public void UnitCompletedAnAction() {
-			if (gameController.ActivePlayer.Type == PlayerType.AI) {
+			if (TurnOrder.IsAITurn) {
 				AIController.ContinueAIUnitActivation ();
 			}
 		}
 
 		public void UnitIsContinuingAnActionSequence(int actionSequenceIndex) {
-			if (gameController.ActivePlayer.Type == PlayerType.AI) {
+			if (TurnOrder.IsAITurn) {
 				AIController.ContinueAIUnitActionSequence (actionSequenceIndex);
 			}
 		}

@@ -59,12 +59,14 @@ namespace SolroRel.Abilities.PhysicalEffects
 				IUnitScript target = targets[i];
 
 				// Landing squares come only from the rectangle spanned by the source and the
-				// target, inclusive. A pulled unit therefore never ends up outside that box.
+				// target, inclusive, and at most distance steps from the target. A pulled unit
+				// therefore never ends up outside that box.
 				List<ISquareScript> landingSquares = GetValidLandingSquares(gridCenter, target.CurrentSquare.GridPoint);
+				landingSquares = landingSquares.Where(x => Mathf.Max(Mathf.Abs(x.GridPoint.x - target.GridPoint.x), Mathf.Abs(x.GridPoint.y - target.GridPoint.y)) <= distance).ToList();
 
 				if (landingSquares.Count == 0)
 				{
-					return;
+					continue;
 				}
 
 				// The clamped direction gives the square next to the source on the target's side.

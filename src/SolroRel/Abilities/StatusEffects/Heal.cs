@@ -4,8 +4,8 @@ using UnityEngine;
 
 namespace SolroRel.Abilities.StatusEffects {
 	/// <summary>
-	/// Heal is a one-shot buff: it queues its healing as a single direct action on apply and then
-	/// takes itself off the target, so the duration only affects the description text.
+	/// Heal queues its healing as a direct action on apply and again on each tick but the last, so
+	/// it heals once for every round of its duration.
 	/// </summary>
 	public class Heal : StatusEffect {
 		protected int healing = 1;
@@ -51,9 +51,15 @@ namespace SolroRel.Abilities.StatusEffects {
 			// Positive health in the direct action restores health; damage effects pass a negative
 			// value instead.
 			CombatController.AddDirectAction(source, target, new DirectActionData(Name, healing, 0, 0));
-			// Removing right after applying keeps the effect from staying in the target's status
-			// list.
-			target.Status.RemoveStatusEffect(this);
+			// Removing a one-round heal right after applying keeps it from staying in the target's
+			// status list.
+			if (life <= 1)
+				target.Status.RemoveStatusEffect(this);
+		}
+
+		protected override void OnTick() {
+			if (life > 1)
+				CombatController.AddDirectAction(source, target, new DirectActionData(Name, healing, 0, 0));
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace SolroRel.Abilities.StatusEffects {
 
 		public override string Description {
 			get {
-				return string.Format("Decrease <color=yellow>Power</color> by <color=#800000>{0}</color> {1}.", powerMod, durationText);
+				return string.Format("Decrease <color=yellow>Power</color> by <color=#800000>{0}</color> {1}.", -powerMod, durationText);
 			}
 		}
 	}
