@@ -234,6 +234,15 @@ namespace Game.Tests
 			Assert.False(Scene.RunUntil(() => Find("Burst(Clone)") == null, 1.8f));
 			Assert.True(Scene.RunUntil(() => Find("Burst(Clone)") == null && !Find("Fade(Clone)").activeSelf && Find("Blast Holder") == null, 0.8f));
 			Assert.NotNull(Find("Burst Holder"));
+
+			// A system that has not begun to emit is kept until it has played.
+			GameObject castPrefab = Particles("Cast");
+			castPrefab.AddComponent<AutoDestroyParticleSystem>();
+			ParticleSystem cast = Object.Instantiate(castPrefab).GetComponent<ParticleSystem>();
+			cast.Stop();
+			Assert.False(Scene.RunUntil(() => cast == null, 0.6f));
+			cast.Play();
+			Assert.False(Scene.RunUntil(() => cast == null, 1.5f));
 		}
 
 		[Fact]
@@ -270,6 +279,12 @@ namespace Game.Tests
 			Assert.Single(Sources("Crackle"));
 			Assert.True(Scene.RunUntil(() => completed == 2, 4f));
 			Assert.False(Scene.RunUntil(() => Sparks().Count() != 2, 3f));
+
+			// Staggered past the completion, with no cleanup, every location still gets its effect.
+			GameScene.Set(spawner, "_staggerEffects", true);
+			GameScene.Set(spawner, "_spawnLocations", Enumerable.Range(3, 5).Select(x => new Vector3(x, 0f, 0f)).ToList());
+			spawner.SpawnEffects();
+			Assert.True(Scene.RunUntil(() => Sparks().Count() == 7, 2.5f));
 		}
 	}
 }

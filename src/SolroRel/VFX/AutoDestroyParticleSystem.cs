@@ -30,7 +30,7 @@ namespace SolroRel.VFX
                 // particles die.
                 yield return new WaitForSeconds(0.5f);
                 
-                if(!ps.IsAlive(true) || ps.particleCount == 0)
+                if(!ps.IsAlive(true) && ps.particleCount == 0)
                 {
                     if(onlyDeactivate)
                     {

@@ -78,10 +78,14 @@ namespace SolroRel.VFX
 
             float delayUntilDestroy = 0;
             // The handler outlives cleanup, e.g. cleanup 3 and after-spawn 1 destroys it 2 seconds
-            // after onComplete.
+            // after onComplete, and a staggered spawn at its last location.
             if(_cleanUpEffects && _delayUntilCleanUp > _delayAfterSpawn)
             {
                 delayUntilDestroy = _delayUntilCleanUp - _delayAfterSpawn;
+            }
+            if(_staggerEffects)
+            {
+                delayUntilDestroy = Mathf.Max(delayUntilDestroy, _spawnLocations.Count * _delayBetweenSpawns - _delayAfterSpawn);
             }
 
             StartCoroutine(DestroySelf(delayUntilDestroy));

@@ -109,7 +109,8 @@ namespace SolroRel.VFX
         void OnDestroy()
         {
             // Clears the static reference so static calls stop using a destroyed object.
-            _instance = null;
+            if (_instance == this)
+                _instance = null;
         }
     }
 }
