@@ -64,7 +64,7 @@ namespace Encounter
 			Set(wait, "OnCompleted", Calls(() => controller.CreateTutorialPopup(popup)));
 
 			Cue<HeroTookDamageTrigger>("Hero Took Damage", root);
-			Cue<HeroWasAssignedDiceTrigger>("Hero Was Assigned Dice", root);
+			Set(Cue<HeroWasAssignedDiceTrigger>("Hero Was Assigned Dice", root), "_targetDiceFace", SolroRel.ActionDiceFace.PowerBonus);
 			Cue<HeroDeathTrigger>("Hero Death", root);
 			Set(Cue<UnitSelectedTrigger>("Knight Selected", root), "_heroSummaryData", knight);
 			Cue<SkippedDicePhaseTrigger>("Skipped Dice Phase", root);

@@ -178,7 +178,10 @@ namespace Game.Tests
 			HeroDeathTrigger death = Trigger<HeroDeathTrigger>(activeAtStart: false);
 			HeroReachedMaxAggro aggro = Trigger<HeroReachedMaxAggro>(deactivateWhenTriggered: false);
 			HeroTookDamageTrigger damage = Trigger<HeroTookDamageTrigger>();
+			// Activated by another step before its Start, it still listens only once.
+			damage.Activate();
 			HeroWasAssignedDiceTrigger dice = Trigger<HeroWasAssignedDiceTrigger>();
+			GameScene.Set(dice, "_targetDiceFace", ActionDiceFace.PowerBonus);
 			SkippedDicePhaseTrigger skipped = Trigger<SkippedDicePhaseTrigger>();
 			UnitCalledRallyTrigger rally = Trigger<UnitCalledRallyTrigger>(deactivateWhenTriggered: false);
 			UnitSelectedTrigger selected = Trigger<UnitSelectedTrigger>();
@@ -218,6 +221,10 @@ namespace Game.Tests
 
 			Unit("hero-mage").CallRally();
 			Unit("enemy-goblin-archer").CallRally();
+			Assert.Equal(2, _fired[rally]);
+			UnityEngine.Object.Destroy(rally.gameObject);
+			Engine.Step();
+			Unit("hero-mage").CallRally();
 			Assert.Equal(2, _fired[rally]);
 
 			Assert.Equal(0, _fired[skipped]);

@@ -18,11 +18,13 @@ namespace SolroRel.Tutorials
 
         public override void Activate()
         {
+            _active = true;
             GameController.OnGameStateChanged += OnGameStateChanged;
         }
 
         public override void Deactivate()
         {
+            _active = false;
             GameController.OnGameStateChanged -= OnGameStateChanged;
         }
 

@@ -11,11 +11,13 @@ namespace SolroRel.Tutorials
     {
         public override void Activate()
         {
+            _active = true;
             CombatEvents.OnUnitHasDied += OnUnitHasDied;
         }
 
         public override void Deactivate()
         {
+            _active = false;
             CombatEvents.OnUnitHasDied -= OnUnitHasDied;
         }
 

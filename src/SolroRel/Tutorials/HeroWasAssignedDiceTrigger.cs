@@ -5,7 +5,7 @@ using SolroRel.CombatEvent;
 namespace SolroRel.Tutorials
 {
     /// <summary>
-    /// Fires when a hero-allegiance unit is assigned action dice.
+    /// Fires when a hero-allegiance unit is assigned an action die showing _targetDiceFace.
     /// </summary>
     public class HeroWasAssignedDiceTrigger : GenericTrigger
     {
@@ -15,21 +15,20 @@ namespace SolroRel.Tutorials
 
         public override void Activate()
         {
+            _active = true;
             CombatEvents.OnUnitWasAssignedActionDice += OnUnitWasAssignedActionDice;
         }
 
         public override void Deactivate()
         {
+            _active = false;
             CombatEvents.OnUnitWasAssignedActionDice -= OnUnitWasAssignedActionDice;
         }
 
-        /// <summary>
-        /// _targetDiceFace is not compared, so any face fires the trigger.
-        /// </summary>
         void OnUnitWasAssignedActionDice(ICombatObject combatObject, ActionDiceFace actionDice)
         {
             if (combatObject == null) return;
-            if (combatObject.Allegiance == Allegiance.Heroes)
+            if (combatObject.Allegiance == Allegiance.Heroes && actionDice == _targetDiceFace)
             {
                 Trigger();
             }

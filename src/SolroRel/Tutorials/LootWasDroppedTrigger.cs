@@ -10,11 +10,13 @@ namespace SolroRel.Tutorials
     {
         public override void Activate()
         {
+            _active = true;
             LootDropController.OnLootWasDropped += OnLootWasDropped;
         }
 
         public override void Deactivate()
         {
+            _active = false;
             LootDropController.OnLootWasDropped -= OnLootWasDropped;
         }
 

@@ -19,6 +19,11 @@ namespace SolroRel.Tutorials
 
         public override void Activate()
         {
+            if (active)
+            {
+                return;
+            }
+
             base.Activate();
 
             // Cleared so no other input handler sees clicks while this slide waits for the target

@@ -9,11 +9,13 @@ namespace SolroRel.Tutorials
     {
         public override void Activate()
         {
+            _active = true;
             GameController.OnSkippedDicePhase += OnSkippedDicePhase;
         }
 
         public override void Deactivate()
         {
+            _active = false;
             GameController.OnSkippedDicePhase -= OnSkippedDicePhase;
         }
 

@@ -11,11 +11,13 @@ namespace SolroRel.Tutorials
     {
         public override void Activate()
         {
+            _active = true;
             CombatEvents.OnUnitCalledRally += OnUnitCalledRally;
         }
 
         public override void Deactivate()
         {
+            _active = false;
             CombatEvents.OnUnitCalledRally -= OnUnitCalledRally;
         }
 

@@ -14,11 +14,13 @@ namespace SolroRel.Tutorials
 
         public override void Activate()
         {
+            _active = true;
             SelectionController.OnUnitSelected += OnUnitSelected;
         }
 
         public override void Deactivate()
         {
+            _active = false;
             SelectionController.OnUnitSelected -= OnUnitSelected;
         }
 

@@ -27,6 +27,11 @@ namespace SolroRel.Tutorials
 
         public override void Activate()
         {
+            if (active)
+            {
+                return;
+            }
+
             base.Activate();
 
             // Set unit as selected

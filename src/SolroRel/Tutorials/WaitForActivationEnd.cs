@@ -11,6 +11,11 @@ namespace SolroRel.Tutorials
     {
         public override void Activate()
         {
+            if (active)
+            {
+                return;
+            }
+
             base.Activate();
 
             // Set allow input cascade - the player should be free to do whatever they want after the slide has been confirmed. Input the event that happens at the end of the activation to complete the tutorial
