@@ -31,5 +31,9 @@ namespace SolroRel {
                 GameController.OnGameStateChanged -= OnGameStateChanged;
             }
         }
+
+        private void OnDestroy() {
+            GameController.OnGameStateChanged -= OnGameStateChanged;
+        }
     }
 }

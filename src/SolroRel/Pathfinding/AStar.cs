@@ -33,7 +33,7 @@ namespace SolroRel.Pathfinding {
         public static AStar astar = null;
 
         /// <summary>
-        /// The most recent Awake owns the static reference; OnDestroy clears it.
+        /// The most recent Awake owns the static reference; its OnDestroy clears it.
         /// </summary>
         private void Awake() {
             astar = this;
@@ -456,7 +456,8 @@ namespace SolroRel.Pathfinding {
         }
 
         private void OnDestroy() {
-            astar = null;
+            if (astar == this)
+                astar = null;
         }
     }
 }

@@ -86,9 +86,7 @@ namespace SolroRel.UI
                 abilities.RemoveAt(0);
                 index++;
 
-                // Staggers each tooltip by 0.05 seconds. A tooltip is only added to the active
-                // list when it is created, so a removal during the stagger does not stop the
-                // coroutine.
+                // Staggers each tooltip by 0.05 seconds. Removing the tooltips stops the stagger.
                 yield return new WaitForSeconds(0.05f);
             }
         }
@@ -387,6 +385,7 @@ namespace SolroRel.UI
 
         protected void RemoveAllTooltips()
         {
+            StopAllCoroutines();
             while (activeTooltips.Count > 0)
             {
                 UITooltip tooltip = activeTooltips[0];
@@ -416,7 +415,8 @@ namespace SolroRel.UI
 
         private void OnDestroy()
         {
-            _instance = null;
+            if (_instance == this)
+                _instance = null;
         }
 
         #endregion Preventing Memory Leaks

@@ -98,23 +98,19 @@ namespace SolroRel.UI
             {
                 if (!screenRect.Contains(corners[i]))
                 {
+                    // Each axis outside the screen moves back in with 4 pixels of margin.
                     float posOffsetX = 0f;
                     if (corners[i].x < 0f)
-                        posOffsetX = corners[i].x;
+                        posOffsetX = corners[i].x - offset;
                     else if (corners[i].x > screenRect.width)
-                        posOffsetX = corners[i].x - screenRect.width;
+                        posOffsetX = corners[i].x - screenRect.width + offset;
 
                     float posOffsetY = 0f;
 
                     if (corners[i].y < 0f)
-                        posOffsetY = corners[i].y;
+                        posOffsetY = corners[i].y - offset;
                     else if (corners[i].y > screenRect.height)
-                        posOffsetY = corners[i].y - screenRect.height;
-
-                    // Adds 4 pixels of margin in both axes, even on an axis that was already
-                    // inside the screen.
-                    posOffsetX += offset;
-                    posOffsetY += offset;
+                        posOffsetY = corners[i].y - screenRect.height + offset;
 
                     rectTransform.position += new Vector3(-posOffsetX, -posOffsetY, 0f);
 

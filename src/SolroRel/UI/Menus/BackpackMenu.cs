@@ -196,6 +196,8 @@ namespace SolroRel.UI.Menus
       }
 
       _open = true;
+      // Set so the next click closes the backpack even if it was opened from elsewhere.
+      _toggledOpen = true;
 
       // The backpack and its item menu open together; closing goes through CloseBackpack.
       GameSceneMenuController.Instance.ShowMenu(GameSceneMenuID.ConsumableItems, false);
@@ -274,8 +276,8 @@ namespace SolroRel.UI.Menus
 
     public void OnPointerClick(PointerEventData eventData)
     {
-      // Click toggles open or closed; if Open or Close returns early the toggle flag can differ
-      // from _open.
+      // Click toggles open or closed; if Open or Close is refused the toggle flag can differ from
+      // _open.
       _toggledOpen = !_toggledOpen;
 
       if (_toggledOpen)
@@ -312,7 +314,9 @@ namespace SolroRel.UI.Menus
 
     private void OnDestroy()
     {
-      _instance = null;
+      if (_instance == this)
+        _instance = null;
+      Destroy(_backpackUIMaterial);
       CombatEvents.OnUnitEndedActivation -= OnUnitEndedActivation;
       GameController.OnGameStateChanged -= OnGameStateChanged;
 
