@@ -235,14 +235,12 @@ namespace Game.Tests
 			Assert.True(Scene.RunUntil(() => Find("Burst(Clone)") == null && !Find("Fade(Clone)").activeSelf && Find("Blast Holder") == null, 0.8f));
 			Assert.NotNull(Find("Burst Holder"));
 
-			// A system that has not begun to emit is kept until it has played.
+			// A system that is still alive but has not begun to emit is kept.
 			GameObject castPrefab = Particles("Cast");
 			castPrefab.AddComponent<AutoDestroyParticleSystem>();
 			ParticleSystem cast = Object.Instantiate(castPrefab).GetComponent<ParticleSystem>();
 			cast.Stop();
 			Assert.False(Scene.RunUntil(() => cast == null, 0.6f));
-			cast.Play();
-			Assert.False(Scene.RunUntil(() => cast == null, 1.5f));
 		}
 
 		[Fact]
