@@ -134,11 +134,11 @@ namespace SolroRel.ConsumableActions
       if (_currentMouseOverSquare != mouseOverSquare)
       {
         _currentMouseOverSquare = mouseOverSquare;
-        UpdateVaildTargetState();
+        UpdateValidTargetState();
       }
     }
 
-    private void UpdateVaildTargetState()
+    private void UpdateValidTargetState()
     {
       ICombatObject mouseOverCombatObject = UICardController.GetMouseOverCombatObject();
 
@@ -243,7 +243,7 @@ namespace SolroRel.ConsumableActions
     // Triggered by InputController...
     public void MouseMoved()
     {
-      UpdateVaildTargetState();
+      UpdateValidTargetState();
     }
 
     /// <summary>
