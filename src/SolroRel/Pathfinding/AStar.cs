@@ -418,13 +418,13 @@ namespace SolroRel.Pathfinding {
             return true;
         }
 
-        private bool NodeInList(List<PathNode> a, PathNode n) {
-            if (a.Contains(n)) return true;
+        private bool NodeInList(List<PathNode> list, PathNode n) {
+            if (list.Contains(n)) return true;
             return false;
         }
 
-        private int IndexOfNode(List<PathNode> a, PathNode n) {
-            return a.IndexOf(n);
+        private int IndexOfNode(List<PathNode> list, PathNode n) {
+            return list.IndexOf(n);
         }
 
         /// <summary>
