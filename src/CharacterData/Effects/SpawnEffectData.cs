@@ -29,7 +29,7 @@ namespace CharacterData.Effects
 		/// <summary>
 		/// The struct is copied by value, but the summary data it holds is not copied.
 		/// </summary>
-		public EnemySummaryData MonsterUnitData
+		public EnemySummaryData MonsterSummaryData
 		{
 			get { return _monsterSummaryData; }
 			set { _monsterSummaryData = value; }

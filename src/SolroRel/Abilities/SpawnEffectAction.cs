@@ -9,7 +9,7 @@ namespace SolroRel.Abilities {
 		private readonly IEnemySummaryData _monsterSummaryData;
 
 		public SpawnEffectAction(SpawnEffectData spawnEffectData) {
-			_monsterSummaryData = spawnEffectData.MonsterUnitData;
+			_monsterSummaryData = spawnEffectData.MonsterSummaryData;
 		}
 
 		public IEnemySummaryData MonsterSummaryData {
