@@ -5,8 +5,7 @@ using CharacterData.Ability;
 using Loot;
 using SolroRel;
 using UnityEngine;
-using ActionDiceFaceDataObjects =
-	Assets._SDT_Assets.Data_Entry_Storage.Items.ILootDieFaces;
+using Assets._SDT_Assets.Data_Entry_Storage.Items;
 
 namespace Loot.Armor
 {
@@ -15,7 +14,7 @@ namespace Loot.Armor
 	/// </summary>
 	[System.Serializable]
 	public class ArmorItemData
-		: LootItemData, EditorData.IDataItem, ILootAbilities, ActionDiceFaceDataObjects, ILootRegistryItem
+		: LootItemData, EditorData.IDataItem, ILootAbilities, ILootDieFaces, ILootRegistryItem
 	{
 		[SerializeField]
 		private List<AbilityData> _abilities = null;
@@ -34,7 +33,7 @@ namespace Loot.Armor
 			get { return _abilities.Cast<IAbilityData>().ToList().AsReadOnly(); }
 		}
 
-		ReadOnlyCollection<ActionDiceFace> ActionDiceFaceDataObjects.DieFaces
+		ReadOnlyCollection<ActionDiceFace> ILootDieFaces.DieFaces
 		{
 			get { return _dieFaces.AsReadOnly(); }
 		}
