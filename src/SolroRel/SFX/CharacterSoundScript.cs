@@ -36,7 +36,7 @@ namespace SolroRel.SFX
 			_unitScript.OnUnitDied += OnUnitDied;
 			_unitScript.OnUnitHasAttacked += OnUnitHasAttacked;
 			_unitScript.OnUnitReceivedDamageLow += OnUnitReceivedDamageLow;
-			_unitScript.OnUnitRescieveDamageHigh += OnUnitRescieveDamageHigh;
+			_unitScript.OnUnitReceivedDamageHigh += OnUnitRescieveDamageHigh;
 			_unitScript.OnUnitCalledRally += OnUnitCalledRally;
 			_unitScript.OnUnitWasRallied += OnUnitWasRallied;
 			_unitScript.OnUnitWasScattered += UnitWasScattered;
@@ -69,7 +69,7 @@ namespace SolroRel.SFX
 			_unitScript.OnUnitDied -= OnUnitDied;
 			_unitScript.OnUnitHasAttacked -= OnUnitHasAttacked;
 			_unitScript.OnUnitReceivedDamageLow -= OnUnitReceivedDamageLow;
-			_unitScript.OnUnitRescieveDamageHigh -= OnUnitRescieveDamageHigh;
+			_unitScript.OnUnitReceivedDamageHigh -= OnUnitRescieveDamageHigh;
 			_unitScript.OnUnitCalledRally -= OnUnitCalledRally;
 			_unitScript.OnUnitWasRallied -= OnUnitWasRallied;
 			_unitScript.OnUnitWasScattered -= UnitWasScattered;

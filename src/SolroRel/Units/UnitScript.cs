@@ -254,7 +254,7 @@ namespace SolroRel.Units
 
         public event UnitHasAttacked OnUnitHasAttacked;
         public event UnitReceivedDamageLow OnUnitReceivedDamageLow;
-        public event UnitReceivedDamageHigh OnUnitRescieveDamageHigh;
+        public event UnitReceivedDamageHigh OnUnitReceivedDamageHigh;
         public event UnitCalledRally OnUnitCalledRally;
         public event UnitWasRallied OnUnitWasRallied;
         public event UnitWasRallied OnUnitWasScattered;
@@ -1009,8 +1009,8 @@ namespace SolroRel.Units
 
                 if (HealthPercent > 0.5f && OnUnitReceivedDamageLow != null)
                     OnUnitReceivedDamageLow();
-                else if (HealthPercent <= 0.5f && OnUnitRescieveDamageHigh != null)
-                    OnUnitRescieveDamageHigh();
+                else if (HealthPercent <= 0.5f && OnUnitReceivedDamageHigh != null)
+                    OnUnitReceivedDamageHigh();
             }
             else
             {
@@ -1504,7 +1504,7 @@ namespace SolroRel.Units
 
             OnUnitHasAttacked = null;
             OnUnitReceivedDamageLow = null;
-            OnUnitRescieveDamageHigh = null;
+            OnUnitReceivedDamageHigh = null;
             OnUnitCalledRally = null;
             OnUnitWasRallied = null;
             OnUnitWasScattered = null;
