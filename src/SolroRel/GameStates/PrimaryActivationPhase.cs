@@ -261,7 +261,7 @@ namespace SolroRel.GameStates
 			_commitedToActivation = true;
 			_activatedUnit = unitToActivate;
 
-			_activatedUnit.CommitedToActivation();
+			_activatedUnit.CommittedToActivation();
 
 			// The group is recorded so the turn order can tie later activations in this turn to
 			// it.

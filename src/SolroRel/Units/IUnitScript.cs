@@ -25,7 +25,7 @@ namespace SolroRel.Units
         void SetPosition(Vector3 pos);
         void SetSquare(ISquareScript squareScript);
         void AdjustAggro(int aggroAmount);
-        void CommitedToActivation();
+        void CommittedToActivation();
         void ActivationComplete();
     }
 }

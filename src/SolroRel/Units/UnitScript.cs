@@ -908,7 +908,7 @@ namespace SolroRel.Units
         }
 
 
-        public void CommitedToActivation()
+        public void CommittedToActivation()
         {
             activationInProgress = true;
         }
