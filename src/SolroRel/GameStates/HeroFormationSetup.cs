@@ -51,7 +51,7 @@ namespace SolroRel.GameStates
 			} else if (gameController.Players [0].Type == PlayerType.AI) {
 				ConfirmHeroFormation ();
 			} else {
-				SimpleCameraControls.SetFollowPosition (UnitController.GetAverageHeroPostion ());
+				SimpleCameraControls.SetFollowPosition (UnitController.GetAverageHeroPosition ());
 
 				UnitController.HideUnitCircles ();
 				SpawnPointController.HideUnitCircles ();

@@ -52,7 +52,7 @@ namespace SolroRel.GameStates
 				&& TutorialController.Instance.IgnoreDicePhase)) {
 				gameController.TransitionToNewGameState (new PrimaryActivationPhase (gameController, dungeonController, unitController));
 			} else {
-				SimpleCameraControls.SetFollowPosition (UnitController.GetAverageHeroPostion ());
+				SimpleCameraControls.SetFollowPosition (UnitController.GetAverageHeroPosition ());
 
 				TurnOrder.Instance.StartDiceAssignmentPhase ();
 

@@ -112,7 +112,7 @@ namespace SolroRel.Units
         /// <summary>
         /// The centre of the heroes in play, or the origin when there are none.
         /// </summary>
-        public static Vector3 GetAverageHeroPostion()
+        public static Vector3 GetAverageHeroPosition()
         {
             List<UnitScript> heroes = _instance.GetAllegianceUnits(Allegiance.Heroes);
             if (heroes.Count == 0)
