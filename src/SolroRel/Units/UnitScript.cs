@@ -257,7 +257,7 @@ namespace SolroRel.Units
         public event UnitReceivedDamageHigh OnUnitReceivedDamageHigh;
         public event UnitCalledRally OnUnitCalledRally;
         public event UnitWasRallied OnUnitWasRallied;
-        public event UnitWasRallied OnUnitWasScattered;
+        public event UnitWasScattered OnUnitWasScattered;
         public event UnitWasSpawned OnUnitWasSpawned;
 
         #endregion
