@@ -331,8 +331,7 @@ namespace SolroRel.Units
                     if (((HeroData) unitData).GameHeroData != null && ((HeroData) unitData).GameHeroData.WeaponItemData != null)
                         weaponType = ((HeroData) unitData).GameHeroData.WeaponItemData.Type;
 
-                    int anim_index = weaponType.AnimationIndex();
-                    animator.SetInteger("Weapon Index", anim_index);
+                    animator.SetInteger("Weapon Index", weaponType.AnimationIndex());
 
                     // show only graphics with weapon
                     HeroWeaponToggleScript[] weaponToggles = GetComponentsInChildren<HeroWeaponToggleScript>();
@@ -347,8 +346,7 @@ namespace SolroRel.Units
                 {
                     UnitGraphics graphics = GetComponentInChildren<UnitGraphics>(true);
                     WeaponType weaponType = graphics ? graphics.WeaponType : WeaponType.Unarmed;
-                    int anim_index = weaponType.AnimationIndex();
-                    animator.SetInteger("Weapon Index", anim_index);
+                    animator.SetInteger("Weapon Index", weaponType.AnimationIndex());
                 }
             }
             else
