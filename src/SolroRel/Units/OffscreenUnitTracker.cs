@@ -109,7 +109,7 @@ namespace SolroRel.Units
                 // The vector from the clamped portrait back to the real screen point gives the
                 // direction the arrow should point.
                 Vector2 arrowDir = targetScreenPos - uiPos;
-                float angle = Mathf.Atan2(arrowDir.y, arrowDir.x) * (180f / Mathf.PI);
+                float angle = Mathf.Atan2(arrowDir.y, arrowDir.x) * Mathf.Rad2Deg;
                 // Subtracts 90 degrees because Atan2 measures from the positive x axis, which
                 // implies the arrow graphic points up at zero rotation. A target straight to the
                 // right gives 0 - 90 = -90.
