@@ -177,7 +177,7 @@ namespace SolroRel.UnitGroups
         private static IEnumerable<CombatObject> GetCombatObjects()
         {
             return UnitController.GetUnits().Cast<CombatObject>()
-                .Concat(SpawnPointController.Instance.GetAllSpawnPoints().Cast<CombatObject>())
+                .Concat(SpawnPointController.Instance.GetAllSpawnPoints())
                 .Where(obj => obj.IsValidTarget);
         }
 
