@@ -265,7 +265,7 @@ namespace SolroRel.GameStates
 
 			// The group is recorded so the turn order can tie later activations in this turn to
 			// it.
-			_activatedUnitGroup = (_activatedUnit as ICombatObject).UnitGroup;
+			_activatedUnitGroup = _activatedUnit.UnitGroup;
 			TurnOrder.Instance.CommittedToActivation (_activatedUnitGroup);
 		}
 		

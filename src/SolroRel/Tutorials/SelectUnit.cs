@@ -31,7 +31,7 @@ namespace SolroRel.Tutorials
             allowInputCascade = false;
 
             // Stays null if no unit carries the identifier, and then the slide can never complete.
-            _targetUnit = UnitController.GetUnits().FirstOrDefault(unit => unit.UniqueID.Equals(_heroSummaryData.Identifier)) as ICombatObject;
+            _targetUnit = UnitController.GetUnits().FirstOrDefault(unit => unit.UniqueID.Equals(_heroSummaryData.Identifier));
 
             if (_targetUnit == null)
             {

@@ -38,7 +38,7 @@ namespace SolroRel.Tutorials
             IUnitScript targetUnit = UnitController.GetUnits().FirstOrDefault(unit => unit.UniqueID.Equals(_heroSummaryData.Identifier));
             if (targetUnit != null)
             {
-                SelectionController.SelectUnit(targetUnit as ICombatObject, true);
+                SelectionController.SelectUnit(targetUnit, true);
             }
             else
             {
