@@ -187,7 +187,7 @@ namespace SolroRel.GameStates
 				&& unit.Player != null && unit.Player.PlayerIndex == _playerIndex
 				&& unit.UnitGroup != null && unit.UnitGroup.Type == TurnOrder.CurrentTokenType
 				&& (_phase.ActiveUnitGroup == null || unit.UnitGroup == _phase.ActiveUnitGroup)
-				&& !_phase.CommitedToActivation
+				&& !_phase.CommittedToActivation
 				&& !_pendingAction;
 		}
 
@@ -690,7 +690,7 @@ namespace SolroRel.GameStates
 			} else if (Aiming && _sequenceComponent == null) {
 				ClearAim();
 				MoveToSquareCommand(_mouseOverSquare, null);
-			} else if (!_phase.CommitedToActivation) {
+			} else if (!_phase.CommittedToActivation) {
 				ClearAll();
 				SelectionController.ClearSelection(false);
 			}

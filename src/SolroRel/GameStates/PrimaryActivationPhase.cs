@@ -31,7 +31,7 @@ namespace SolroRel.GameStates
 		/// True from CommitActivation until the next turn reset; blocks a second commit in the same
 		/// turn.
 		/// </summary>
-		private bool _commitedToActivation = false;
+		private bool _committedToActivation = false;
 		private IUnitScript _activatedUnit;
 		private UnitGroup _activatedUnitGroup;
 		private ISquareScript _lastMouseOverSquare;
@@ -56,11 +56,11 @@ namespace SolroRel.GameStates
 			}
 		}
 
-		public bool CommitedToActivation
+		public bool CommittedToActivation
 		{
 			get
 			{
-				return _commitedToActivation;
+				return _committedToActivation;
 			}
 		}
 
@@ -158,7 +158,7 @@ namespace SolroRel.GameStates
 		}
 
 		private void ResetPropertiesForNewTurn() {
-			_commitedToActivation = false;
+			_committedToActivation = false;
 
 			activationController.ResetForNewTurn ();
 		}
@@ -250,7 +250,7 @@ namespace SolroRel.GameStates
 		/// </summary>
 		public void CommitActivation(IUnitScript unitToActivate)
 		{
-			if (_commitedToActivation
+			if (_committedToActivation
 				|| _activatedUnit != null
 				|| unitToActivate == null) {
 				return;
@@ -258,7 +258,7 @@ namespace SolroRel.GameStates
 
 			Debug.Log (string.Format ("Commited to unit activation: {0}", unitToActivate.Name));
 
-			_commitedToActivation = true;
+			_committedToActivation = true;
 			_activatedUnit = unitToActivate;
 
 			_activatedUnit.CommittedToActivation();
