@@ -1,7 +1,7 @@
 namespace SolroRel
 {
 	/// <summary>
-	/// Declared as MouseOver in a file named MouseOverUI.
+	/// Raised with the new mouse-over state.
 	/// </summary>
 	public delegate void MouseOver(bool mouseOver);
 }
