@@ -54,7 +54,7 @@ namespace SolroRel.FloatingTextSystem
 
         private static TextPrompt CreateBaseObject(Vector3 pos)
         {
-            GameObject go = Instantiate(_instance.textPromptPrefab) as GameObject;
+            GameObject go = Instantiate(_instance.textPromptPrefab);
             TextPrompt textPrompt = go.GetComponent<TextPrompt>();
             // Passing false keeps the prefab's local layout, so the position is then applied as an
             // anchored UI position on the panel.

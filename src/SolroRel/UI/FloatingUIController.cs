@@ -42,7 +42,7 @@ namespace SolroRel.UI
             if (_instance == null)
                 return;
 
-            GameObject unitUI = Instantiate(_instance._unitUIPrefab) as GameObject;
+            GameObject unitUI = Instantiate(_instance._unitUIPrefab);
             unitUI.transform.SetParent(_instance._container, false);
             _instance._units.Add(unit);
             _instance._unitUIs.Add(unitUI.transform as RectTransform);

@@ -26,7 +26,7 @@ namespace SolroRel.UI
             if (_thoughtBubblePrefab == null)
                 return;
 
-            GameObject bubble = Instantiate(_thoughtBubblePrefab, thinker.transform.position + _offset, Quaternion.identity) as GameObject;
+            GameObject bubble = Instantiate(_thoughtBubblePrefab, thinker.transform.position + _offset, Quaternion.identity);
             bubble.transform.SetParent(thinker.transform, true);
 
             Image icon = bubble.GetComponentInChildren<Image>();

@@ -336,7 +336,7 @@ namespace SolroRel.UI
 
         private void CreateGenericTextTooltip(string displayText)
         {
-            GameObject go = Instantiate(genericTextTooltipPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(genericTextTooltipPrefab, Vector3.zero, Quaternion.identity);
             RectTransform rect = go.GetComponent<RectTransform>();
             // Parenting with false keeps the prefab's local layout under this canvas object.
             rect.SetParent(transform, false);
@@ -350,7 +350,7 @@ namespace SolroRel.UI
 
         private GameObject CreateGenericContentTooltip(Sprite icon, string title, string displayText)
         {
-            GameObject go = Instantiate(genericContentTooltipPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(genericContentTooltipPrefab, Vector3.zero, Quaternion.identity);
             RectTransform rect = go.GetComponent<RectTransform>();
             rect.SetParent(transform, false);
 

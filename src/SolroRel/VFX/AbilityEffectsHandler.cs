@@ -59,7 +59,7 @@ namespace SolroRel.VFX
         {
             if (_abilityEffectsData.CastingParticleEffectPrefab)
             {
-                GameObject instance = Instantiate(_abilityEffectsData.CastingParticleEffectPrefab, _castPosition, Quaternion.identity) as GameObject;
+                GameObject instance = Instantiate(_abilityEffectsData.CastingParticleEffectPrefab, _castPosition, Quaternion.identity);
                 _castingEffectInstance = instance.GetComponent<ParticleSystem>();
             }
         }
@@ -68,7 +68,7 @@ namespace SolroRel.VFX
         {
             if (_abilityEffectsData.LandingParticleEffectPrefab)
             {
-                GameObject instance = Instantiate(_abilityEffectsData.LandingParticleEffectPrefab, _landPosition, Quaternion.identity) as GameObject;
+                GameObject instance = Instantiate(_abilityEffectsData.LandingParticleEffectPrefab, _landPosition, Quaternion.identity);
                 _landingEffectInstance = instance.GetComponentInChildren<ParticleSystem>();
                 // Kept disabled so the landing particles do not play at spawn time.
                 _landingEffectInstance.gameObject.SetActive(false);
@@ -79,7 +79,7 @@ namespace SolroRel.VFX
         {
             if (_abilityEffectsData.ProjectilePrefab)
             {
-                _projectileInstance = Instantiate(_abilityEffectsData.ProjectilePrefab, _castPosition, Quaternion.identity) as GameObject;
+                _projectileInstance = Instantiate(_abilityEffectsData.ProjectilePrefab, _castPosition, Quaternion.identity);
                 _projectileEffect = _projectileInstance.GetComponent<ParticleSystem>();
 
                 // parent to spellcast transform

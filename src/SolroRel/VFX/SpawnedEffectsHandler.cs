@@ -101,7 +101,7 @@ namespace SolroRel.VFX
                 {
                     foreach (GameObject effectsPrefab in _visualEffectsPrefabs)
                     {
-                        _effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity) as GameObject);
+                        _effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity));
                         if (AudioController.Instance)
                         {
                             AudioController.Instance.PlayAudioEvent(_spawnAudioEvent);
@@ -117,7 +117,7 @@ namespace SolroRel.VFX
                 {
                     foreach (GameObject effectsPrefab in _visualEffectsPrefabs)
                     {
-                        _effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity) as GameObject);
+                        _effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity));
                     }
                 }
 

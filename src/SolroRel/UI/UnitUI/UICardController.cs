@@ -53,7 +53,7 @@ namespace SolroRel.UI.UnitUI
             if (_unitCardPrefab == null)
                 return;
 
-            GameObject card = Instantiate(_unitCardPrefab) as GameObject;
+            GameObject card = Instantiate(_unitCardPrefab);
             card.transform.SetParent(_cardContainer, false);
             card.GetComponent<Image>().sprite = unit.UnitPortrait;
             card.GetComponent<MouseOverZone>().OnMouseOver += unit.OnMouseOverCard;
