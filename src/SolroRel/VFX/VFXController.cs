@@ -37,11 +37,11 @@ namespace SolroRel.VFX
             // Calls made while no controller exists are silently dropped.
             if(_instance)
             {
-                _instance.StartCoroutine(_instance.InsantiateEffectsAt(type, position, delay));
+                _instance.StartCoroutine(_instance.InstantiateEffectsAt(type, position, delay));
             }
         }
 
-        IEnumerator InsantiateEffectsAt(VFXType type, Vector3 position, float delay = 0)
+        IEnumerator InstantiateEffectsAt(VFXType type, Vector3 position, float delay = 0)
         {
             if (delay > 0)
             {
