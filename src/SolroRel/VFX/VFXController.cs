@@ -102,8 +102,7 @@ namespace SolroRel.VFX
             if (_instance == false)
                 return null;
 
-            GameObject scatterVFX = Instantiate(_instance._scatterParticle, Vector3.zero, Quaternion.identity) as GameObject;
-            return scatterVFX;
+            return Instantiate(_instance._scatterParticle, Vector3.zero, Quaternion.identity);
         }
 
         void OnDestroy()
