@@ -63,12 +63,12 @@ namespace SolroRel.VFX
         public Vector3 LandingOffset { get { return _landingOffset; } }
         public bool LandOnGroundIfNoTarget { get { return _landOnGroundIfNoTarget; } }
 
-        public float DelayUnitCast { get { return _delayUntilCast; } }
-        public float DelayUnitLand { get { return _delayUntilLand; } }
+        public float DelayUntilCast { get { return _delayUntilCast; } }
+        public float DelayUntilLand { get { return _delayUntilLand; } }
         /// <summary>
         /// Time from activation until the landing effect, e.g. 0 + 2 = 2 seconds with the defaults;
         /// used to delay ability resolution.
         /// </summary>
-        public float TotalDuration { get { return (DelayUnitCast + DelayUnitLand); } }
+        public float TotalDuration { get { return (DelayUntilCast + DelayUntilLand); } }
     }
 }

@@ -102,7 +102,7 @@ namespace SolroRel.VFX
         /// </summary>
         public void Activate()
         {
-            StartCoroutine(RunSequence(_abilityEffectsData.DelayUnitCast, _abilityEffectsData.DelayUnitLand));
+            StartCoroutine(RunSequence(_abilityEffectsData.DelayUntilCast, _abilityEffectsData.DelayUntilLand));
         }
 
         IEnumerator RunSequence(float delayUntilCast, float delayUntilLand)
