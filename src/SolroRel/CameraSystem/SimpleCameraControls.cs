@@ -232,11 +232,11 @@ namespace SolroRel.CameraSystem
 					return;
 				}
 				_lastMousePos = Input.mousePosition;
-				var mousedMovement = mousePos - _startMousePos;
+				var mouseMovement = mousePos - _startMousePos;
 				var target = new Vector3
 				{
-					y = mousedMovement.x * 0.2f,
-					x = mousedMovement.y * -0.2f,
+					y = mouseMovement.x * 0.2f,
+					x = mouseMovement.y * -0.2f,
 				} + _startPivotAngles;
 				SetRotationAngles(target);
 			}
@@ -257,17 +257,17 @@ namespace SolroRel.CameraSystem
 			{
 				pitch += 360f;
 			}
-			bool sethistorical = false;
+			bool pitchClamped = false;
 			if (pitch < CAM_TILT_MIN || pitch > CAM_TILT_MAX)
 			{
 				pitch = Mathf.Clamp(pitch, CAM_TILT_MIN, CAM_TILT_MAX);
-				sethistorical = true;
+				pitchClamped = true;
 			}
 			pitch -= CAM_TILT_OFFSET;
 			targetAngles.x = pitch;
 			// When clamped, the drag anchor is reset to the clamped pitch and the current mouse Y,
 			// so moving back reacts at once with no dead zone.
-			if (sethistorical)
+			if (pitchClamped)
 			{
 				_startPivotAngles.x = pitch;
 				_startMousePos.y = Input.mousePosition.y;
@@ -286,11 +286,11 @@ namespace SolroRel.CameraSystem
 			{
 				return;
 			}
-			float z = _mainCamera.fieldOfView;
+			float fieldOfView = _mainCamera.fieldOfView;
 			// One wheel unit changes field of view by 2.5 degrees; scrolling up lowers it, which
 			// zooms in.
-			z -= (mouseWheelDelta * 2.5f);
-			SetFOV(z);
+			fieldOfView -= (mouseWheelDelta * 2.5f);
+			SetFOV(fieldOfView);
 		}
 
 		void SetFOV(float fieldOfView)
