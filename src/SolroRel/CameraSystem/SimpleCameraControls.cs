@@ -27,7 +27,7 @@ namespace SolroRel.CameraSystem
 		const float MOUSE_WHEEL_THRESHOLD = 0.05f;
 		static SimpleCameraControls _instance;
 		Camera _mainCamera;
-		EaseDelegate _cubicInOut;
+		EaseDelegate _cubicEaseOut;
 		bool _cameraChangedPosition;
 		static bool _pauseFollow;
 
@@ -83,8 +83,7 @@ namespace SolroRel.CameraSystem
 		{
 			useGUILayout = false;
 			_instance = this;
-			// Uses a cubic ease-out curve even though the field is named for in-out.
-			_cubicInOut = Ease.GetDelegate(EaseEquation.Cubic, EaseType.EaseOut);
+			_cubicEaseOut = Ease.GetDelegate(EaseEquation.Cubic, EaseType.EaseOut);
 			_mainCamera = Camera.main;
 			PauseFollow = false;
 		}
@@ -308,7 +307,7 @@ namespace SolroRel.CameraSystem
 				// Progress runs from 0 to 1 over 0.3 seconds. The last frame can push the counter
 				// below zero, so delta goes slightly over 1 and Lerp clamps it.
 				float delta = (ZOOM_ANIM_DURATION - _zoomAnimationCounter) / ZOOM_ANIM_DURATION;
-				double percentage = _cubicInOut(delta, 0, 1f, 1f);
+				double percentage = _cubicEaseOut(delta, 0, 1f, 1f);
 				float newZoom = Mathf.Lerp(_startingZoom, _targetZoom, (float)percentage);
 				SetFOV(newZoom);
 			}
