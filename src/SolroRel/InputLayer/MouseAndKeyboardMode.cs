@@ -58,10 +58,10 @@ namespace SolroRel.InputLayer
 		{
 			// Reads Input.mousePosition rather than the argument, and skips the update when the
 			// cursor has not moved since the last call.
-			Vector3 mouseWorldPos = Input.mousePosition;
-			if (mouseWorldPos != _lastMousePos)
+			Vector3 mouseScreenPos = Input.mousePosition;
+			if (mouseScreenPos != _lastMousePos)
 			{
-				_lastMousePos = mouseWorldPos;
+				_lastMousePos = mouseScreenPos;
 
 				// Stays the default GridPoint when the ray misses the ground plane, for example
 				// when looking at the sky. That default is still passed on as the hovered square.
@@ -70,11 +70,11 @@ namespace SolroRel.InputLayer
 				float cursorDistance;
 				if (_groundPlane.Raycast(ray, out cursorDistance))
 				{
-					Vector3 mousePos = ray.GetPoint(cursorDistance);
+					Vector3 mouseWorldPos = ray.GetPoint(cursorDistance);
 
 					// Rounds to the nearest integer, so tile centres sit on whole world units. For
 					// example, x = 2.6, z = -0.4 gives square (3, 0).
-					tilePos = new GridPoint(Mathf.RoundToInt(mousePos.x), Mathf.RoundToInt(mousePos.z));
+					tilePos = new GridPoint(Mathf.RoundToInt(mouseWorldPos.x), Mathf.RoundToInt(mouseWorldPos.z));
 
 				}
 
