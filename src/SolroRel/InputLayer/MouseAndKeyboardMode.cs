@@ -66,7 +66,7 @@ namespace SolroRel.InputLayer
 				// Stays the default GridPoint when the ray misses the ground plane, for example
 				// when looking at the sky. That default is still passed on as the hovered square.
 				GridPoint tilePos = new GridPoint();
-				Ray ray = (Camera.main.ScreenPointToRay(Input.mousePosition));
+				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				float cursorDistance;
 				if (_groundPlane.Raycast(ray, out cursorDistance))
 				{
@@ -195,8 +195,7 @@ namespace SolroRel.InputLayer
             // Hits only colliders on the tile layer mask within 50 world units of the camera.
             if (Physics.Raycast(ray, out hit, 50, inputController.tileLayermask))
             {
-                GameObject go = hit.collider.gameObject;
-                return go;
+                return hit.collider.gameObject;
             }
 
             return null;
@@ -204,13 +203,12 @@ namespace SolroRel.InputLayer
 
         ISquareScript RaycastAndGetSquareScript()
         {
-            Ray ray = Camera.main.ScreenPointToRay((Input.mousePosition));
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, 50, inputController.tileLayermask))
             {
                 // Returns null if the hit object has no SquareScript component.
-                SquareScript squareScript = hit.collider.gameObject.GetComponent<SquareScript>();
-                return squareScript;
+                return hit.collider.gameObject.GetComponent<SquareScript>();
             }
 
             return null;
