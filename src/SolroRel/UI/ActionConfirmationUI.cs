@@ -84,8 +84,7 @@ namespace SolroRel.UI {
             // OnDestroy.
             if (!gameObject.activeSelf) return;
 
-            Vector3 worldPoint = _worldAnchorPoint;
-            Vector3 screenPos = _mainCamera.WorldToScreenPoint(worldPoint);
+            Vector3 screenPos = _mainCamera.WorldToScreenPoint(_worldAnchorPoint);
             // Moves the UI 64 pixels down from the projected anchor point on screen.
             screenPos += new Vector3(0, -64, 0);
 
