@@ -43,12 +43,12 @@ namespace SolroRel.FloatingTextSystem
             float offset = 2f;
             // Equals 2.8 seconds, the moment the fade out ends: 0.4 + 2 delay followed by 0.8 of
             // fade would be 3.2, which differs from this sum.
-            float duration2 = ttl + offset;
+            float holdAndFadeTime = ttl + offset;
             // Holds at full alpha until 2.4 seconds have passed, then fades over 0.8 seconds.
             Animate.Alpha(canvasGroup, 0f, ttl, duration + offset);
 
             if (this)
-                Invoke("KillSelf", duration2 + offset);
+                Invoke("KillSelf", holdAndFadeTime + offset);
         }
 
         private void KillSelf()
