@@ -131,7 +131,7 @@ namespace SolroRel.UI
 
             List<UnitAction> unitActions = new List<UnitAction> { new UnitStepAction(UnitActionType.Move, "Move", new ActionCost(true, false)) };
             unitActions.AddRange(unit.GetAbilities(AbilityTriggerType.OnCast)
-                .Select(ability => (UnitAction)new UnitAbilityAction(new ActionCost(false, true), ability)));
+                .Select(ability => new UnitAbilityAction(new ActionCost(false, true), ability)));
             unitActions.Add(new UnitStepAction(UnitActionType.EndTurn, "End Turn", new ActionCost(false, false)));
 
             UnitActionWheel actionWheel = (UnitActionWheel)CreateMenu(GameSceneMenuID.UnitActionWheel);
