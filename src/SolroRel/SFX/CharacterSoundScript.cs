@@ -36,10 +36,10 @@ namespace SolroRel.SFX
 			_unitScript.OnUnitDied += OnUnitDied;
 			_unitScript.OnUnitHasAttacked += OnUnitHasAttacked;
 			_unitScript.OnUnitReceivedDamageLow += OnUnitReceivedDamageLow;
-			_unitScript.OnUnitReceivedDamageHigh += OnUnitRescieveDamageHigh;
+			_unitScript.OnUnitReceivedDamageHigh += OnUnitReceivedDamageHigh;
 			_unitScript.OnUnitCalledRally += OnUnitCalledRally;
 			_unitScript.OnUnitWasRallied += OnUnitWasRallied;
-			_unitScript.OnUnitWasScattered += UnitWasScattered;
+			_unitScript.OnUnitWasScattered += OnUnitWasScattered;
 			_unitScript.OnUnitWasSpawned += OnUnitWasSpawned;
 			if(_playOnSpawnSound)
 			{
@@ -69,10 +69,10 @@ namespace SolroRel.SFX
 			_unitScript.OnUnitDied -= OnUnitDied;
 			_unitScript.OnUnitHasAttacked -= OnUnitHasAttacked;
 			_unitScript.OnUnitReceivedDamageLow -= OnUnitReceivedDamageLow;
-			_unitScript.OnUnitReceivedDamageHigh -= OnUnitRescieveDamageHigh;
+			_unitScript.OnUnitReceivedDamageHigh -= OnUnitReceivedDamageHigh;
 			_unitScript.OnUnitCalledRally -= OnUnitCalledRally;
 			_unitScript.OnUnitWasRallied -= OnUnitWasRallied;
-			_unitScript.OnUnitWasScattered -= UnitWasScattered;
+			_unitScript.OnUnitWasScattered -= OnUnitWasScattered;
 			_unitScript.OnUnitWasSpawned -= OnUnitWasSpawned;
 			_unitScript = null;
 		}
@@ -95,7 +95,7 @@ namespace SolroRel.SFX
 			}
 		}
 
-		void OnUnitRescieveDamageHigh()
+		void OnUnitReceivedDamageHigh()
 		{
 			if(_characterSounds.DamageHigh && AudioController.Instance)
 			{
@@ -119,7 +119,7 @@ namespace SolroRel.SFX
 			}
 		}
 
-		void UnitWasScattered()
+		void OnUnitWasScattered()
 		{
 			if(_characterSounds.Scared && AudioController.Instance)
 			{
