@@ -964,7 +964,7 @@ namespace SolroRel.Units
 
         public void CompletedAbilityAction()
         {
-            Status.TriggerActionCompletedffects();
+            Status.TriggerActionCompletedEffects();
         }
 
 

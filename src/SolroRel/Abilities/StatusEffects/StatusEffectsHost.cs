@@ -104,7 +104,7 @@ namespace SolroRel.Abilities.StatusEffects {
 				statusEffect.HostCompletedMove(distance);
 		}
 
-		public void TriggerActionCompletedffects() {
+		public void TriggerActionCompletedEffects() {
 			foreach (IStatusEffect statusEffect in _statusEffects.ToList())
 				statusEffect.HostCompletedAction();
 		}
