@@ -10,8 +10,8 @@ namespace SolroRel.Abilities.StatusEffects {
 	public class Heal : StatusEffect {
 		protected int healing = 1;
 
-		public Heal(ICombatObject source, int damage, int duration, Sprite sprite) : base(source) {
-			healing = damage;
+		public Heal(ICombatObject source, int healing, int duration, Sprite sprite) : base(source) {
+			this.healing = healing;
 			life = duration;
 			hasTickEffect = true;
 			this.sprite = sprite;
