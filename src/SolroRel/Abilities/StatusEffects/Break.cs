@@ -7,9 +7,9 @@ namespace SolroRel.Abilities.StatusEffects {
 	/// again, e.g. power 2 gives armorMod -2 and Power 2.
 	/// </summary>
 	public class Break : StatusEffect {
-		public Break(ICombatObject source, int armorBonus, int duration, Sprite sprite) : base(source) {
+		public Break(ICombatObject source, int armorReduction, int duration, Sprite sprite) : base(source) {
 			life = duration;
-			armorMod = armorBonus;
+			armorMod = armorReduction;
 			this.sprite = sprite;
 		}
 

@@ -7,9 +7,9 @@ namespace SolroRel.Abilities.StatusEffects {
 	/// negates it to show a positive number.
 	/// </summary>
 	public class Slow : StatusEffect {
-		public Slow(ICombatObject source, int movementBonus, int duration, Sprite sprite) : base(source) {
+		public Slow(ICombatObject source, int movementReduction, int duration, Sprite sprite) : base(source) {
 			life = duration;
-			moveMod = movementBonus;
+			moveMod = movementReduction;
 			this.sprite = sprite;
 		}
 
