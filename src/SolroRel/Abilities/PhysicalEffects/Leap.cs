@@ -40,7 +40,7 @@ namespace SolroRel.Abilities.PhysicalEffects
 			if (selfCurrentSquare != null)
 				selfCurrentSquare.ClearOccupation();
 
-			targetSquare.Occupy(self as ICombatObject);
+			targetSquare.Occupy(self);
 			self.SetSquare(targetSquare);
 
 			float animTime = 0.3f;

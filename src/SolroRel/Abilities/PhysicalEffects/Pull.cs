@@ -90,7 +90,7 @@ namespace SolroRel.Abilities.PhysicalEffects
 					// order Push uses.
 					startingSquare.ClearOccupation();
 
-					endingSquare.Occupy(target as ICombatObject);
+					endingSquare.Occupy(target);
 					target.SetSquare(endingSquare);
 
 					Animate.LocalPosition(target.transform, target.CurrentSquare.WorldPos, 0.2f);

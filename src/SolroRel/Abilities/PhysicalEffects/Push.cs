@@ -83,7 +83,7 @@ namespace SolroRel.Abilities.PhysicalEffects
 					ISquareScript startingSquare = target.CurrentSquare;
 					startingSquare.ClearOccupation();
 
-					endingSquare.Occupy(target as ICombatObject);
+					endingSquare.Occupy(target);
 					target.SetSquare(endingSquare);
 
 					Animate.LocalPosition(target.transform, target.CurrentSquare.WorldPos, 0.2f);

@@ -42,10 +42,10 @@ namespace SolroRel.Abilities.PhysicalEffects
 			selfCurrentSquare.ClearOccupation();
 			targetCurrentSquare.ClearOccupation();
 
-			targetCurrentSquare.Occupy(self as ICombatObject);
+			targetCurrentSquare.Occupy(self);
 			self.SetSquare(targetCurrentSquare);
 
-			selfCurrentSquare.Occupy(target as ICombatObject);
+			selfCurrentSquare.Occupy(target);
 			target.SetSquare(selfCurrentSquare);
 
 			// Both units arc over the same 0.3s, and smoke and sound play at both squares.
