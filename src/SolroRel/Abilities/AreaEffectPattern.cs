@@ -27,7 +27,7 @@ namespace SolroRel.Abilities
 			foreach (var tileData in areaEffectData.TileData)
 			{
 				areaEffectPoints.Add(new AreaEffectPoint((int)tileData.LocalTileLocation.x, 
-					(int)tileData.LocalTileLocation.y, (int)tileData.DamageModifier));
+					(int)tileData.LocalTileLocation.y, tileData.DamageModifier));
 			}
 		}
 
